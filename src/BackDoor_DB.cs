@@ -1,0 +1,54 @@
+using DragonBones;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// A DragonBones door: the first click plays the open animation, a click when open goes back.
+/// </summary>
+[RequireComponent(typeof(MyCollButton))]
+public class BackDoor_DB : BackScene
+{
+    public string openDoorName;
+
+    private string closeDoorName;
+    private UnityArmatureComponent UAC;
+
+    private DoorType doorType;
+    private SceneNameType nowSceneName;
+
+    protected override void Start()
+    {
+        base.Start();
+        UAC = GetComponentInChildren<UnityArmatureComponent>();
+
+        // The animation shown at Start is remembered as the closed one.
+        closeDoorName = UAC.animation.lastAnimationName;
+
+        doorType = GetComponent<DoorType>();
+
+        nowSceneName = MonoSingleton<MyGlobal>.Instance.ActiveScene_Enum;
+        GetComponent<MyCollButton>().OnMouseClick.AddListener(() =>
+        {
+            OpenDoor();
+        });
+
+        MonoSingleton<MyEvent>.Instance.LoadSceneDone += (nameType) =>
+          {
+          };
+    }
+    public void OpenDoor()
+    {
+        if (doorType.isDoorOpen)
+        {
+            GoBack();
+        }
+        else
+        {
+            // Plays the open animation once, fading out others on the same layer and group.
+            UAC.animation.FadeIn(openDoorName, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup).playTimes = 1;
+            MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.openDoor, true);
+        }
+        // Set either way, so the next click calls GoBack.
+        doorType.isDoorOpen = true;
+    }
+}

@@ -1,0 +1,236 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using DG.Tweening;
+using Debug = UnityEngine.Debug;
+
+/// <summary>
+/// 家具物杯水
+/// </summary>
+public class Cup_F : Cup
+{
+    /// <summary>
+    /// Raised by nothing in this class; a listener added here fires only when unseen code invokes
+    /// it.
+    /// </summary>
+    public UnityEvent onDel = new UnityEvent();
+
+    protected bool isReadyDel;
+
+    #region 重写
+
+    /// <summary>
+    /// Raycasts down from the clamped origin and hands this cup to the first vessel that accepts
+    /// it, falling back to the ground line when none does.
+    /// </summary>
+    public override void HitVessel(Vector2 rayOrigin)
+    {
+        rayOrigin= MonoSingleton<MyGlobal>.Instance.Fit_InScreen(Coll, rayOrigin);
+        //命中牢笼集合（击中在上方的优先压人）
+        List<Vessel> hitVessels1 = new List<Vessel>();
+        //命中地面集合
+        List<Vessel> hitVessels2 = new List<Vessel>();
+        RaycastHit2D[] hits = Physics2D.RaycastAll(rayOrigin, Vector2.down);
+
+        float groundDistance = -1;//击中地面的距离
+
+        List<RaycastHit2D> resortHits = new List<RaycastHit2D>();
+        resortHits.AddRange(hits);
+
+        foreach (var hit in resortHits)
+        {
+            Vessel mVessel = hit.collider.GetComponent<Vessel>();
+
+            // The ground line may be hit after some vessels in the same pass, so vessels seen
+            // before it still pass the ground test below.
+            if (hit.collider.gameObject.name == "GroundLine")
+            {
+                groundDistance = hit.distance;
+            }
+
+            if (mVessel != null)
+            {
+                // Colliders this cup was last inside are skipped, so a drop never re-enters the
+                // vessel it was just lifted from.
+                if (wasInVessels != null && wasInVessels.Contains(hit.collider)) continue;//如果上次击中里面有这个碰撞器，则跳过
+
+                if (!mVessel.enabled) continue;//如果该容器没有启用，则跳过
+
+                // A vessel narrower than this cup's unscaled width is rejected; dividing by
+                // dragScale undoes the enlargement applied while dragging.
+                if (mVessel.limitWidth)
+                    if (hit.collider.GetComponent<Collider2D>().bounds.size.x < this_Coll.bounds.size.x / MyConst.dragScale)
+                        continue;
+
+                if (mVessel.limitHeight)
+                    if (hit.collider.GetComponent<Collider2D>().bounds.size.y < this_Coll.bounds.size.y / MyConst.dragScale)
+                        continue;
+
+                if (hitTitles.Contains(mVessel.Mytitle))
+                {
+                    //排除本身下面的碰撞器
+                    bool isOwnVessel = false;
+                    // Vessels on this cup or its children are excluded so it never drops into
+                    // itself.
+                    foreach (var item in GetComponentsInChildren<Vessel>())
+                    {
+                        if (item == mVessel)
+                        {
+                            isOwnVessel = true;
+                            break;
+                        }
+                    }
+                    if (isOwnVessel) continue;
+
+                    //击中地面减去距离
+                    {
+                        // A vessel is kept only when no ground line was seen yet or the ray starts
+                        // touching it (distance under 0.01).
+                        if (groundDistance < 0 || hit.distance < 0.01f)
+                        {
+                            //如果到容器高度为0，且优先级大于等于2，则优先
+                            if (hit.distance < 0.01f && mVessel.Mytitle >= _MyTitleEnum.sedan)
+                            {
+                                hitVessels1.Add(mVessel);
+                            }
+                            else
+                            {
+                                hitVessels2.Add(mVessel);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        // The ground-level list is used only when no touching high-priority vessel was found.
+        if (hitVessels1.Count <= 0 && hitVessels2.Count > 0)
+        {
+            List<Vessel> temp1 = new List<Vessel>();
+            List<Vessel> temp2 = new List<Vessel>();
+            List<Vessel> temp3 = new List<Vessel>();
+            //分离搬运工和牢笼(为了顺序时优先搬运工，然后才是牢笼)
+            for (int i = 0; i < hitVessels2.Count; i++)
+            {
+                if (hitVessels2[i].Mytitle == _MyTitleEnum.trueGround)
+                {
+                    temp3.Add(hitVessels2[i]);
+                }
+                else if (hitVessels2[i].Mytitle < _MyTitleEnum.sedan) temp1.Add(hitVessels2[i]);
+                else
+                {
+                    temp2.Add(hitVessels2[i]);
+                }
+            }
+            // Final order: sedan-or-higher vessels reversed, then lower ones reversed, then true
+            // ground last as the fallback.
+            temp1.Reverse();
+            temp1.AddRange(temp3);//把地板添加到后面
+            temp3.Clear();
+
+            temp2.Reverse();
+
+            hitVessels2.Clear();
+            hitVessels2.AddRange(temp2);
+            hitVessels2.AddRange(temp1);
+
+            for (int i = 0; i < hitVessels2.Count; i++)
+            {
+                // The first vessel that is not onlyInclude, or whose maxCount is zero, takes the
+                // cup; onlyInclude vessels with another maxCount are passed over.
+                if (!hitVessels2[i].onlyInclude || hitVessels2[i].maxCount == 0)
+                {
+                    hitVessels2[i].GetComponent<Vessel>().InVessel(transform, rayOrigin);
+                    return;
+                }
+            }
+        }
+
+        // Reversing the copy and then walking it backwards visits hitTitles in their original
+        // order, so earlier titles win.
+        List<_MyTitleEnum> orderHitTitles = new List<_MyTitleEnum>(hitTitles.ToArray());//倒序
+        orderHitTitles.Reverse();
+        for (int i = orderHitTitles.Count - 1; i >= 0; i--)
+        {
+            for (int n = 0; n < hitVessels1.Count; n++)
+            {
+                // A vessel whose maxCount is zero is skipped in this pass.
+                if (hitVessels1[n].Mytitle == orderHitTitles[i] && hitVessels1[n].maxCount != 0)
+                {
+                    hitVessels1[n].GetComponent<Vessel>().InVessel(transform, rayOrigin);
+                    return;
+                }
+            }
+        }
+
+        //没有碰到牢笼层
+        MonoSingleton<MyGroundLine>.Instance.DropDown(transform, rayOrigin);//地板下沉
+    }
+
+    internal override void MouseDown()
+    {
+        if (MonoSingleton<FurnitureGlobal>.Instance.isEditingFurniture)
+        {
+            MonoSingleton<Banshi_Furniture>.Instance.furnitureDel.ShowDelTool();
+        }
+
+
+
+        base.MouseDown();
+    }
+
+    internal override void MouseUp()
+    {
+        // Dropped on the delete spot: dragging stops, then it shrinks over 0.5 s and is destroyed;
+        // base.MouseUp is not called, so no vessel placement happens.
+        if (isReadyDel)
+        {
+            SetCanDrag(false);
+            transform.DOScale(0f, 0.5f).OnComplete(() =>
+            {
+                Destroy(gameObject);
+                MonoSingleton<Banshi_Furniture>.Instance.furnitureDel.HideDelTool();
+            });
+        }
+        else
+        {
+            MonoSingleton<Banshi_Furniture>.Instance.furnitureDel.HideDelTool();
+            base.MouseUp();
+        }
+    }
+
+    public override void DragMove()
+    {
+        float dis = Vector2.Distance(MonoSingleton<Banshi_Furniture>.Instance.furnitureDel.transform.position, touchPos_W);
+        // Within 3 world units of the delete tool in edit mode the cup snaps to it and the camera
+        // stops following the drag.
+        if (MonoSingleton<FurnitureGlobal>.Instance.isEditingFurniture && dis < 3)
+        {
+            move_Tween.Kill(false);
+            move_Tween = transform.DOMove(MonoSingleton<Banshi_Furniture>.Instance.furnitureDel.transform.position, 0.2f);
+            dragMoveCam.canMove=false;
+            isReadyDel = true;
+        }
+        else
+        {
+            // Leaving the delete zone restores camera movement and cancels the snap tween before
+            // normal dragging resumes.
+            if (isReadyDel)
+            {
+                dragMoveCam.canMove = true;
+                isReadyDel = false;
+                move_Tween.Kill(false);
+            }
+            base.DragMove();
+        }
+    }
+
+    public override void Reset()
+    {
+        base.Reset();
+        // Reset always clears canRebuild after the base reset.
+        canRebuild = false;
+    }
+
+    #endregion 重写
+}

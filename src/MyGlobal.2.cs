@@ -1,0 +1,144 @@
+using DG.Tweening;
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using static MyEnum;
+
+/// <summary>
+/// 静态变量
+/// </summary>
+public class MyConst
+{
+    public static readonly MyID MyGameId = new MyID()
+    {
+        products_FullVersion_ID = "YOUR_FULLVERSION_PRODUCT_ID",
+
+        platformID = "",
+
+        //管理ID账号
+        Ad_appId = "YOUR_ADMOB_APP_ID",
+        //广告位ID
+        Ad_banner = "",
+        //插屏广告位
+        Ad_interstitial = "YOUR_INTERSTITIAL_AD_UNIT_ID",
+        //视频广告位
+        Ad_video = "",
+        //原生广告
+        Ad_native = "",
+        Ad_splash = "YOUR_SPLASH_AD_UNIT_ID",
+        //开屏AD
+        Ad_open = "YOUR_APP_OPEN_AD_UNIT_ID",
+    };
+    public static readonly int playChance = 3;
+
+    public static int DragAddSorting = 500;
+
+    public static float inGroundMoveUp = 0.1f;
+    public static float dragScale = 1.2f;
+
+
+}
+
+public class MyID
+{
+    public string products_FullVersion_ID;
+    public string platformID;
+    public string Ad_appId;
+    public string Ad_banner;
+    public string Ad_interstitial;
+    public string Ad_video;
+    public string Ad_native;
+    public string Ad_splash;
+    //开屏AD
+    public string Ad_open;
+}
+public class MyEnum
+{
+}
+
+
+/// <summary>
+/// 各种自定义事件
+/// </summary>
+public class MyEvent : MonoSingleton<MyEvent>
+{
+    /// <summary>
+    ///开始异步加载 
+    /// </summary>
+    public event Action startLoadingScene;
+    public void _StartLoadingScene()
+    {
+        startLoadingScene?.Invoke();
+    }
+
+    /// <summary>
+    /// 传到下一个场景
+    /// </summary>
+    public event Action GetMyData;
+    public void _GetMyData()
+    {
+        GetMyData?.Invoke();
+    }
+
+    /// <summary>
+    /// 传到下一个场景
+    /// </summary>
+    public event Action<SceneNameType> LoadSceneDone;
+    public void _LoadSceneDone(SceneNameType sceneNameType)
+    {
+        LoadSceneDone?.Invoke(sceneNameType);
+    }
+
+    /// <summary>
+    /// 控制加载完后再调用
+    /// </summary>
+    public event Action<SceneNameType> CloseLoading;
+    public void _CloseLoading(SceneNameType sceneNameType)
+    {
+        CloseLoading?.Invoke(sceneNameType);
+    }
+
+    /// <summary>
+    /// 购买完整版内购
+    /// </summary>
+    public event Action BuyFullVersion;
+    public void _BuyFullVersion()
+    {
+        BuyFullVersion?.Invoke();
+    }
+
+    /// <summary>
+    /// 完整版
+    /// </summary>
+    public event Action<bool> InitPayed;
+    public void _InitPayed(bool isPayed)
+    {
+        InitPayed?.Invoke(isPayed);
+    }
+
+    /// <summary>
+    /// 当场景中的Tools工具发生变化时
+    /// </summary>
+    public event Action<LToolsEnum> UpdateShow_ToyCollInScene;
+    public void _UpdateShow_ToyCollInScene(LToolsEnum LToolsEnum)
+    {
+        UpdateShow_ToyCollInScene?.Invoke(LToolsEnum);
+    }
+
+    private void Start()
+    {
+        // Persists so subscriptions made in one scene still receive events raised after a scene
+        // change.
+        DontDestroyOnLoad(gameObject);
+    }
+}
+/// <summary>
+/// Non-generic subclasses give the generic UnityEvent a concrete type.
+/// </summary>
+public class UnityEvent_bool : UnityEvent<bool> { }
+public class UnityEvent_string : UnityEvent<string> { }
+public class UnityEvent_int : UnityEvent<int> { }
+
+public class UnityEvent_float : UnityEvent<float> { }

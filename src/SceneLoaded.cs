@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneLoaded : MonoBehaviour
+{
+	void OnEnable()
+	{
+
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// 马桶，能否打开盖子
+/// </summary>
+public class ToiletChair : MonoBehaviour
+{
+    private void Start()
+    {
+        // The lid can only be toggled while nothing is placed on it.
+        GetComponent<MyTitle>().onChildAdded.AddListener((tran) =>
+        {
+            GetComponentInParent<MyCollButton>().canClick = false;
+        });
+        GetComponent<MyTitle>().onChildRemoved.AddListener((tran) =>
+        {
+            GetComponentInParent<MyCollButton>().canClick = true;
+        });
+    }
+}
