@@ -172,7 +172,7 @@ public class AdPay : MonoSingleton<AdPay>
             Debug.Log("激励视频关闭了，获得奖励了吗？" + (gotReward ? "Yes" : "No"));
             isVideoClosed = true;
         };
-        GarteviaAds.Instance.Init(appid, payed, adPlatform, debug);
+        GarteviaAds.Instance.Init(isPrivacyClosed, payed, adPlatform, debug);
     }
 
     private void OnPrivacyComplete(bool traceable)

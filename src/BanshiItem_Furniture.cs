@@ -49,7 +49,7 @@ public class BanshiItem_Furniture : MonoBehaviour
 
     private void Start()
     {
-        if (siteType == FurnitureSiteType.Null)
+        if (siteType == FurnitureSiteType.none)
         {
             Debug.LogError("放置位置没配置");
         }

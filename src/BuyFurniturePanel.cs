@@ -35,7 +35,7 @@ public class BuyFurniturePanel : MonoSingleton<BuyFurniturePanel>
         {
             // Cancel throws away the pending action, so a later confirm cannot run it.
             onConfirm.RemoveAllListeners();
-            MonoSingleton<Game>.Instance.ShowHideObj(panel.gameObject);
+            MonoSingleton<Game>.Instance.ShowHideObj(panel.gameObject, false);
             MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.closeConfirm);
         });
     }

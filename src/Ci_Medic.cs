@@ -115,7 +115,7 @@ public class Ci_Medic : DragStuff
                 {
                     MonoSingleton<GameObjectPool>.Instance.CreateObject(MonoSingleton<ClinicGameGlobal>.Instance.StarColor_Effect,
                         curDirtySR.transform.position);
-                    MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.starEffect, ignoreCurLoopShouldPlaySound: true);
+                    MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.starEffect);
                     // Scale is fixed at 0.2 and FinishedAZhong removes the swelling from the list.
                     // The list shrinks during the loop, so the entry after it is skipped this
                     // frame.

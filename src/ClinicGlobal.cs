@@ -58,11 +58,11 @@ public class ClinicGlobal : MonoSingleton<ClinicGlobal>, IClinicGame
         ppt_UAC.animation.Play("hd_shuohua", 1);
         if (DontDestory.Iszh)
         {
-            AudioManager.Instance.PlaySound(SoundType.helpPatient_z, isAffectByDialog: true);
+            AudioManager.Instance.PlaySound(SoundType.helpPatient_z);
             return;
         }
 
-        AudioManager.Instance.PlaySound(SoundType.helpPatient_e, isAffectByDialog: true);
+        AudioManager.Instance.PlaySound(SoundType.helpPatient_e);
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class ClinicGlobal : MonoSingleton<ClinicGlobal>, IClinicGame
     /// </summary>
     public void RenWalkIn()
     {
-        AudioManager.Instance.PlaySound(SoundType.openDoor, isAffectByDialog: true);
+        AudioManager.Instance.PlaySound(SoundType.openDoor);
         clinicDoor.ChangeDoorStates(true);
         createChara.gameObject.SetActive(true);
         createChara.WalkInClinic(walkEndPoint);
@@ -79,7 +79,7 @@ public class ClinicGlobal : MonoSingleton<ClinicGlobal>, IClinicGame
         //关门
         StartCoroutine(DelayToInvoke.DelayToInvokeDo(() =>
         {
-            AudioManager.Instance.PlaySound(SoundType.openDoor, isAffectByDialog: true);
+            AudioManager.Instance.PlaySound(SoundType.openDoor);
             clinicDoor.ChangeDoorStates(false);
             createChara.onAnimLoopComplate.AddListener((string lastAnimName) =>
             {

@@ -66,7 +66,7 @@ public class ClinicOut_FloorItem : MyCollButton
             }
             else if (lockType == FloorLockType.unlock)
             {
-                MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync(nextSceneName);
+                MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync(nextSceneName, true);
             }
             if (lockType == FloorLockType.lockByPay)
             {

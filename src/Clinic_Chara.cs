@@ -55,7 +55,7 @@ public class Clinic_Chara : MyCollButton
             // The sound name is built from the patient type plus 1 or 2, since Random.Range with
             // ints excludes the upper bound. Without a playable sound, the nurse speaks after 0.5
             // seconds instead of waiting for it to end.
-            AudioSourceItem helpNoise = AudioManager.Instance.PlaySound((SoundType)Enum.Parse(typeof(SoundType), renType.ToString().ToLower() + "Sick_z" + UnityEngine.Random.Range(1, 3)), isAffectByDialog: true);
+            AudioSourceItem helpNoise = AudioManager.Instance.PlaySound((SoundType)Enum.Parse(typeof(SoundType), renType.ToString().ToLower() + "Sick_z" + UnityEngine.Random.Range(1, 3)));
             if (helpNoise == null)
             {
                 StartCoroutine(DelayToInvoke.DelayToInvokeDo(() =>
@@ -79,7 +79,7 @@ public class Clinic_Chara : MyCollButton
 
         // Normal patients use the bare state name; others prefix the sickness number, e.g.
         // sickness 2 and "hd" give "2hd".
-        if (sickType != RenSickType.normal)
+        if (sickType != RenSickType.none)
             stringBuilder.Append((int)sickType);
 
         stringBuilder.Append(motionStates.ToString());
@@ -99,7 +99,7 @@ public class Clinic_Chara : MyCollButton
         // The eat sound and callback fire 0.67 seconds into the chewing animation.
         DOVirtual.DelayedCall(0.67f, () =>
         {
-            AudioManager.Instance.PlaySound((SoundType)Enum.Parse(typeof(SoundType), "eat" + UnityEngine.Random.Range(1, 3)), isAffectByDialog: true);
+            AudioManager.Instance.PlaySound((SoundType)Enum.Parse(typeof(SoundType), "eat" + UnityEngine.Random.Range(1, 3)));
             onEat?.Invoke();
         });
     }

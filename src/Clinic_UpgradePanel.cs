@@ -27,7 +27,7 @@ public class Clinic_UpgradePanel : MonoBehaviour
 
     public void ShowUpgradePanel(int getCoin)
     {
-        AudioManager.Instance.PlaySound(SoundType.shengji, isAffectByDialog: true);
+        AudioManager.Instance.PlaySound(SoundType.shengji);
 
         // The reward is saved at once, before the panel is dismissed.
         SaveReadInfo.Instance.DataInfo.coin += getCoin;

@@ -16,7 +16,7 @@ public class CoinNotEnoughPanel : MonoSingleton<CoinNotEnoughPanel>
     {
         confim_Btn.onClick.AddListener(() =>
         {
-            MonoSingleton<Game>.Instance.ShowHideObj(panel.gameObject);
+            MonoSingleton<Game>.Instance.ShowHideObj(panel.gameObject, false);
             MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.closeConfirm);
         });
     }

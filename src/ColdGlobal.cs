@@ -148,11 +148,11 @@ public class ColdGlobal : MonoSingleton<ColdGlobal>, IClinicGame
         if (DontDestory.Iszh)
         {
             // Chinese voice picks cold_z1 or cold_z2; the reward step follows when the voice ends.
-            audioSourceItem = AudioManager.Instance.PlaySound((SoundType)System.Enum.Parse(typeof(SoundType), "cold_z" + Random.Range(1, 3)), isAffectByDialog: true);
+            audioSourceItem = AudioManager.Instance.PlaySound((SoundType)System.Enum.Parse(typeof(SoundType), "cold_z" + Random.Range(1, 3)));
         }
         else
         {
-            audioSourceItem = AudioManager.Instance.PlaySound(SoundType.cold_e, isAffectByDialog: true);
+            audioSourceItem = AudioManager.Instance.PlaySound(SoundType.cold_e);
         }
 
         audioSourceItem.OnComplete.AddListener(() =>

@@ -39,6 +39,22 @@ public enum SceneNameType
     Equip,
     MyScene333,
     Video,
+    Nothing,
+    Floor2,
+    Floor3,
+    Floor4,
+    Floor5,
+    ClinicGame,
+    CheckSick,
+    Outside,
+    Shop,
+    Play,
+    Room,
+    GreenRoom,
+    OrangeRoom,
+    ClinicOut,
+    HomeIn,
+    HomeOut,
 }
 
 

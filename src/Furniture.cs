@@ -132,7 +132,7 @@ public class Furniture : TouchItem, ISortingOrder
         border.gameObject.SetActive(MonoSingleton<FurnitureGlobal>.Instance.isEditingFurniture);
 
 
-        groundSpace_Coll2D = transform.FindChild<Collider2D>("GroundColl");
+        groundSpace_Coll2D = FindHelper.FindChild<Collider2D>(transform, "GroundColl");
 
         MyOnTouchDown.AddListener(MouseDown);
         MyOnTouchUp.AddListener(MouseUp);

@@ -30,10 +30,10 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
         InitChara();
         bulingEffect.SetActive(true);
         Handclap();
-        MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.eyeLiang, ignoreCurLoopShouldPlaySound: true);
+        MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.eyeLiang);
         // The cheer sound starts 1 second after the eye sound, so the two don't start together.
         StartCoroutine(DelayToInvoke.DelayToInvokeDo(() => { 
-            MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.huanhu, ignoreCurLoopShouldPlaySound: true); }, 1));
+            MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.huanhu); }, 1));
     }
 
 
@@ -46,7 +46,7 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
 
     public void Handclap()
     {
-        MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.handclap, ignoreCurLoopShouldPlaySound: true);
+        MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.handclap);
         // After 4 seconds the sparkle ends and the patient changes animation; the food hand
         // appears 0.5 seconds later. This matches the 4 second delay on the hands sliding back
         // out.
@@ -115,12 +115,10 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
     {
         Transform renPar = FindHelper.FindChild(transform, "CharaPar");
         chara = MonoSingleton<ClinicGameGlobal>.Instance.CreateSickRen(renPar.position, renPar, true);
-        // These three patient types are shown at scale 1; all others are shown at twice the size.
+        // The fox is shown at scale 1; all others are shown at twice the size.
         switch (MonoSingleton<ClinicGameGlobal>.Instance.sickRen)
         {
             case SickRen.Huli:
-            case SickRen.JINMAO:
-            case SickRen.Bottle:
                 chara.transform.localScale = Vector3.one;
                 break;
             default:
@@ -144,9 +142,8 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
         // The sound name is built from the patient type in lower case, plus "Thanks_", plus the
         // language letter. Enum.Parse throws if no SoundType has that name.
         MonoSingleton<AudioManager>.Instance.PlaySound(
-            (SoundType)System.Enum.Parse(typeof(SoundType), chara.renType.ToString().ToLower()+ "Thanks_" + yuyanFloder),
-            ignoreCurLoopShouldPlaySound: true);
-        MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.qiqiuUp, ignoreCurLoopShouldPlaySound: true);
+            (SoundType)System.Enum.Parse(typeof(SoundType), chara.renType.ToString().ToLower()+ "Thanks_" + yuyanFloder));
+        MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.qiqiuUp);
         
         StartCoroutine(CreateBalloon());
     }
@@ -216,7 +213,7 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
             {
                 MonoSingleton<AdPay>.Instance.ShowInterstitial(new CallBack((() =>
                 {
-                    MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync(SceneNameType.OutClinic);
+                    MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync(SceneNameType.OutClinic, false);
                 })));
             }
             else

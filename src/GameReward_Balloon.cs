@@ -30,7 +30,7 @@ public class GameReward_Balloon : MyCollButton
             onPoolDestory.RemoveAllListeners();
             MonoSingleton<GameObjectPool>.Instance.CreateObject(explodeEffect, explodePoint.position,transform.parent);
             MonoSingleton<AudioManager>.Instance.PlaySound
-            ((SoundType) Enum.Parse(typeof(SoundType), "balloon" + Random.Range(1, 4) + ""), ignoreCurLoopShouldPlaySound: true);
+            ((SoundType) Enum.Parse(typeof(SoundType), "balloon" + Random.Range(1, 4) + ""));
         }));
     }
 

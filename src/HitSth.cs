@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NamedCallBack;
 using UnityEngine;
 using UnityEngine.Serialization;
 using System;

@@ -36,7 +36,7 @@ public class ToiletPaper : MonoBehaviour
 
             createdPaper = go;
 
-            Tween tween = go.transform.DOLocalMove(endLocalPos, 0.5f);
+            Tweener tween = go.transform.DOLocalMove(endLocalPos, 0.5f);
             go.GetComponent<Goods>().move_Tween = tween;
 
             createdCount++;

@@ -26,4 +26,9 @@ public enum _MyTitleEnum
     frontWall = 20,
     Ceiling = 21,
     CoffeeKettle = 22,//嘴巴类的水杯
+    trueGround = 23,//房间的地面
+    furnitureVessel = 24,//放家具的地面
+    onGround = 25,//玩具落下的地面
+    sedan = -1,//食物和杯子：从它起（含）的容器碰到即优先
+    AbovePro = -2,//衣服：从它起（含）的容器碰到即优先
 }

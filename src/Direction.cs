@@ -1,0 +1,7 @@
+public enum Direction
+{
+    up,
+    down,
+    left,
+    right
+}
