@@ -85,7 +85,7 @@ namespace DG.Tweening
             elapsed += step;
             bool done = loops >= 0 && (duration <= 0 || elapsed >= (double)duration * loops - Epsilon);
             if (done) elapsed = Math.Max(duration, 0f) * (double)loops;
-            if (!Show(ProgressAt(elapsed))) return;
+            if (!Show(done ? Progress(LastLoop, 1f) : ProgressAt(elapsed))) return;
             Fire(onUpdate);
             int steps = (done ? loops : LoopsDone(elapsed)) - LoopsDone(before);
             for (int i = 0; i < steps && active; i++) Fire(onStepComplete);
@@ -111,10 +111,12 @@ namespace DG.Tweening
         }
 
         int LoopsDone(double time) => duration <= 0 ? 0 : (int)Math.Floor(time / duration + Epsilon);
+        int LastLoop => Math.Max(loops, 1) - 1;
 
+        /// <summary>k at this time (a zero-length tween is only ever shown here at its start).</summary>
         float ProgressAt(double time)
         {
-            if (duration <= 0) return Progress(Math.Max(loops, 1) - 1, time > 0 || complete ? 1f : 0f);
+            if (duration <= 0) return 0f;
             int loop = LoopsDone(time);
             if (loops > 0 && loop >= loops) loop = loops - 1;
             return Progress(loop, Mathf.Clamp01((float)((time - (double)loop * duration) / duration)));
@@ -173,7 +175,7 @@ namespace DG.Tweening
             {
                 // Infinite loops complete at the end of the loop they are in.
                 if (loops >= 0) elapsed = Math.Max(duration, 0f) * (double)loops;
-                if (!Show(loops >= 0 ? ProgressAt(elapsed) : Progress(LoopsDone(elapsed), 1f))) return;
+                if (!Show(Progress(loops >= 0 ? LastLoop : LoopsDone(elapsed), 1f))) return;
                 this.complete = true;
                 playing = false;
                 Fire(onComplete);
@@ -366,7 +368,7 @@ namespace DG.Tweening.Core
     /// <summary>The hidden [DOTween] object's behaviour: its Update steps every tween.</summary>
     internal sealed class DOTweenComponent : MonoBehaviour
     {
-        void Update() => TweenManager.Update(Time.deltaTime);
+        void Update() { if (TweenManager.IsRunner(this)) TweenManager.Update(Time.deltaTime); }
     }
 
     internal static class TweenManager
@@ -393,6 +395,7 @@ namespace DG.Tweening.Core
         }
 
         internal static void Remove(Tween t) => tweens.Remove(t);
+        internal static bool IsRunner(DOTweenComponent c) => c == runner;
 
         static void EnsureRunner()
         {

@@ -85,11 +85,13 @@ namespace UnityEngine
     public class Texture : Object
     {
         internal int w, h;
-        internal Color[] pixels;
+        Color[] data;
+        /// <summary>Made on first use, so large blank placeholders cost nothing until read or written.</summary>
+        internal Color[] pixels { get => data ??= new Color[Math.Max(0, w * h)]; set => data = value; }
         public virtual int width { get => w; set => w = value; }
         public virtual int height { get => h; set => h = value; }
-        internal void Allocate(int width, int height) { w = width; h = height; pixels = new Color[Math.Max(0, width * height)]; }
-        internal Color Pixel(int x, int y) => x < 0 || y < 0 || x >= w || y >= h || pixels == null ? Color.clear : pixels[y * w + x];
+        internal void Allocate(int width, int height) { w = width; h = height; data = null; }
+        internal Color Pixel(int x, int y) => x < 0 || y < 0 || x >= w || y >= h ? Color.clear : pixels[y * w + x];
     }
 
     public class Texture2D : Texture
@@ -171,7 +173,7 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
             if (dest == null) return;
-            if (source == null || source.pixels == null) return;
+            if (source == null) return;
             for (int y = 0; y < dest.height; y++)
                 for (int x = 0; x < dest.width; x++)
                     dest.pixels[y * dest.width + x] = source.Pixel(x * source.width / Math.Max(1, dest.width), y * source.height / Math.Max(1, dest.height));

@@ -129,6 +129,12 @@ namespace UnityEngine
 
 namespace StandIn
 {
+    /// <summary>host/'s side of Resources: the prefabs a scene project keeps under Resources, registered by path.</summary>
+    public static class Assets
+    {
+        public static void Register(string path, UnityEngine.Object asset) => UnityEngine.Resources.prefabs[path] = asset;
+    }
+
     /// <summary>The length of a WAV file from its header (0 for a blank clip).</summary>
     public static class Wav
     {

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>A game started through host/ in this process, played by typed commands, with what it printed.</summary>
+public sealed class Play
+{
+    public readonly List<string> Log = new List<string>();
+    public readonly GameHost Host;
+    public readonly string DataFolder;
+
+    public Play(string language = "en", string dataFolder = null)
+    {
+        DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        var options = new HostOptions
+        {
+            DataFolder = DataFolder,
+            Language = language == "zh" ? SystemLanguage.ChineseSimplified : SystemLanguage.English,
+        };
+        Host = new GameHost(options, Log.Add);
+        Host.Start();
+    }
+
+    public Play Do(params string[] commands)
+    {
+        foreach (var c in commands) Host.Execute(c);
+        return this;
+    }
+
+    /// <summary>Agree, watch the splash and the logo, tap the start button, wait for the map.</summary>
+    public Play ToMap() => Do("tap Agree", "wait 8", "tap StartBtn", "wait 10");
+
+    public bool Printed(string text) => Log.Any(l => l.Contains(text));
+
+    /// <summary>The saved game data, as the game reads it back.</summary>
+    public MyDataInfo Saved => JsonConvert.DeserializeObject<MyDataInfo>(PlayerPrefs.GetString("data"));
+}
