@@ -47,12 +47,11 @@ public static class MainScene
         var loadingCanvas = B.Canvas("LoadingCanvas", loading.transform, 50);
         B.UI("LoadingBg", loadingCanvas.transform, 0, 0, 1920, 1080);
 
-        var rooms = new List<GameObject> { loading };
-        rooms.Add(Room(SceneNameType.OutClinic, -HalfWidth, HalfWidth, true));
-        rooms.Add(Room(SceneNameType.ClinicGame, -HalfWidth, HalfWidth, false));
-        rooms.Add(Room(SceneNameType.Floor2, -HalfWidth - 6, HalfWidth + 6, false));
-        rooms.Add(Room(SceneNameType.Floor3, -HalfWidth - 6, HalfWidth + 6, false));
-        Global.sceneObj = rooms.ToArray();
+        var outClinic = Room(SceneNameType.OutClinic, -HalfWidth, HalfWidth, true);
+        var clinicGame = Room(SceneNameType.ClinicGame, -HalfWidth, HalfWidth, false);
+        var floor2 = Room(SceneNameType.Floor2, -HalfWidth - 6, HalfWidth + 6, false);
+        var floor3 = Room(SceneNameType.Floor3, -HalfWidth - 6, HalfWidth + 6, false);
+        Global.sceneObj = new[] { loading, outClinic, clinicGame, floor2, floor3 };
 
         var ui = B.Canvas("MyUI", null, 10);
         UICanvas = ui.transform;
@@ -73,6 +72,15 @@ public static class MainScene
         B.UI("Lock_Panel", game.transform, 0, 0, 1200, 800, active: false);
 
         B.Go("EventSystem").AddComponent<EventSystem>();
+
+        // Each part of the game adds what its rooms and panels hold.
+        RoomsPart.Build(outClinic, clinicGame, floor2, floor3);
+        ClinicPart.Build(outClinic, clinicGame);
+        FurniturePart.Build(floor2, floor3);
+        HousePart.Build(floor2, floor3);
+        ShopPart.Build(game.transform);
+        ToysPart.Build(floor2, floor3);
+        EditorPart.Build(floor2, floor3);
     }
 
     /// <summary>A room: its root named by the scene type, the Left and Right edges and the camera's path between them.</summary>
