@@ -23,5 +23,6 @@ public class ToSavePos : MonoBehaviour {
         // Add throws if this outfit name is already recorded. DataInfo is null if the JSON asset
         // is missing.
         ClothesSavePos.Instance.DataInfo.AllClothesPos.Add(clothesName, posDic);
+        ClothesSavePos.Instance.CreateJson(null);
     }
 }
