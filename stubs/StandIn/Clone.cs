@@ -110,12 +110,28 @@ namespace StandIn
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
             if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
+            if (t.Namespace != null && t.Namespace.StartsWith("System")) return false;
             return t.IsSerializable || t.GetCustomAttribute<SerializableAttribute>() != null;
         }
 
         static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map)
         {
             foreach (var f in SerializedFields(type)) f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map));
+            if (dst is Component) FillDefaults(dst, type, 0);
+        }
+
+        /// <summary>Unity's serializer never leaves a string, array, list or serializable class field null.</summary>
+        internal static void FillDefaults(object obj, Type type, int depth)
+        {
+            if (depth > 6) return;
+            foreach (var f in SerializedFields(type))
+            {
+                var t = f.FieldType;
+                if (f.GetValue(obj) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+                object v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);
+                if (!(v is string) && !t.IsArray && !(v is IList)) FillDefaults(v, t, depth + 1);
+                f.SetValue(obj, v);
+            }
         }
 
         static object CopyValue(object v, Type declared, Dictionary<Object, Object> map)

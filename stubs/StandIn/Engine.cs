@@ -249,6 +249,7 @@ namespace StandIn
                 return rect;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            FillDefaults(c, type, 0);
             c.Attach(go);
             go.components.Add(c);
             if (go.activeInHierarchy && c is Behaviour b) WakeAndEnable(b);
