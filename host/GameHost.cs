@@ -45,6 +45,7 @@ public class GameHost
         Engine.Output = print;
         Device.DataFolder = options.DataFolder;
         Device.Language = options.Language;
+        Web.Server = options.MoreGamesServer;
         Device.QuitRequested = false;
         Device.OpenedUrls.Clear();
         Device.PlayedClips.Clear();

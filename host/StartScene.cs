@@ -22,6 +22,7 @@ public static class StartScene
         startAnim.canvas = title;
         startAnim.tuzi_Tf = tuzi.transform;
         startAnim.startBtn = startBtn.AddComponent<MyCollButton>();
+        ShopPart.BuildTitle(title.transform);
 
         var logo = B.Go("SyvobexAnim");
         logo.AddComponent<AudioSource>().enabled = false;

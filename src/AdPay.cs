@@ -44,6 +44,9 @@ public class AdPay : MonoSingleton<AdPay>
     {
         payed = MonoSingleton<SaveReadInfo>.Instance.DataInfo.isPayed;
         MonoSingleton<MyEvent>.Instance._InitPayed(payed);
+        // OnBought's part for a purchase the store announces (Buy.ProcessPurchase has saved it):
+        // the interstitials stop at once.
+        MonoSingleton<MyEvent>.Instance.BuyFullVersion += () => payed = true;
     }
 
     bool isVideoClosed;

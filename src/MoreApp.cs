@@ -217,6 +217,7 @@ public class MoreApp : MonoBehaviour
         // PLATFORM must be set before GetServerConfig, which builds its URL from it.
         PLATFORM = "huawei";
         yield return GetServerConfig();
+        if (serverData == null) yield break;
         if (m_ifShowMoreAppIcon)
         {
             yield return LoadMoreApp();
@@ -251,7 +252,7 @@ public class MoreApp : MonoBehaviour
         string url = "https://www.moreapps.example/appinfo/getUnityInfo/?app_id=" + Application.identifier + "&platform=" + PLATFORM + "&_cache=" + CACHE;
         UnityWebRequest req = UnityWebRequest.Get(url);
         yield return req.SendWebRequest();
-        // On failure serverData stays null, and later steps dereference it without checking.
+        // On failure serverData stays null, and Start shows nothing.
         if (!req.isHttpError && !req.isNetworkError)
         {
             serverData = JsonUtility.FromJson<ServerData>(req.downloadHandler.text);

@@ -12,13 +12,15 @@ public sealed class Play
     public readonly GameHost Host;
     public readonly string DataFolder;
 
-    public Play(string language = "en", string dataFolder = null)
+    /// <summary>server: a more-games server on this machine that the game's web requests go to (none: they fail as offline).</summary>
+    public Play(string language = "en", string dataFolder = null, string server = null)
     {
         DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         var options = new HostOptions
         {
             DataFolder = DataFolder,
             Language = language == "zh" ? SystemLanguage.ChineseSimplified : SystemLanguage.English,
+            MoreGamesServer = server,
         };
         Host = new GameHost(options, Log.Add);
         Host.Start();

@@ -50,6 +50,8 @@ namespace StandIn
     public static class Web
     {
         static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        /// <summary>Set by host/ (--server): a server on this machine (e.g. http://127.0.0.1:8080) that answers for every web host the game names; null: the hosts themselves.</summary>
+        public static string Server;
         /// <summary>Reads a file:// or http(s) URL; throws with the reason when it can't.</summary>
         public static byte[] Fetch(string url)
         {
@@ -59,6 +61,7 @@ namespace StandIn
                 while (path.StartsWith("//")) path = path.Substring(1);
                 return System.IO.File.ReadAllBytes(path);
             }
+            if (Server != null) url = Server.TrimEnd('/') + new Uri(url).PathAndQuery;
             var resp = client.GetAsync(url).GetAwaiter().GetResult();
             if (!resp.IsSuccessStatusCode) throw new System.Net.Http.HttpRequestException("HTTP/1.1 " + (int)resp.StatusCode, null, resp.StatusCode);
             return resp.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();

@@ -122,7 +122,8 @@ namespace UnityEngine
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+        /// <summary>No text (a failed download) gives no object, as in Unity.</summary>
+        public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, options);
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
     }
 }
