@@ -58,14 +58,22 @@ public static class B
         return a;
     }
 
-    /// <summary>An overlay canvas (the screen, in pixels) or, with a camera, one drawn by that camera.</summary>
+    /// <summary>An overlay canvas (the screen, in pixels) or, with a camera, one drawn by that camera: its child, the
+    /// screen's pixels 5 units in front of it.</summary>
     public static Canvas Canvas(string name, Transform parent = null, int order = 0, Camera camera = null)
     {
         var go = new GameObject(name, typeof(RectTransform));
         if (parent != null) go.transform.SetParent(parent, false);
         var c = go.AddComponent<Canvas>();
         c.sortingOrder = order;
-        if (camera != null) { c.renderMode = RenderMode.ScreenSpaceCamera; c.worldCamera = camera; }
+        if (camera != null)
+        {
+            c.renderMode = RenderMode.ScreenSpaceCamera;
+            c.worldCamera = camera;
+            go.transform.localPosition = new Vector3(0, 0, 5);
+            go.transform.localScale = Vector3.one * (2 * camera.orthographicSize / Screen.height);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+        }
         return c;
     }
 

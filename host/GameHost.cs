@@ -70,6 +70,10 @@ public class GameHost
         typeof(GarteviaAds).GetField("instance", flags).SetValue(null, null);
         typeof(Buy).GetField("_instance", flags).SetValue(null, null);
         typeof(HuaweiStoreModule).GetField("instance", flags).SetValue(null, null);
+        // Every MonoSingleton's cached instance (one the last run's teardown made anew would outlive it).
+        foreach (var t in typeof(MyGlobal).Assembly.GetTypes())
+            if (!t.ContainsGenericParameters && t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(MonoSingleton<>))
+                b.GetField("instance", flags).SetValue(null, null);
         MyAlert.CallBack = null;
         TellingTime.audioClips.Clear();
     }
@@ -225,7 +229,8 @@ public class GameHost
     {
         var game = Object.FindObjectOfType<ClinicGameGlobal>();
         if (game != null && game.gameCam != null && game.gameCam != Camera.main && go.transform.IsChildOf(game.transform)) return game.gameCam;
-        return Camera.main;
+        var own = go.transform.root.GetComponentInChildren<Camera>();
+        return own != null && own.depth > Camera.main.depth ? own : Camera.main;
     }
 
     // ------------------------------------------------------------------ show

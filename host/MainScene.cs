@@ -53,7 +53,7 @@ public static class MainScene
         var floor3 = Room(SceneNameType.Floor3, -HalfWidth - 6, HalfWidth + 6, false);
         Global.sceneObj = new[] { loading, outClinic, clinicGame, floor2, floor3 };
 
-        var ui = B.Canvas("MyUI", null, 10);
+        var ui = B.Canvas("MyUI", camGo.transform, 10, Camera);
         UICanvas = ui.transform;
         ui.gameObject.AddComponent<MyUI>();
         var back = B.Button("Back_Btn", ui.transform, -860, 440);

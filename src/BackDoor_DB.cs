@@ -32,8 +32,14 @@ public class BackDoor_DB : BackScene
             OpenDoor();
         });
 
+        // Every load restores the default open state, with its pose in this door's own scene.
         MonoSingleton<MyEvent>.Instance.LoadSceneDone += (nameType) =>
           {
+              doorType.isDoorOpen = doorType.defaultIsOpen;
+              if (nameType == nowSceneName)
+              {
+                  UAC.animation.Play(doorType.isDoorOpen ? openDoorName : closeDoorName, 1);
+              }
           };
     }
     public void OpenDoor()

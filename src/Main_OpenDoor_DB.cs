@@ -26,7 +26,12 @@ public class Main_OpenDoor_DB : TouchItem {
             OpenDoor();
         });
 
+        // Every load restores the default open state, with its pose in this door's own scene.
         MonoSingleton<MyEvent>.Instance.LoadSceneDone += (nameType) => {
+            doorType.isDoorOpen = doorType.defaultIsOpen;
+            if(nameType == nowSceneName) {
+                UAC.animation.Play(doorType.isDoorOpen ? openDoorName : closeDoorName, 1);
+            }
         };
     }
 

@@ -51,7 +51,14 @@ namespace UnityEngine
     {
         public static int width => Device.ScreenWidth;
         public static int height => Device.ScreenHeight;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        static ScreenOrientation orientationSet = ScreenOrientation.LandscapeLeft;
+        static Screen() { Engine.ResetSubsystems += () => orientationSet = ScreenOrientation.LandscapeLeft; }
+        /// <summary>While auto-rotating, the way the phone is held.</summary>
+        public static ScreenOrientation orientation
+        {
+            get => orientationSet == ScreenOrientation.AutoRotation ? Device.Orientation : orientationSet;
+            set => orientationSet = value;
+        }
         public static Rect safeArea => Device.SafeArea ?? new Rect(0, 0, width, height);
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
@@ -179,6 +186,8 @@ namespace StandIn
         public static string Version = "1.0";
         public static int ScreenWidth = 1920, ScreenHeight = 1080;
         public static UnityEngine.Rect? SafeArea;
+        /// <summary>How the player holds the phone (what an auto-rotating screen follows).</summary>
+        public static UnityEngine.ScreenOrientation Orientation = UnityEngine.ScreenOrientation.LandscapeLeft;
         public static readonly System.Collections.Generic.List<string> OpenedUrls = new System.Collections.Generic.List<string>();
         public static bool QuitRequested;
         public static bool InBackground;

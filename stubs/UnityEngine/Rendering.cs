@@ -306,7 +306,8 @@ namespace StandIn
         }
     }
 
-    /// <summary>OnBecameVisible / OnBecameInvisible for renderers entering and leaving the main camera's view.</summary>
+    /// <summary>OnBecameVisible / OnBecameInvisible for renderers entering and leaving the view of any camera
+    /// that draws to the screen (in front of it).</summary>
     public static class Visibility
     {
         internal static readonly List<Renderer> renderers = new List<Renderer>();
@@ -315,12 +316,16 @@ namespace StandIn
 
         internal static bool InView(Renderer r)
         {
-            var cam = Camera.main;
-            if (cam == null || !r.enabled || !r.gameObject.activeInHierarchy) return false;
-            var lo = cam.ViewportToWorldPoint(Vector3.zero);
-            var hi = cam.ViewportToWorldPoint(new Vector3(1, 1, 0));
+            if (!r.enabled || !r.gameObject.activeInHierarchy) return false;
             var b = r.bounds;
-            return b.max.x >= lo.x && b.min.x <= hi.x && b.max.y >= lo.y && b.min.y <= hi.y;
+            foreach (var cam in Camera.all)
+            {
+                if (cam.destroyed || !cam.isActiveAndEnabled || cam.targetTexture != null || b.max.z < cam.transform.position.z) continue;
+                var lo = cam.ViewportToWorldPoint(Vector3.zero);
+                var hi = cam.ViewportToWorldPoint(new Vector3(1, 1, 0));
+                if (b.max.x >= lo.x && b.min.x <= hi.x && b.max.y >= lo.y && b.min.y <= hi.y) return true;
+            }
+            return false;
         }
 
         internal static void Check()
