@@ -230,7 +230,7 @@ public class GameHost
         var game = Object.FindObjectOfType<ClinicGameGlobal>();
         if (game != null && game.gameCam != null && game.gameCam != Camera.main && go.transform.IsChildOf(game.transform)) return game.gameCam;
         var own = go.transform.root.GetComponentInChildren<Camera>();
-        return own != null && own.depth > Camera.main.depth ? own : Camera.main;
+        return own != null && (Camera.main == null || own.depth > Camera.main.depth) ? own : Camera.main;
     }
 
     // ------------------------------------------------------------------ show

@@ -1,4 +1,3 @@
-using DragonBones;
 using StandIn;
 using UnityEngine;
 using UnityEngine.Rendering;

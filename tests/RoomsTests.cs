@@ -39,6 +39,7 @@ public class RoomsTests
         play.Do("tap Back_Btn", "wait 4");
         Assert.Equal(SceneNameType.OutClinic, play.Host.Room);
         Assert.Equal(0, Cam.x, 2);
+        Assert.Equal(3, MonoSingleton<SaveReadInfo>.Instance.DataInfo.leftChance);
         Assert.Empty(Engine.Exceptions);
     }
 
