@@ -19,7 +19,7 @@ public static class EditorPart
 
     public static void Build(GameObject floor2, GameObject floor3)
     {
-        var clothes = B.Go("ClothesEdit", floor2.transform, -13.5f, -1);
+        var clothes = B.Go("ClothesEdit", floor2.transform, -13.5f, -20);
         clothes.AddComponent<ReadClothesSpr_Edit>();
         var model = Figure("ClothesModel", clothes.transform, 0);
         foreach (var (slot, sprite, x, y) in Sailor)
@@ -44,7 +44,7 @@ public static class EditorPart
         sofa.Sprite("sofa", 3, 2);
         sofa.AddComponent<A3>();
 
-        var debug = B.Go("Debug", floor3.transform, 0, 2);
+        var debug = B.Go("Debug", floor3.transform, 0, -20);
         debug.AddComponent<A1>();
         debug.AddComponent<Rigidbody2D>().isKinematic = true;
         debug.AddComponent<A4>();

@@ -24,7 +24,7 @@ public static class RoomsPart
         var sign = B.Go("HouseSign", outClinic.transform, 6, -3.5f);
         sign.Sprite("house_sign", 2, 1.5f);
         sign.Box(2, 1.5f);
-        sign.Add<Main_LoadScene>().targetSceneName = SceneNameType.Floor2;
+        sign.AddComponent<Main_LoadScene>().targetSceneName = SceneNameType.Floor2;
         outClinic.AddComponent<FitLeftRightPoint>();
 
         // Floor2: three doors up to Floor3 (plain, DragonBones, and one a character is dragged through).
@@ -80,22 +80,13 @@ public static class RoomsPart
         BigMap();
     }
 
-    /// <summary>Adds the component as the scene file holds it: Unity never leaves a serialized event null.</summary>
-    static T Add<T>(this GameObject go) where T : Component
-    {
-        var c = go.AddComponent<T>();
-        foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
-            if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, System.Activator.CreateInstance(f.FieldType));
-        return c;
-    }
-
     /// <summary>A door of this kind with its DoorType, a collider, and a closed sprite.</summary>
     static T Door<T>(GameObject room, string name, float x, SceneNameType next, bool box = true) where T : Component
     {
         var go = B.Go(name, room.transform, x, 0, 1);
         go.Sprite(name, 2, 4);
         if (box) go.Box(2, 4);
-        var door = go.Add<T>();
+        var door = go.AddComponent<T>();
         go.With<DoorType>().nextSceneNameType = next;
         return door;
     }
@@ -171,7 +162,7 @@ public static class RoomsPart
         B.Go("LLeg", go.transform, -0.2f, -0.9f);
         B.Go("RLeg", go.transform, 0.2f, -0.9f);
         B.Go("Sit_Banshi", go.transform, active: false);
-        var chara = go.Add<Character>();
+        var chara = go.AddComponent<Character>();
         Engine.Send(chara, "Reset");
         chara.hitTitles.Add(_MyTitleEnum.door);
     }

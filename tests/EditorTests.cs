@@ -57,8 +57,8 @@ public class EditorTests
         Assert.Equal(new Vector2(-0.5f, 0.2f), sailor[BodyEnum.CLArm].clothesPos);
         Assert.Equal("", sailor[BodyEnum.Cape].sprName);
         Assert.True(play.Printed("换的衣服名字*********sailor"));
-        Assert.True(play.Printed("    CLArm @(-12.5, -0.8, 0) sprite=sailor_larm"));
-        Assert.True(play.Printed("    CRLeg @(-11.8, -1.8, 0) sprite=sailor_rleg"));
+        Assert.True(play.Printed("    CLArm @(-12.5, -19.8, 0) sprite=sailor_larm"));
+        Assert.True(play.Printed("    CRLeg @(-11.8, -20.8, 0) sprite=sailor_rleg"));
         Assert.Null(GameHost.Find("ClothesFigure").GetComponent<ChangeClothes_Edit>());
         Assert.Empty(Engine.Exceptions);
     }
