@@ -72,6 +72,7 @@ public class GameHost
         typeof(HuaweiStoreModule).GetField("instance", flags).SetValue(null, null);
         MyAlert.CallBack = null;
         TellingTime.audioClips.Clear();
+        typeof(MyPath).GetField("path", flags).SetValue(null, null);
     }
 
     void WatchRoom()

@@ -16,6 +16,8 @@ public class B1 : MonoBehaviour
     {
         //“轮响数字加一”
         MonoSingleton<ClinicGameGlobal>.Instance.CreatSickRenObj(false);
+        // The front desk picks its patient anew; the chosen illness reaches it as a just-unlocked one does.
+        MonoSingleton<SaveReadInfo>.Instance.DataInfo.justUnlockSickType = MonoSingleton<ClinicGameGlobal>.Instance.sickType;
         //“加载下一场景”
         MonoSingleton<ClinicGameGlobal>.Instance.NextStep(ClinicGameGlobal.ClinicGameType.Clinic);
     }

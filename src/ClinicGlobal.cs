@@ -156,7 +156,10 @@ public class ClinicGlobal : MonoSingleton<ClinicGlobal>, IClinicGame
                 ++(SaveReadInfo.Instance.DataInfo.level);
 
                 //解锁角色
-                SaveReadInfo.Instance.DataInfo.justUnlockSickType = ClinicGameGlobal.Instance.LevelUnlockSickType(SaveReadInfo.Instance.DataInfo.level)[0];
+                // Only levels 1 to 7 unlock an illness; a level past them keeps the next patient random.
+                var unlockSickTypes = ClinicGameGlobal.Instance.LevelUnlockSickType(SaveReadInfo.Instance.DataInfo.level);
+                if (unlockSickTypes.Count > 0)
+                    SaveReadInfo.Instance.DataInfo.justUnlockSickType = unlockSickTypes[0];
                 // Leftover experience carries over, e.g. exp 130 with need 100 leaves 30 at the
                 // next level.
                 SaveReadInfo.Instance.DataInfo.exp = SaveReadInfo.Instance.DataInfo.exp - needExp;

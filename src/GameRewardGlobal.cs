@@ -24,6 +24,7 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
     public List<Transform> rHands = new List<Transform>();
     public GameObject[] balloonObj;
     public List<GameObject> createdBalloons = new List<GameObject>();
+    private int finishedBalloons;
 
     public void InitGame()
     {
@@ -172,8 +173,7 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
             {
                 FinishedBalloon(exItem);
             });
-            // The list only holds balloons still in play. When it empties, the next button
-            // appears.
+            // The list only holds balloons still in play.
             createdBalloons.Add(exItem);
             yield return new WaitForSeconds(Random.Range(0.1f, 0.5f));
         }
@@ -183,9 +183,8 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
     {
         balloon.SetActive(false);
         createdBalloons.Remove(balloon);
-        // This can fire before all 20 balloons are spawned, if every balloon already spawned has
-        // finished while the coroutine is still waiting.
-        if (createdBalloons.Count <= 0)
+        // The list can empty while balloons are still to come, so the button waits for all 20.
+        if (++finishedBalloons >= 20)
         {
             ShowNextBtn();
         }

@@ -417,4 +417,8 @@ public enum SoundType
 
     ///<summary>治疗工具打开下落 </summary>
     cureToolDropDown,
+
+    ///<summary>点击掉落金币</summary>
+    clickCoin1,
+    clickCoin2,
 }
