@@ -33,6 +33,8 @@ public static class ClinicPart
         game.buLingEffect = B.Go("BuLing", go.transform).AddComponent<ParticleSystem>();
         game.StarColor_Effect = EffectPrefab("StarColor");
         foreach (SickRen ren in Enum.GetValues(typeof(SickRen))) game.ren_Objs.Add(Patient(ren));
+        // The step prefabs, named as ClinicGameType. A treatment's own file replaces its bare root here
+        // with its Build(), as ClinicTreatment_RedEyes does.
         game.clinicGamesPrefabs.AddRange(new[]
         {
             Prefab("Clinic", FrontDesk),

@@ -60,6 +60,9 @@ public class ClinicTests
         Assert.True(Shown("redEyes(Clone)"));
         TreatRedEyes(play);
         Assert.True(Shown("GameReward(Clone)"));
+        // Food let go away from the mouth goes back to the hand.
+        play.Do("wait 5.5", "drag Food to 960 1000", "wait 2");
+        Assert.Equal("Hand", GameHost.Find("Food").transform.parent.name);
         Reward(play);
         Assert.True(play.Printed("[audio] " + Clinic.sickRen.ToString().ToLower() + "Thanks_e"));
         Assert.True(play.Printed("[audio] balloon"));
@@ -112,7 +115,8 @@ public class ClinicTests
     public void ACoinLockedTile_WithTooFewCoins_SpendsNothing_AndAPayLockedTileShowsTheBuyPanel()
     {
         var play = Returning(d => d.coin = 99);
-        play.Do("drag 960 900 to 960 100", "drag 960 900 to 960 100");
+        play.Do("drag 960 900 to 960 100", "drag 960 900 to 960 100", "drag 960 900 to 960 100");
+        Assert.Equal(760f, ((UnityEngine.RectTransform)GameHost.Find("Viewport/Content").transform).anchoredPosition.y);
 
         play.Do("tap Tile_Floor4", "wait 0.5");
         Assert.True(Shown("CoinNotEnoughPanel/Panel"));
@@ -264,7 +268,7 @@ public class ClinicTests
         play.Do(ToPatient);
         Assert.False(Shown("Back_Btn"));
         play.Do(Diagnose);
-        Assert.True(Shown("SickMark/redEyes") || Shown("redEyes(Clone)"));
+        Assert.True(Shown("redEyes(Clone)"));
         Assert.True(Shown("HintHand"));
         TreatRedEyes(play);
         Reward(play);
