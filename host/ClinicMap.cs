@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The OutClinic map (issue "Clinic"): a building of floor tiles on a world-space scroll view
-/// (1 unit = 100 of its pixels), the confirm panels the locked tiles open, the thumbnail saver,
+/// (1 unit = 100 of its pixels) at the map's left, the confirm panels the locked tiles open, the thumbnail saver,
 /// and the tutorial (BeginnerLead) with its hint hand.
 /// </summary>
 public static class ClinicMap
@@ -23,11 +23,13 @@ public static class ClinicMap
         var map = B.Canvas("Map", outClinic.transform);
         map.renderMode = RenderMode.WorldSpace;
         map.transform.localScale = Vector3.one * 0.01f;
-        var viewport = B.UI("Viewport", map.transform, 0, 0, 1920, 1080);
+        // The building stands on the map's left, away from the rest of the map and from the buttons of
+        // the dialogs that open over it.
+        var viewport = B.UI("Viewport", map.transform, -550, 0, 700, 1080);
         var scroll = viewport.AddComponent<ScrollRect>();
         scroll.horizontal = false;
         scroll.viewport = (RectTransform)viewport.transform;
-        scroll.content = (RectTransform)B.UI("Content", viewport.transform, 0, 2439, 1920, 3800, image: false).transform;
+        scroll.content = (RectTransform)B.UI("Content", viewport.transform, 0, 2439, 700, 3800, image: false).transform;
         var move = map.gameObject.AddComponent<ClinicOut_Move>();
         move.scrollRect = scroll;
         move.content_RTf = scroll.content;
@@ -55,7 +57,7 @@ public static class ClinicMap
 
     static ClinicOut_FloorItem Tile(Transform floors, int id, SceneNameType next, FloorLockType lockType, int price = 0)
     {
-        var go = B.Go("Tile_" + next, floors, -5.5f, -26 + 5 * id);
+        var go = B.Go("Tile_" + next, floors, 0, -26 + 5 * id);
         go.Sprite("floor_" + next, 6, 4.6f);
         go.Box2D(6, 4.6f);
         var thumb = B.Go("Thumb", go.transform, 0, 0, -0.1f).Sprite("floorThumb", 5, 4);
@@ -68,8 +70,7 @@ public static class ClinicMap
         tile.lockType = lockType;
         tile.price = price;
         tile.floorThumbSR = thumb;
-        // The scroll view lies under the tiles: a tap on a tile is the tile's. The building stands on
-        // the map's left, away from the buttons of the dialogs that open over the map.
+        // The scroll view lies under the tiles: a tap on a tile is the tile's.
         tile.ignoreUI = true;
         Engine.Send(tile, "Reset");
         return tile;

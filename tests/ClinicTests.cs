@@ -97,7 +97,7 @@ public class ClinicTests
     public void ACoinLockedTile_WithEnoughCoins_AsksThenSpendsTheCoinsAndOpens()
     {
         var play = Returning(d => d.coin = 150);
-        play.Do("drag 960 900 to 960 100", "drag 960 900 to 960 100");
+        play.Do("drag 300 900 to 300 100", "drag 300 900 to 300 100");
 
         play.Do("tap Tile_Floor4", "wait 0.5");
         Assert.True(Shown("BuyFurniturePanel/Panel"));
@@ -115,7 +115,7 @@ public class ClinicTests
     public void ACoinLockedTile_WithTooFewCoins_SpendsNothing_AndAPayLockedTileShowsTheBuyPanel()
     {
         var play = Returning(d => d.coin = 99);
-        play.Do("drag 960 900 to 960 100", "drag 960 900 to 960 100", "drag 960 900 to 960 100");
+        play.Do("drag 300 900 to 300 100", "drag 300 900 to 300 100", "drag 300 900 to 300 100");
         Assert.Equal(760f, ((UnityEngine.RectTransform)GameHost.Find("Viewport/Content").transform).anchoredPosition.y);
 
         play.Do("tap Tile_Floor4", "wait 0.5");
