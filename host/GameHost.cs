@@ -80,9 +80,12 @@ public class GameHost
         typeof(MyPath).GetField("path", flags).SetValue(null, null);
     }
 
+    MyGlobal global;
+
     void WatchRoom()
     {
-        var g = Object.FindObjectOfType<MyGlobal>();
+        if (global == null) global = Object.FindObjectOfType<MyGlobal>();
+        var g = global;
         var loading = g != null && g.allSceneObj.TryGetValue(SceneNameType.Loading, out var l) && l.activeSelf;
         if (g == null || loading) return;
         if (shownRoom != g.ActiveScene_Enum)

@@ -6,17 +6,7 @@ using Xunit;
 
 public class ClinicTests
 {
-    /// <summary>A player past the tutorial (and the rating prompt): a first run to the map, the data set, then the game started again.</summary>
-    static Play Returning(Action<MyDataInfo> set = null)
-    {
-        var first = new Play().ToMap();
-        var data = MonoSingleton<SaveReadInfo>.Instance.DataInfo;
-        data.beginnerLead = false;
-        data.GetInRoom = 3;
-        set?.Invoke(data);
-        MonoSingleton<SaveReadInfo>.Instance.CreateJson();
-        return new Play(dataFolder: first.DataFolder).ToMap();
-    }
+    static Play Returning(Action<MyDataInfo> set = null) => Play.Returning(set);
 
     static ClinicGameGlobal Clinic => MonoSingleton<ClinicGameGlobal>.Instance;
     static bool Shown(string name) => GameHost.Find(name) != null;

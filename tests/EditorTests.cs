@@ -9,7 +9,7 @@ public class EditorTests
     /// <summary>The map, then a house room loaded as a door loads it.</summary>
     static Play In(SceneNameType room)
     {
-        var play = new Play().ToMap();
+        var play = Play.Returning();
         MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync(room, true);
         return play.Do("wait 4");
     }

@@ -15,7 +15,7 @@ public sealed class Play
     /// <summary>server: a more-games server on this machine that the game's web requests go to (none: they fail as offline).</summary>
     public Play(string language = "en", string dataFolder = null, string server = null)
     {
-        DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        DataFolder = dataFolder ?? NewFolder();
         var options = new HostOptions
         {
             DataFolder = DataFolder,
@@ -34,6 +34,22 @@ public sealed class Play
 
     /// <summary>Agree, watch the splash and the logo, tap the start button, wait for the map.</summary>
     public Play ToMap() => Do("tap Agree", "wait 8", "tap StartBtn", "wait 10");
+
+    /// <summary>A player past the tutorial (and the rating prompt): the first run's data, as the game writes it, then set, then the game started.</summary>
+    public static Play Returning(Action<MyDataInfo> set = null, string server = null)
+    {
+        string folder = NewFolder();
+        StandIn.Engine.Reset();
+        StandIn.Device.DataFolder = folder;
+        var data = MonoSingleton<SaveReadInfo>.Instance.DataInfo;
+        data.beginnerLead = false;
+        data.GetInRoom = 3;
+        set?.Invoke(data);
+        MonoSingleton<SaveReadInfo>.Instance.CreateJson();
+        return new Play(dataFolder: folder, server: server).ToMap();
+    }
+
+    static string NewFolder() => Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
     public bool Printed(string text) => Log.Any(l => l.Contains(text));
 

@@ -11,7 +11,7 @@ public class RoomsTests
     /// <summary>From the map into Floor2 by the house sign; the camera starts at the room's left edge.</summary>
     static Play InFloor2()
     {
-        var play = new Play().ToMap().Do("tap HouseSign", "wait 4");
+        var play = Play.Returning().Do("tap HouseSign", "wait 4");
         Assert.Equal(SceneNameType.Floor2, play.Host.Room);
         Assert.Equal(-14.89f + MainScene.HalfWidth, Cam.x, 2);
         return play;
@@ -109,7 +109,7 @@ public class RoomsTests
     [Fact]
     public void TheSidePanel_SlidesUpWithTheCamera_ClosesByItself_AndIsHiddenOnTheMap()
     {
-        var play = new Play().ToMap();
+        var play = Play.Returning();
         Assert.Null(Find("Open_Btn"));
 
         play.Do("tap HouseSign", "wait 4", "tap Open_Btn", "wait 1");
@@ -183,7 +183,7 @@ public class RoomsTests
         (Device.ScreenWidth, Device.SafeArea) = (2160, new Rect(108, 0, 2052, 1080));
         try
         {
-            var play = new Play().ToMap();
+            var play = Play.Returning();
             Assert.Equal(-10, Find("OutClinic/Left").position.x, 2);
             Assert.Equal(10, Find("OutClinic/Right").position.x, 2);
             Assert.Equal(0.1f, MonoSingleton<MoveCam>.Instance.smothDis, 2);
