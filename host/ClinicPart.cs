@@ -115,6 +115,7 @@ public static class ClinicPart
         var clock = B.Go("Clock", parent, 6, 3, -1, active: false);
         clock.Sprite("clock", 2, 2);
         B.Go("Alighing", clock.transform, 1.2f);
+        ToysPart.ClockHand(clock.transform);
         return clock.AddComponent<Clock>();
     }
 

@@ -171,8 +171,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         soundVolume = volume;
         for (int i = 0; i < SourceItems.Count; i++)
         {
-            // Changes the volume of existing sources only. PlaySound passes soundVolume to
-            // AudioSourceItem.PlaySound, whose body does not apply it.
+            // Existing sources change now; PlaySound gives later ones soundVolume.
             SourceItems[i].audioSource.volume = volume;
         }
     }

@@ -20,6 +20,7 @@ public class AudioSourceItem : MonoBehaviour
             audioSource = gameObject.AddComponent<AudioSource>();
         }
         audioSource.clip = clips;
+        audioSource.volume = volume;
         audioname = clips?.name;
         audioSource.loop = loop;
         audioSource.Play();

@@ -12,15 +12,15 @@ public class ClinicTests
     static bool Shown(string name) => GameHost.Find(name) != null;
 
     /// <summary>Into the clinic, and the patient walked in and ready to be tapped.</summary>
-    static readonly string[] ToPatient = { "tap Tile_ClinicGame", "wait 11" };
+    internal static readonly string[] ToPatient = { "tap Tile_ClinicGame", "wait 11" };
 
     /// <summary>Tap the patient, watch the scan, Next.</summary>
-    static readonly string[] Diagnose = { "tap WalkEndPoint", "wait 10", "tap next_Btn", "wait 2" };
+    internal static readonly string[] Diagnose = { "tap WalkEndPoint", "wait 10", "tap next_Btn", "wait 2" };
 
     static void Drop(Play play, string eye) => play.Do("down DropEyes", "move " + eye, "wait 1", "up", "wait 2.5");
 
     /// <summary>Red eyes: two drops in each eye, three counting rounds, the eye patch, the clock.</summary>
-    static void TreatRedEyes(Play play)
+    internal static void TreatRedEyes(Play play)
     {
         Drop(play, "LEye");
         Drop(play, "LEye");
@@ -39,7 +39,7 @@ public class ClinicTests
     }
 
     /// <summary>The reward: the hands clap, the food goes to the mouth, a balloon is popped, the rest fly off.</summary>
-    static void Reward(Play play) => play.Do("wait 5.5", "drag Food to Mouth", "wait 4", "tap Balloon(Clone)", "wait 16");
+    static void Reward(Play play) => play.Do("wait 5.5", "drag Food to " + Clinic.sickRen + "(Clone)/Mouth", "wait 4", "tap Balloon(Clone)", "wait 16");
 
     [Fact]
     public void AWholeRound_FromTheMapToTheFrontDeskAgain_PaysTheIllnessAndCountsUpTheGain()

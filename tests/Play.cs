@@ -36,7 +36,7 @@ public sealed class Play
     public Play ToMap() => Do("tap Agree", "wait 8", "tap StartBtn", "wait 10");
 
     /// <summary>A player past the tutorial (and the rating prompt): the first run's data, as the game writes it, then set, then the game started.</summary>
-    public static Play Returning(Action<MyDataInfo> set = null, string server = null)
+    public static Play Returning(Action<MyDataInfo> set = null, string server = null, string language = "en")
     {
         string folder = NewFolder();
         StandIn.Engine.Reset();
@@ -46,7 +46,7 @@ public sealed class Play
         data.GetInRoom = 3;
         set?.Invoke(data);
         MonoSingleton<SaveReadInfo>.Instance.CreateJson();
-        return new Play(dataFolder: folder, server: server).ToMap();
+        return new Play(language, folder, server).ToMap();
     }
 
     static string NewFolder() => Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
