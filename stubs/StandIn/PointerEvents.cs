@@ -77,13 +77,14 @@ namespace StandIn
                 mouseDownOn = hit;
                 if (hit != null) Engine.SendMessage(hit, "OnMouseDown");
             }
-            else if (held && mouseDownOn != null && !mouseDownOn.destroyed)
+            // As SendMessage, none reach an object deactivated since it was pressed.
+            else if (held && mouseDownOn != null && !mouseDownOn.destroyed && mouseDownOn.activeInHierarchy)
                 Engine.SendMessage(mouseDownOn, "OnMouseDrag");
             if (released && mouseDownOn != null)
             {
                 var down = mouseDownOn;
                 mouseDownOn = null;
-                if (!down.destroyed)
+                if (!down.destroyed && down.activeInHierarchy)
                 {
                     Engine.SendMessage(down, "OnMouseUp");
                     if (hit == down) Engine.SendMessage(down, "OnMouseUpAsButton");
