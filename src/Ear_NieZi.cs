@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -115,6 +116,12 @@ public class Ear_NieZi : DragStuff
         }
     }
 
+
+    IEnumerator Baci()
+    {
+        hitMogu.BaMoGu(PullMoGu);
+        yield break;
+    }
 
     void PullMoGu()
     {
