@@ -33,6 +33,8 @@ namespace UnityEngine
         {
             get
             {
+                // As in Unity: an empty box while the collider is off or its object inactive.
+                if (!Live) return new Bounds();
                 var b = Geometry.WorldBounds(transform, LocalBounds);
                 var c = b.center; c.z = transform.position.z; b.center = c;
                 var e = b.extents; e.z = 0; b.extents = e;
