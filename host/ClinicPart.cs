@@ -44,10 +44,10 @@ public static class ClinicPart
             ClinicTreatment_RedEyes.Build(),
             Prefab("handCi", r => r.AddComponent<CiGlobal>()),
             Prefab("wound", r => r.AddComponent<WoundGlobal>()),
-            Prefab("acne", r => r.AddComponent<AcneGlobal>()),
-            Prefab("louse", r => r.AddComponent<LouseGlobal>()),
-            Prefab("ear", r => r.AddComponent<EarGlobal>()),
-            Prefab("cold", r => r.AddComponent<ColdGlobal>()),
+            ClinicTreatment_Acne.Build(),
+            ClinicTreatment_Louse.Build(),
+            ClinicTreatment_Ear.Build(),
+            ClinicTreatment_Cold.Build(),
         });
 
         // The illness picker: a button per illness, wired to B1.

@@ -7,6 +7,7 @@ public static class Prefabs
 {
     public static void Register()
     {
+        Assets.Register("Effect/Smoke_Food", ClinicPart.EffectPrefab("Smoke_Food"));
     }
 
     /// <summary>Builds a prefab (not live: no messages reach it) and registers it at its Resources path.</summary>
