@@ -89,7 +89,7 @@ public class ColdGlobal : MonoSingleton<ColdGlobal>, IClinicGame
         StartCoroutine(DelayToInvoke.DelayToInvokeDo(() =>
         {
             NextStep(ColdProgress.iceBag);
-            GetComponentInChildren<Cold_Towel>()?.ForceDropDown();
+            GetComponentInChildren<Cold_Towel>(true)?.ForceDropDown();
         }, 1));
     }
 

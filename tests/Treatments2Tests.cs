@@ -99,7 +99,10 @@ public class Treatments2Tests
         play.Do("drag TiWenJi_Drag to TiWenJi", "wait 4");
         var reading = GameHost.Find("TiWenJi_Show/temperature").GetComponent<SpriteRenderer>();
         Assert.Equal(2.5f, reading.size.y);
-        play.Do("down Towel", "move eTou", "wait 1.2", "up", "wait 4.5");
+        // The towel held on after the sweat is gone is put back on the hand as the ice bag's step comes.
+        play.Do("down Towel", "move eTou", "wait 5");
+        Assert.Equal("Hand", MonoSingleton<ColdGlobal>.Instance.towel.transform.parent.name);
+        play.Do("up", "wait 2");
         play.Do("drag IceBag to eTou", "wait 5.5", "drag PaperTowel to bizi", "wait 3");
         Assert.True(play.Printed("[audio] biti"));
         play.Do("down GermKiller", "move Germ1", "wait 1.2", "move Germ2", "wait 1.2", "move Germ3", "wait 1.2", "up", "wait 3");
