@@ -454,18 +454,8 @@ public class Banshi_Furniture : MonoSingleton<Banshi_Furniture>
 
         MonoSingleton<MyEvent>.Instance.LoadSceneDone += (sceneType) =>
         {
-            switch (sceneType)
-            {
-                case SceneNameType.ClinicGame:
-                case SceneNameType.ClinicOut:
-                case SceneNameType.HomeIn:
-                case SceneNameType.HomeOut:
-                    furniture_Btn.gameObject.SetActive(true);
-                    break;
-                default:
-                    furniture_Btn.gameObject.SetActive(false);
-                    break;
-            }
+            // Shown only in the rooms that carry a FurnitureSceneGlobal.
+            furniture_Btn.gameObject.SetActive(MonoSingleton<MyGlobal>.Instance.ActiveScene_Tf.GetComponent<FurnitureSceneGlobal>() != null);
 
             // During the beginner lead the coin display's visibility is left as it is.
             if (!MonoSingleton<SaveReadInfo>.Instance.DataInfo.beginnerLead)

@@ -83,19 +83,9 @@ public class FurnitureGlobal : MonoSingleton<FurnitureGlobal>
 
         MonoSingleton<MyEvent>.Instance.LoadSceneDone += (SceneNameType sceneType) =>
         {
-            if(sceneType==SceneNameType.Room||
-            sceneType==SceneNameType.GreenRoom||
-            sceneType==SceneNameType.OrangeRoom||
-            sceneType==SceneNameType.OrangeRoom)
-            {
-                // Only room scenes carry a FurnitureSceneGlobal; in every other scene this stays
-                // null, so callers must not reach it there.
-                furnitureSceneGlobal=MonoSingleton<MyGlobal>.Instance.ActiveScene_Tf.GetComponent<FurnitureSceneGlobal>();
-            }
-            else
-            {
-                furnitureSceneGlobal=null;
-            }
+            // Only the rooms that carry a FurnitureSceneGlobal have one; in every other scene this
+            // stays null, so callers must not reach it there.
+            furnitureSceneGlobal=MonoSingleton<MyGlobal>.Instance.ActiveScene_Tf.GetComponent<FurnitureSceneGlobal>();
         };
     }
 

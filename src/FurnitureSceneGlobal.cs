@@ -46,7 +46,7 @@ public class FurnitureSceneGlobal : MonoBehaviour
         nowSceneType=MonoSingleton<MyGlobal>.Instance.ActiveScene_Enum;
         FurnitureGlobal.Instance.onCloseFurnitureBanshiClick.AddListener(() =>
          {
-             SaveAllFurnitureData(MonoSingleton<MyGlobal>.Instance.ActiveScene_Enum);
+             SaveAllFurnitureData(nowSceneType);
          });
         InitFurniture(MonoSingleton<MyGlobal>.Instance.ActiveScene_Enum);
 

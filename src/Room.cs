@@ -153,13 +153,7 @@ public class Room : MonoSingleton<Room>
         }
         if (goals.Count > 0)
         {
-            foreach (Vector2 gg in goals)
-            {
-                if (gg.sqrMagnitude <= 0)
-                {
-                    goals.Remove(gg);
-                }
-            }
+            goals.RemoveAll(gg => gg.sqrMagnitude <= 0);
             if (goals.Count > 1)
             {
                 goals.Sort(new SortVector2());
