@@ -97,10 +97,11 @@ public static class FurniturePart
         banshi.furniture_Btn.GetComponent<Image>().sprite = B.Blank("furniture_confirm", 1.6f, 1.6f);
 
         // The tutorial's furniture lesson: the guided item, and the masks BeginnerLead turns on.
+        // BeginnerLead is the clinic part's (built before this part): it is handed them here.
         var lesson = guided.gameObject.AddComponent<Lead_BanshiFurniture>();
         lesson.furniture_Bnashi = guided;
         var roots = floor2.scene.GetRootGameObjects();
-        var lead = roots.Select(r => r.GetComponentInChildren<BeginnerLead>(true)).FirstOrDefault(l => l != null);
+        var lead = InScene<BeginnerLead>(roots);
         if (lead != null)
         {
             lead.banshiTitle_Furniture = titles;
@@ -111,8 +112,10 @@ public static class FurniturePart
 
         HintPanel(ui);
         ConfirmPanels(roots.First(r => r.name == "Game").transform);
-        SidePanelUntilRoomsPart();
+        if (InScene<BanShi>(roots) == null) SidePanelUntilRoomsPart();
     }
+
+    static T InScene<T>(GameObject[] roots) where T : Component => roots.Select(r => r.GetComponentInChildren<T>(true)).FirstOrDefault(c => c != null);
 
     static string Folder(furnitureType t) => t.ToString().Split('_')[0];
 
@@ -256,7 +259,6 @@ public static class FurniturePart
     /// </summary>
     static void SidePanelUntilRoomsPart()
     {
-        if (MainScene.UICanvas.GetComponentInChildren<BanShi>(true) != null) return;
         var side = B.UI("BanShi", MainScene.UICanvas, 0, -540, 0, 0, false);
         B.Button("Open_Btn", side.transform, -860, 80);
         var bar = B.UI("Bar", side.transform, 0, -100, 1920, 200);
