@@ -45,6 +45,7 @@ public class GameHost
         Engine.Output = print;
         Device.DataFolder = options.DataFolder;
         Device.Language = options.Language;
+        Web.Server = options.MoreGamesServer;
         Device.QuitRequested = false;
         Device.OpenedUrls.Clear();
         Device.PlayedClips.Clear();
@@ -72,6 +73,7 @@ public class GameHost
         typeof(HuaweiStoreModule).GetField("instance", flags).SetValue(null, null);
         MyAlert.CallBack = null;
         TellingTime.audioClips.Clear();
+        typeof(MyPath).GetField("path", flags).SetValue(null, null);
     }
 
     void WatchRoom()
