@@ -108,6 +108,7 @@ public static class FurniturePart
             lead.furnitureLeadMask = leadMask;
             lead.furnitureLeadMask2 = leadMask2;
             lead.furnitureLeadMaskColl = leadMaskColl;
+            lead.coinObj = coin;
         }
 
         HintPanel(ui);
@@ -147,9 +148,6 @@ public static class FurniturePart
                 FurnitureSiteType.Ceiling => go.AddComponent<Furniture_Ceiling>(),
                 _ => go.AddComponent<Furniture_OnGround>(),
             };
-            f.MyOnTouchDown = new UnityEngine.Events.UnityEvent();
-            f.MyOnTouchClick = new UnityEngine.Events.UnityEvent();
-            f.MyOnTouchUp = new UnityEngine.Events.UnityEvent();
             f.siteType = site;
             f.furnitureType = t;
             var ground = B.Go("GroundColl", go.transform);

@@ -30,8 +30,8 @@ public class SaveReadInfo : MonoSingleton<SaveReadInfo>
 		{
 			this.DataInfo = info;
 		}
-		// The whole object is stored as JSON under the key "data"; vectors are written as x, y, z.
-		string value = JsonConvert.SerializeObject(this.DataInfo, new Vector3Converter());
+		// The whole object is stored as JSON under the key "data".
+		string value = JsonConvert.SerializeObject(this.DataInfo);
 		PlayerPrefs.SetString("data", value);
 	}
 

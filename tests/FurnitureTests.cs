@@ -154,15 +154,21 @@ public class FurnitureTests
     }
 
     [Fact]
-    public void APayLockedItem_ShowsTheBuyPanel_AndUnpaidStaysLocked()
+    public void APayLockedItem_ShowsTheBuyPanel_StaysLockedUnpaid_AndTheFullVersionBoughtUnlocksIt()
     {
         var play = GoTo(Player(coins: 100), SceneNameType.Floor2).Do("tap Furniture_Btn", "wait 1", "tap toy_1_2", "wait 1");
         Assert.NotNull(Find("Buy_Panel"));
         Assert.Null(Find("BuyFurniturePanel/Panel"));
-        play.Do("tap Buy_Panel/Close_Btn", "wait 1", "drag toy_1_2 to 700 300", "wait 1");
+        play.Do("tap Buy_Panel/Buy_Btn", "wait 1", "tap Buy_Panel/Close_Btn", "wait 1", "drag toy_1_2 to 700 300", "wait 1");
+        Assert.True(play.Printed("not paid (cancelled)"));
         Assert.Equal(LockType_Furniture.byPay, Item("toy_1_2").lockType);
         Assert.Null(Find("toy_1_2(Clone)"));
         Assert.Equal(100, Data.coin);
+
+        HuaweiStoreNative.SetPaidForTest(true);
+        play.Do("tap toy_1_2", "wait 1", "tap Buy_Panel/Buy_Btn", "wait 1", "drag toy_1_2 to 700 300", "wait 1");
+        Assert.Equal(LockType_Furniture.unlock, Item("toy_1_2").lockType);
+        Assert.Equal("Ground", Parent("toy_1_2(Clone)"));
         Assert.Empty(Engine.Exceptions);
     }
 
