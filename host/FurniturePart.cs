@@ -112,7 +112,7 @@ public static class FurniturePart
         }
 
         HintPanel(ui);
-        ConfirmPanels(roots.First(r => r.name == "Game").transform);
+        if (InScene<BuyFurniturePanel>(roots) == null) ConfirmPanels(roots.First(r => r.name == "Game").transform);
         if (InScene<BanShi>(roots) == null) SidePanelUntilRoomsPart();
     }
 
@@ -237,7 +237,7 @@ public static class FurniturePart
         for (int i = 0; i < 3; i++) hp.hintSprs.Add(B.Blank("furnitureHint_" + i, 10, 7));
     }
 
-    /// <summary>The coin unlock's dialogs, on the Game canvas above its mask.</summary>
+    /// <summary>The coin unlock's dialogs, on the Game canvas above its mask (the clinic part's floor tiles use them too; built here when that part has not).</summary>
     static void ConfirmPanels(Transform game)
     {
         var buy = B.UI("BuyFurniturePanel", game, 0, 0, 0, 0, false);
