@@ -71,14 +71,21 @@ public class GameHost
         typeof(GarteviaAds).GetField("instance", flags).SetValue(null, null);
         typeof(Buy).GetField("_instance", flags).SetValue(null, null);
         typeof(HuaweiStoreModule).GetField("instance", flags).SetValue(null, null);
+        // Every MonoSingleton's cached instance (one the last run's teardown made anew would outlive it).
+        foreach (var t in typeof(MyGlobal).Assembly.GetTypes())
+            if (!t.ContainsGenericParameters && t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(MonoSingleton<>))
+                b.GetField("instance", flags).SetValue(null, null);
         MyAlert.CallBack = null;
         TellingTime.audioClips.Clear();
         typeof(MyPath).GetField("path", flags).SetValue(null, null);
     }
 
+    MyGlobal global;
+
     void WatchRoom()
     {
-        var g = Object.FindObjectOfType<MyGlobal>();
+        if (global == null) global = Object.FindObjectOfType<MyGlobal>();
+        var g = global;
         var loading = g != null && g.allSceneObj.TryGetValue(SceneNameType.Loading, out var l) && l.activeSelf;
         if (g == null || loading) return;
         if (shownRoom != g.ActiveScene_Enum)
@@ -227,7 +234,8 @@ public class GameHost
     {
         var game = Object.FindObjectOfType<ClinicGameGlobal>();
         if (game != null && game.gameCam != null && game.gameCam != Camera.main && go.transform.IsChildOf(game.transform)) return game.gameCam;
-        return Camera.main;
+        var own = go.transform.root.GetComponentInChildren<Camera>();
+        return own != null && (Camera.main == null || own.depth > Camera.main.depth) ? own : Camera.main;
     }
 
     // ------------------------------------------------------------------ show
