@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,7 +7,8 @@ using UnityEngine.UI;
 /// Furniture: edit mode, the furniture panel, placing and saving furniture (issue "Furniture").
 /// Each house room carries a FurnitureSceneGlobal with its floor, front walls and ceiling; the
 /// panel is a canvas drawn by the main camera (its items are dragged with OnMouse*, and the code
-/// reads their world positions); the confirm dialogs sit on the Game canvas above its mask.
+/// reads their world positions). The coin unlock's dialogs are the clinic part's (its floor tiles use
+/// them too); the side panel whose characters editing hides is the rooms part's.
 /// </summary>
 public static class FurniturePart
 {
@@ -91,32 +91,24 @@ public static class FurniturePart
             if (t == furnitureType.electrical_1_1) guided = bi;
         }
         banshi.roomFullPanel = B.UI("RoomFull", panel.transform, 0, 0, 400, 600, active: false);
-        var coin = B.UI("Coin", ui, 600, 460, 260, 90);
+        var coin = B.UI("Coin", ui, 200, 470, 260, 90);
         banshi.allCoin_Text = B.Text("CoinText", coin.transform, 30, 0, "0", 180, 80);
-        banshi.furniture_Btn = B.Button("Furniture_Btn", ui, 860, -440, 160, 160);
+        banshi.furniture_Btn = B.Button("Furniture_Btn", ui, 860, -200, 160, 160);
         banshi.furniture_Btn.GetComponent<Image>().sprite = B.Blank("furniture_confirm", 1.6f, 1.6f);
 
         // The tutorial's furniture lesson: the guided item, and the masks BeginnerLead turns on.
         // BeginnerLead is the clinic part's (built before this part): it is handed them here.
         var lesson = guided.gameObject.AddComponent<Lead_BanshiFurniture>();
         lesson.furniture_Bnashi = guided;
-        var roots = floor2.scene.GetRootGameObjects();
-        var lead = InScene<BeginnerLead>(roots);
-        if (lead != null)
-        {
-            lead.banshiTitle_Furniture = titles;
-            lead.furnitureLeadMask = leadMask;
-            lead.furnitureLeadMask2 = leadMask2;
-            lead.furnitureLeadMaskColl = leadMaskColl;
-            lead.coinObj = coin;
-        }
+        var lead = ClinicMap.Lead;
+        lead.banshiTitle_Furniture = titles;
+        lead.furnitureLeadMask = leadMask;
+        lead.furnitureLeadMask2 = leadMask2;
+        lead.furnitureLeadMaskColl = leadMaskColl;
+        lead.coinObj = coin;
 
         HintPanel(ui);
-        if (InScene<BuyFurniturePanel>(roots) == null) ConfirmPanels(roots.First(r => r.name == "Game").transform);
-        if (InScene<BanShi>(roots) == null) SidePanelUntilRoomsPart();
     }
-
-    static T InScene<T>(GameObject[] roots) where T : Component => roots.Select(r => r.GetComponentInChildren<T>(true)).FirstOrDefault(c => c != null);
 
     static string Folder(furnitureType t) => t.ToString().Split('_')[0];
 
@@ -194,7 +186,7 @@ public static class FurniturePart
         for (int i = 0; i < 2; i++)
         {
             float cx = i == 0 ? -7 : 7;
-            var wall = B.Go("FrontWall" + i, room.transform, cx, 2.5f);
+            var wall = B.Go("FrontWall" + i, room.transform, cx, 2.5f, 9);
             var v = wall.AddComponent<Vessel>();
             v.Mytitle = _MyTitleEnum.frontWall;
             v.pointCount = 3;
@@ -209,7 +201,7 @@ public static class FurniturePart
     static void Ground(GameObject room, string name, _MyTitleEnum title, float x, float top)
     {
         float cy = (top - 5.2f) / 2;
-        var ground = B.Go(name, room.transform, 0, cy);
+        var ground = B.Go(name, room.transform, 0, cy, 9);
         var v = ground.AddComponent<Vessel>();
         v.Mytitle = title;
         v.pointCount = 4;
@@ -235,33 +227,5 @@ public static class FurniturePart
         hp.furnitureHintBtn = btn;
         hp.closeBtn = close;
         for (int i = 0; i < 3; i++) hp.hintSprs.Add(B.Blank("furnitureHint_" + i, 10, 7));
-    }
-
-    /// <summary>The coin unlock's dialogs, on the Game canvas above its mask (the clinic part's floor tiles use them too; built here when that part has not).</summary>
-    static void ConfirmPanels(Transform game)
-    {
-        var buy = B.UI("BuyFurniturePanel", game, 0, 0, 0, 0, false);
-        var panel = B.UI("Panel", buy.transform, 0, 0, 1000, 700, active: false);
-        B.Button("confim", panel.transform, 200, -250);
-        B.Button("cancle", panel.transform, -200, -250);
-        Engine.Send(buy.AddComponent<BuyFurniturePanel>(), "Reset");
-        var poor = B.UI("CoinNotEnoughPanel", game, 0, 0, 0, 0, false);
-        var poorPanel = B.UI("Panel", poor.transform, 0, 0, 1000, 700, active: false);
-        B.Button("confim", poorPanel.transform, 0, -250);
-        Engine.Send(poor.AddComponent<CoinNotEnoughPanel>(), "Reset");
-    }
-
-    /// <summary>
-    /// Editing hides the characters of the side panel (BanShi) and turns off its open button. The
-    /// side panel is the rooms part's; until that part builds it, a bare one stands here.
-    /// </summary>
-    static void SidePanelUntilRoomsPart()
-    {
-        var side = B.UI("BanShi", MainScene.UICanvas, 0, -540, 0, 0, false);
-        B.Button("Open_Btn", side.transform, -860, 80);
-        var bar = B.UI("Bar", side.transform, 0, -100, 1920, 200);
-        B.Button("Close_Btn", bar.transform, 860, 0);
-        B.UI("Chara", B.UI("ScrollRange", bar.transform, 0, 0, 1600, 200, false).transform, 0, 0, 100, 100);
-        side.AddComponent<BanShi>();
     }
 }

@@ -12,36 +12,24 @@ public class FurnitureTests
     static BanshiItem_Furniture Item(string name) => Find(name).GetComponent<BanshiItem_Furniture>();
     static float PanelX => MonoSingleton<Banshi_Furniture>.Instance.furnitureBanshiPanel_RectTf.anchoredPosition.x;
 
-    /// <summary>A player past the tutorial (and the rating prompt), with these coins and this furniture saved, started again on the map.</summary>
-    static Play Player(int coins = 0, List<furnitureData> floor2 = null)
+    /// <summary>A player past the tutorial, with these coins and this furniture saved, in Floor2 (by the map's house sign).</summary>
+    static Play InFloor2(int coins = 0, List<furnitureData> floor2 = null) => Play.Returning(data =>
     {
-        var first = new Play().ToMap();
-        Data.beginnerLead = Data.firstInGame = false;
-        Data.GetInRoom = 3;
-        Data.coin = coins;
-        if (floor2 != null) Data.furnitureDatas[SceneNameType.Floor2] = floor2;
-        MonoSingleton<SaveReadInfo>.Instance.CreateJson();
-        return new Play(dataFolder: first.DataFolder).ToMap();
-    }
-
-    /// <summary>Into a house room, as a door takes the player there.</summary>
-    static Play GoTo(Play play, SceneNameType room)
-    {
-        MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync(room, true);
-        return play.Do("wait 4");
-    }
+        data.coin = coins;
+        if (floor2 != null) data.furnitureDatas[SceneNameType.Floor2] = floor2;
+    }).Do("tap HouseSign", "wait 4");
 
     /// <summary>Floor2 in edit mode, on the furniture tab.</summary>
-    static Play Editing(Play play) => GoTo(play, SceneNameType.Floor2).Do("tap Furniture_Btn", "wait 1", "tap Title_Furnitures", "wait 1");
+    static Play Editing(int coins = 0) => InFloor2(coins).Do("tap Furniture_Btn", "wait 1", "tap Title_Furnitures", "wait 1");
 
     [Fact]
     public void EditMode_TheButtonInAHouseRoomSlidesThePanelInWithItsTabs_AndClosingSavesTheRoom()
     {
-        var play = Player();
+        var play = Play.Returning();
         Assert.Null(Find("Furniture_Btn"));
 
         // The second tap comes during the slide and is ignored.
-        GoTo(play, SceneNameType.Floor2).Do("tap Furniture_Btn", "tap Furniture_Btn", "wait 1");
+        play.Do("tap HouseSign", "wait 4", "tap Furniture_Btn", "tap Furniture_Btn", "wait 1");
         Assert.True(MonoSingleton<FurnitureGlobal>.Instance.isEditingFurniture);
         Assert.Equal(-223, PanelX, 1);
         Assert.False(MonoSingleton<BanShi>.Instance.open_Btn.interactable);
@@ -69,7 +57,7 @@ public class FurnitureTests
     [Fact]
     public void APiecePlacedOnTheFloor_IsSavedOnClose_AndIsInPlaceAfterQuittingAndStartingAgain()
     {
-        var play = Editing(Player()).Do("drag electrical_1_1 to 700 300", "wait 1");
+        var play = Editing().Do("drag electrical_1_1 to 700 300", "wait 1");
         var pos = Find("electrical_1_1(Clone)").transform.position;
         Assert.Equal("Ground", Parent("electrical_1_1(Clone)"));
         Assert.True(play.Printed("[audio] putFurniture"));
@@ -80,7 +68,7 @@ public class FurnitureTests
         Assert.Equal(furnitureType.electrical_1_1, saved.furnitureType);
         Assert.Equal(pos, saved.pos_W);
 
-        GoTo(new Play(dataFolder: play.DataFolder).ToMap(), SceneNameType.Floor2);
+        new Play(dataFolder: play.DataFolder).ToMap().Do("tap HouseSign", "wait 4");
         Assert.Equal(pos, Find("electrical_1_1(Clone)").transform.position);
         Assert.Equal("Ground", Parent("electrical_1_1(Clone)"));
         Assert.Empty(Engine.Exceptions);
@@ -89,7 +77,7 @@ public class FurnitureTests
     [Fact]
     public void PiecesLandByTheirSite_AndOneAboveTheDropLineFloats_OnlyOne_UntilClosingDeletesIt()
     {
-        var play = Editing(Player()).Do("drag picture_1_1 to 500 800", "drag carpet_1_1 to 600 150", "drag lamp_1_1 to 800 900",
+        var play = Editing().Do("drag picture_1_1 to 500 800", "drag carpet_1_1 to 600 150", "drag lamp_1_1 to 800 900",
             "drag electrical_1_2 to 700 750", "wait 1");
         Assert.Equal("FrontWall0", Parent("picture_1_1(Clone)"));
         Assert.Equal("InGround", Parent("carpet_1_1(Clone)"));
@@ -111,7 +99,7 @@ public class FurnitureTests
     [Fact]
     public void APieceDroppedOnAnother_IsMovedAside()
     {
-        Editing(Player()).Do("drag electrical_1_1 to 700 300", "wait 1", "drag electrical_1_1 to 700 300", "wait 1");
+        Editing().Do("drag electrical_1_1 to 700 300", "wait 1", "drag electrical_1_1 to 700 300", "wait 1");
         var pieces = MonoSingleton<FurnitureGlobal>.Instance.furnitureSceneGlobal.Furnitures_InScene[FurnitureSiteType.OnGround];
         Assert.Equal(2, pieces.Count);
         Assert.All(pieces, p => Assert.Equal("Ground", p.transform.parent.name));
@@ -123,7 +111,7 @@ public class FurnitureTests
     public void APlacedPieceDroppedOnTheDeleteTool_IsDeleted()
     {
         // The delete tool slides in at the left edge of the screen, halfway up.
-        var play = Editing(Player()).Do("drag electrical_1_1 to 700 300", "wait 1", "drag electrical_1_1(Clone) to 78 540", "wait 1");
+        var play = Editing().Do("drag electrical_1_1 to 700 300", "wait 1", "drag electrical_1_1(Clone) to 78 540", "wait 1");
         Assert.Null(Find("electrical_1_1(Clone)"));
         Assert.Empty(MonoSingleton<FurnitureGlobal>.Instance.furnitureSceneGlobal.Furnitures_InScene[FurnitureSiteType.OnGround]);
         play.Do("tap Furniture_Btn", "wait 2");
@@ -134,7 +122,7 @@ public class FurnitureTests
     [Fact]
     public void ACoinLockedItem_IsBoughtOnConfirm_AndWithTooFewCoinsShowsThePanelAndSpendsNothing()
     {
-        var play = Editing(Player(coins: 40)).Do("tap bed_1_2", "wait 1");
+        var play = Editing(coins: 40).Do("tap bed_1_2", "wait 1");
         Assert.NotNull(Find("BuyFurniturePanel/Panel"));
         play.Do("tap BuyFurniturePanel/Panel/confim", "wait 2");
         Assert.Equal(10, play.Saved.coin);
@@ -156,7 +144,7 @@ public class FurnitureTests
     [Fact]
     public void APayLockedItem_ShowsTheBuyPanel_StaysLockedUnpaid_AndTheFullVersionBoughtUnlocksIt()
     {
-        var play = GoTo(Player(coins: 100), SceneNameType.Floor2).Do("tap Furniture_Btn", "wait 1", "tap toy_1_2", "wait 1");
+        var play = InFloor2(coins: 100).Do("tap Furniture_Btn", "wait 1", "tap toy_1_2", "wait 1");
         Assert.NotNull(Find("Buy_Panel"));
         Assert.Null(Find("BuyFurniturePanel/Panel"));
         play.Do("tap Buy_Panel/Buy_Btn", "wait 1", "tap Buy_Panel/Close_Btn", "wait 1", "drag toy_1_2 to 700 300", "wait 1");
@@ -175,7 +163,7 @@ public class FurnitureTests
     [Fact]
     public void HelpPages_TurnLeftAndRightWrapping_AndTheMaskOrCloseHidesThem()
     {
-        var play = Editing(Player()).Do("tap FurnitureHintBtn", "wait 1");
+        var play = Editing().Do("tap FurnitureHintBtn", "wait 1");
         var hint = MonoSingleton<FurnitureHintPanel>.Instance;
         Assert.True(hint.panel.gameObject.activeSelf);
         Assert.Equal("furnitureHint_0", hint.hintImg.sprite.name);
@@ -197,7 +185,7 @@ public class FurnitureTests
     [Fact]
     public void AFingerTurnsAPiecesPartWithinItsLimits_WithItsUprightChild_AndTheRoomsFanAllTheWay()
     {
-        var play = Editing(Player()).Do("drag electrical_1_2 to 700 300", "wait 1", "tap Furniture_Btn", "wait 2");
+        var play = Editing().Do("drag electrical_1_2 to 700 300", "wait 1", "tap Furniture_Btn", "wait 2");
         Assert.False(Find("electrical_1_2(Clone)").transform.Find("border(Clone)").gameObject.activeSelf);
 
         // From right of each pivot to above it: a quarter turn.
@@ -214,9 +202,11 @@ public class FurnitureTests
     [Fact]
     public void EachRoomSavesItsOwnFurniture()
     {
-        var play = Editing(Player()).Do("drag electrical_1_1 to 700 300", "wait 1", "tap Furniture_Btn", "wait 2");
-        GoTo(play, SceneNameType.Floor3).Do("tap Furniture_Btn", "wait 1", "tap Furniture_Btn", "wait 2");
-        GoTo(play, SceneNameType.Floor2).Do("tap Furniture_Btn", "wait 1", "tap Furniture_Btn", "wait 2");
+        var play = Editing().Do("drag electrical_1_1 to 700 300", "wait 1", "tap Furniture_Btn", "wait 2");
+        play.Do("tap Door_Floor3", "tap Door_Floor3", "wait 4", "tap Furniture_Btn", "wait 1", "tap Furniture_Btn", "wait 2");
+        Assert.Equal(SceneNameType.Floor3, play.Host.Room);
+        play.Do("tap BackDoor", "tap BackDoor", "wait 4", "tap Furniture_Btn", "wait 1", "tap Furniture_Btn", "wait 2");
+        Assert.Equal(SceneNameType.Floor2, play.Host.Room);
         Assert.Single(play.Saved.furnitureDatas[SceneNameType.Floor2]);
         Assert.Empty(play.Saved.furnitureDatas[SceneNameType.Floor3]);
         Assert.Empty(Engine.Exceptions);
@@ -233,7 +223,7 @@ public class FurnitureTests
             parentPath = "InGround",
             endBounds = new BoundsData { center = new Vector3(-10, -3, 0), size = new Vector3(3, 0.6f, 0) },
         }).ToList();
-        var play = GoTo(Player(floor2: full), SceneNameType.Floor2).Do("tap Furniture_Btn", "wait 1");
+        var play = InFloor2(floor2: full).Do("tap Furniture_Btn", "wait 1");
         Assert.NotNull(Find("RoomFull"));
         Assert.Null(Find("ScrollView"));
         Assert.False(Find("Title_Furnitures").GetComponent<UnityEngine.UI.Button>().interactable);
@@ -241,6 +231,35 @@ public class FurnitureTests
         play.Do("drag carpet_1_1(Clone) to 78 540", "wait 1");
         Assert.Null(Find("RoomFull"));
         Assert.NotNull(Find("ScrollView"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheTutorialsFurnitureLesson_LeadsToTheButton_ThePiece_AndTheButtonAgain_ThenEndsTheTutorial()
+    {
+        var play = Play.Returning(data => data.beginnerLead = true).Do("tap HouseSign", "wait 4");
+        var hand = MonoSingleton<BeginnerLead>.Instance.hintHand.transform;
+        Assert.NotNull(Find("Furnitures"));
+        Assert.Null(Find("Back_Btn"));
+        Assert.NotNull(Find("FurnitureLeadMaskColl"));
+        Assert.Equal(Find("Furniture_Btn").transform.position, hand.position);
+
+        play.Do("tap Furniture_Btn", "wait 2");
+        Assert.NotNull(Find("FurnitureLeadMask"));
+        Assert.Equal(-1540, Find("Furnitures").GetComponent<RectTransform>().anchoredPosition.y, 1);
+        play.Do("drag electrical_1_1 to 700 300", "wait 1");
+        Assert.Equal("Ground", Parent("electrical_1_1(Clone)"));
+        Assert.Null(Find("FurnitureLeadMask"));
+        Assert.NotNull(Find("FurnitureLeadMask2"));
+        Assert.Equal(Find("Furniture_Btn").transform.position, hand.position);
+
+        play.Do("tap Furniture_Btn", "wait 2");
+        Assert.False(play.Saved.beginnerLead);
+        Assert.False(play.Saved.firstInGame);
+        Assert.NotNull(Find("Back_Btn"));
+        Assert.NotNull(Find("Coin"));
+        Assert.Null(Find("FurnitureLeadMask2"));
+        Assert.Null(Find("FurnitureLeadMaskColl"));
         Assert.Empty(Engine.Exceptions);
     }
 }
