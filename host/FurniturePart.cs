@@ -169,6 +169,7 @@ public static class FurniturePart
     /// <summary>
     /// A house room's furniture places: the floor (a ground for standing pieces, and one to set
     /// pieces into, below the DropPoint line), two front walls with their corners, the ceiling.
+    /// The floor and wall colliders stand at z 9, behind the room's own things, which a tap reaches first.
     /// </summary>
     static void HouseRoom(GameObject room)
     {
