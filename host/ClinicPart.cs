@@ -40,14 +40,14 @@ public static class ClinicPart
             Prefab("Clinic", FrontDesk),
             Prefab("CheckSick", CheckSick),
             Prefab("GameReward", Reward),
-            Prefab("upsetStomach", r => r.AddComponent<StomachGlobal>()),
+            ClinicTreatment_UpsetStomach.Build(),
             ClinicTreatment_RedEyes.Build(),
-            Prefab("handCi", r => r.AddComponent<CiGlobal>()),
-            Prefab("wound", r => r.AddComponent<WoundGlobal>()),
-            Prefab("acne", r => r.AddComponent<AcneGlobal>()),
-            Prefab("louse", r => r.AddComponent<LouseGlobal>()),
-            Prefab("ear", r => r.AddComponent<EarGlobal>()),
-            Prefab("cold", r => r.AddComponent<ColdGlobal>()),
+            ClinicTreatment_HandCi.Build(),
+            ClinicTreatment_Wound.Build(),
+            ClinicTreatment_Acne.Build(),
+            ClinicTreatment_Louse.Build(),
+            ClinicTreatment_Ear.Build(),
+            ClinicTreatment_Cold.Build(),
         });
 
         // The illness picker: a button per illness, wired to B1.
