@@ -7,9 +7,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Tools, toys and sound (issue "Tools, toys and sound"), in front (z -1) of the rooms' walls,
-/// floors and doors, along the floor of each room's first view. Floor2: the printer, the photo
-/// camera (it writes a screenshot when the room first opens), the TV and the mine cart on its
-/// rail. Floor3: the painting board and its brushes (a canvas of its own in the room), the music
+/// floors and doors, along the floor. Floor2, in its right half (its first view is left free for
+/// furniture): the printer, the photo camera (it writes a screenshot when the room first opens),
+/// the TV and the mine cart on its rail. Floor3, in its first view: the painting board and its brushes (a canvas of its own in the room), the music
 /// box, the toy chest, an apple, the slide, the room's little game; on the wall the talking clock,
 /// the hint signs by language and a DragonBones sign. The side panel gets two dragons, characters
 /// whose mouths eat (DragonMouth, and DragonMouthDB with its random idle animations).
@@ -19,11 +19,11 @@ public static class ToysPart
     public static void Build(GameObject floor2, GameObject floor3)
     {
         Transform f2 = floor2.transform, f3 = floor3.transform;
-        Printer(Item("Printer", f2, -11, -3.5f, 2, 1.2f));
-        PhotoCamera(Item("PhotoCamera", f2, -8.5f, -3.5f, 1.2f, 1));
-        Tv(Item("TV", f2, -6, -3.5f, 2, 1.4f).AddComponent<SwitchScreen>());
-        var cart = Item("KuangChe", f2, -4, -4.2f, 1, 0.7f).AddComponent<KuangChe>();
-        (cart.left_Tf, cart.right_Tf, cart.wheelRotate, cart.canMove) = (B.Go("RailLeft", f2, -4, -4.2f).transform, B.Go("RailRight", f2, 0, -3).transform, 60, true);
+        Printer(Item("Printer", f2, 4, -3.5f, 2, 1.2f));
+        PhotoCamera(Item("PhotoCamera", f2, 6.5f, -3.5f, 1.2f, 1));
+        Tv(Item("TV", f2, 9, -3.5f, 2, 1.4f).AddComponent<SwitchScreen>());
+        var cart = Item("KuangChe", f2, 11, -4.2f, 1, 0.7f).AddComponent<KuangChe>();
+        (cart.left_Tf, cart.right_Tf, cart.wheelRotate, cart.canMove) = (B.Go("RailLeft", f2, 11, -4.2f).transform, B.Go("RailRight", f2, 13, -2.8f).transform, 60, true);
         foreach (var (wheel, x) in new[] { ("WheelL", -0.3f), ("WheelR", 0.3f) }) B.Go(wheel, cart.transform, x, -0.35f, -0.05f).Sprite("wheel", 0.3f, 0.3f);
 
         Painter(f3, -9.5f, -3.5f);

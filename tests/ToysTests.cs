@@ -12,6 +12,8 @@ public class ToysTests
     static AudioManager Audio => MonoSingleton<AudioManager>.Instance;
 
     static Play InFloor2(string language = "en") => Play.Returning(language: language).Do("tap Tile_Floor2", "wait 4");
+    /// <summary>Floor2 with the camera panned to its right end, where its toys are.</summary>
+    static Play AtFloor2Toys() => InFloor2().Do("drag 1800 540 to 200 540", "wait 1");
     static Play InFloor3(string language = "en") => InFloor2(language).Do("tap Door_Floor3", "wait 1", "tap Door_Floor3", "wait 5");
 
     /// <summary>"move X Y" to where a world point is on the screen.</summary>
@@ -60,7 +62,7 @@ public class ToysTests
     [Fact]
     public void TheRoomWritesAScreenshot_ThePhotoCameraFlashesAndShowsItsCapture_AndThePrinterPrintsOneSheetAtATime()
     {
-        var play = InFloor2();
+        var play = AtFloor2Toys();
         Assert.True(File.Exists(Path.Combine(play.DataFolder, "Screenshot.png")));
 
         play.Do("tap PhotoCamera");
@@ -140,7 +142,7 @@ public class ToysTests
     [Fact]
     public void TheTvCyclesItsProgrammesAndTheEye_AndTheMineCartKeepsToItsRailTurningItsWheels()
     {
-        var play = InFloor2();
+        var play = AtFloor2Toys();
         var screen = Find("TV/Screen").GetComponent<SpriteRenderer>();
         Assert.Equal("tv_cartoon", screen.sprite.name);
         play.Do("tap TV");
@@ -154,14 +156,14 @@ public class ToysTests
         Assert.Null(Find("TV/Eye"));
 
         // Dragged off the rail, the cart stays on the line between its ends.
-        play.Do("down KuangChe", MoveTo(new Vector3(-2, 0)), "up");
+        play.Do("down KuangChe", MoveTo(new Vector3(12, 0)), "up");
         var cart = Find("KuangChe");
-        Assert.Equal(-2, cart.position.x, 1);
-        Assert.Equal(-4.2f + (cart.position.x + 4) / 4 * 1.2f, cart.position.y, 3);
+        Assert.Equal(12, cart.position.x, 1);
+        Assert.Equal(-4.2f + (cart.position.x - 11) / 2 * 1.4f, cart.position.y, 3);
         Assert.NotEqual(0, cart.Find("WheelL").eulerAngles.z);
         Assert.Equal(cart.Find("WheelL").rotation, cart.Find("WheelR").rotation);
-        play.Do("down KuangChe", MoveTo(new Vector3(2, 2)), "up");
-        Assert.Equal(new Vector2(0, -3), (Vector2)cart.position);
+        play.Do("down KuangChe", MoveTo(new Vector3(14.5f, 2)), "up");
+        Assert.Equal(new Vector2(13, -2.8f), (Vector2)cart.position);
         Assert.Empty(Engine.Exceptions);
     }
 
