@@ -24,7 +24,7 @@ public class ClothesSavePos : MonoSingleton<ClothesSavePos> {
             DataInfo = info;
         }
 
-        string json = JsonConvert.SerializeObject(DataInfo);
+        string json = JsonConvert.SerializeObject(DataInfo, new VectorConverter());
         // Overwrites the whole file. ReadJson uses Resources.Load, so the file is only read back
         // once it sits in a Resources folder.
         StreamWriter sw = new StreamWriter(MyPath._MyPath + "ClothesPosData.json");

@@ -31,7 +31,7 @@ public class SaveReadInfo : MonoSingleton<SaveReadInfo>
 			this.DataInfo = info;
 		}
 		// The whole object is stored as JSON under the key "data".
-		string value = JsonConvert.SerializeObject(this.DataInfo);
+		string value = JsonConvert.SerializeObject(this.DataInfo, new VectorConverter());
 		PlayerPrefs.SetString("data", value);
 	}
 

@@ -83,7 +83,7 @@ public class ClinicTests
         Assert.Empty(Engine.Exceptions);
     }
 
-    [Fact(Skip = "The unlock updates Banshi_Furniture's coin display, which the furniture part builds")]
+    [Fact]
     public void ACoinLockedTile_WithEnoughCoins_AsksThenSpendsTheCoinsAndOpens()
     {
         var play = Returning(d => d.coin = 150);
