@@ -30,7 +30,8 @@ public class EditorTests
     [Fact]
     public void A3_WrapsTheSpriteInARootAtItsBottom_WithColliders()
     {
-        var play = In(SceneNameType.Floor3).Do("gui 执行", "show Obj");
+        // A2 draws its button first and takes the first press (then removes itself); the second is A3's.
+        var play = In(SceneNameType.Floor3).Do("gui 执行", "gui 执行", "show Obj");
 
         var root = GameHost.Find("Obj").transform;
         Assert.Equal(new Vector3(4, -3, 0), root.position);

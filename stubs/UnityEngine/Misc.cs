@@ -39,6 +39,8 @@ namespace UnityEngine
         public static bool Button(string text, params GUILayoutOption[] options)
         {
             if (!Engine.inGui || Engine.PendingGuiButton != text) return false;
+            // The press is used by the first button under it, as IMGUI uses the event.
+            Engine.PendingGuiButton = null;
             Engine.Output("[gui] " + text);
             return true;
         }
