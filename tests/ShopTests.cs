@@ -55,6 +55,7 @@ public class ShopTests
         Assert.True(play.Saved.isPayed);
         Assert.True(MonoSingleton<AdPay>.Instance.payed);
         Assert.False(Shown("Buy_Panel") || Shown("MyUI/Buy_Btn"));
+        Assert.Equal(FloorLockType.unlock, GameHost.Find("Tile_Floor5").GetComponent<ClinicOut_FloorItem>().lockType);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -68,6 +69,10 @@ public class ShopTests
 
         Assert.True(play.Printed("[log] 11111111111"));
         Assert.Equal(SceneNameType.OutClinic, play.Host.Room);
+
+        play.Do("tap Tile_Floor2", "wait 4");
+        Assert.True(play.Printed("[error] 进入插屏跳转"));
+        Assert.Equal(SceneNameType.Floor2, play.Host.Room);
         Assert.False(play.Printed("[ads] showInterstitial"));
         Assert.Empty(Engine.Exceptions);
     }
@@ -87,6 +92,18 @@ public class ShopTests
             "market://details?id=com.game.clinic&showAllReviews=true",
         }, Device.OpenedUrls);
         Assert.False(Shown("AlertDialog") || Shown("RateUs/lang/zh"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void RatingPrompt_ComesOnTheFirstOtherRoom_OnceTheMapWasEnteredTwice()
+    {
+        var play = Play.Returning(d => d.GetInRoom = 1).Do("tap Tile_Floor2", "wait 4");
+
+        Assert.Equal("Rate this game", TextOf("AlertDialog/Title"));
+        play.Do("tap Remind Me Later", "tap Back_Btn", "wait 4", "tap Tile_Floor2", "wait 4");
+        Assert.False(Shown("AlertDialog"));
+        Assert.Equal(4, play.Saved.GetInRoom);
         Assert.Empty(Engine.Exceptions);
     }
 
