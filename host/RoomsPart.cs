@@ -141,7 +141,7 @@ public static class RoomsPart
     }
 
     /// <summary>A character as the panel holds it: only the parts the game's code looks up.</summary>
-    static void Character(Transform parent, string name)
+    internal static GameObject Character(Transform parent, string name)
     {
         var go = B.UI(name, parent, 0, 0, 1.5f, 2);
         go.AddComponent<SortingGroup>();
@@ -165,6 +165,7 @@ public static class RoomsPart
         var chara = go.AddComponent<Character>();
         Engine.Send(chara, "Reset");
         chara.hitTitles.Add(_MyTitleEnum.door);
+        return go;
     }
 
     /// <summary>The big map of other games: its own camera following the dragged BMCam, three recycled background tiles with map items.</summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 /// A bed holding one character: a character placed in it sleeps and its body vessel is turned off;
 /// taking it out restores the default face and the body vessel.
 /// </summary>
-public class Bed_Vessel : Vessel
+public class Bed_Vessel : Vessel, ICharaBackBan_LoadScene_Vessel
 {
     public Vector3 openScale = Vector3.one;
     public Transform quilt = null;
@@ -104,6 +104,11 @@ public class Bed_Vessel : Vessel
 
     }
 
+
+    /// <summary>
+    /// A sleeper put back in the panel wakes up as when it leaves the bed.
+    /// </summary>
+    public void ResetChara(Character chara) => onChildRemoved.Invoke(chara);
 
     private void Reset()
     {

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-public class Chair : Vessel
+public class Chair : Vessel, ICharaBackBan_LoadScene_Vessel
 {
 
     protected override void Start()
@@ -64,6 +64,11 @@ public class Chair : Vessel
 
 
     }
+
+    /// <summary>
+    /// A sitter put back in the panel stands up as when it leaves the chair.
+    /// </summary>
+    public void ResetChara(Character chara) => onChildRemoved.Invoke(chara);
 
     private void Reset()
     {

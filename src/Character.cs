@@ -70,6 +70,9 @@ public class Character : Goods
                     {
                         transform.parent.GetComponent<FitScroll>().RemoveCharacter(transform);
                     }
+                    // Out of the panel as PutBackScene takes it: off its panel seat, and movable.
+                    banshiChair.SetActive(false);
+                    canMove = dragMoveCam.canMove = true;
                     KillThisTween();
                     foreach (var item in FindObjectsOfType<CharacterThroughDoorPoint>())
                     {

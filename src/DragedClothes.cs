@@ -61,11 +61,11 @@ public class DragedClothes : Goods
             {
                 continue;
             }
-            if (GetComponent<Collider>().bounds.Intersects(item.transform.Find("Body").GetComponent<Collider>().bounds))
+            if (GetComponent<Collider>().bounds.Intersects(item.forHitColl.bounds))
             {
                 // A target already wearing something drops that garment as floor clothes, pushed 1
                 // unit toward x = 0 (x = 3 lands at 2, x = -3 at -2).
-                if (item.clothesName!=null)
+                if (!string.IsNullOrEmpty(item.clothesName))
                 {
                     GameObject ReInVessel = MonoSingleton<GameObjectPool>.Instance.CreateObject("floorClothes",floorClothes, item.transform.position, Quaternion.identity, MonoSingleton<MyGlobal>.Instance.ActiveScene_Tf);
                     print(ReInVessel);
@@ -105,7 +105,7 @@ public class DragedClothes : Goods
         }else
         if (!hitSth._HitTou(BackObj.GetComponent<Collider>(), out var moveY_Tween, out var moveX_Tween))
         {
-            HitVessel();
+            BackObj.GetComponent<Goods>().HitVessel();
         }
         BackObj.GetComponent<UndressedClothes>().SetClothes(clothesName);
         transform.position = new Vector3(0, 15, 0);

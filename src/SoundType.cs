@@ -421,4 +421,9 @@ public enum SoundType
     ///<summary>点击掉落金币</summary>
     clickCoin1,
     clickCoin2,
+
+    ///<summary>打开箱子（OpenCloseBox 随机一个）</summary>
+    openBox1,
+    openBox2,
+    openBox3,
 }

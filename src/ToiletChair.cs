@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 马桶，能否打开盖子
 /// </summary>
-public class ToiletChair : MonoBehaviour
+public class ToiletChair : MonoBehaviour, ICharaBackBan_LoadScene_Vessel
 {
     private void Start()
     {
@@ -17,4 +17,9 @@ public class ToiletChair : MonoBehaviour
             GetComponentInParent<MyCollButton>().canClick = true;
         });
     }
+
+    /// <summary>
+    /// A sitter put back in the panel frees the lid as when it gets up.
+    /// </summary>
+    public void ResetChara(Character chara) => GetComponent<MyTitle>().onChildRemoved.Invoke(chara);
 }

@@ -38,7 +38,7 @@ public class WardrobeClothes : TouchItem
     void MouseDown()
     {
         
-        if (setclothes.clothesName != null)
+        if (!string.IsNullOrEmpty(setclothes.clothesName))
         {
             // Pressing a dressed hanger spawns a floor garment and hands it this finger so the
             // same touch keeps dragging it.

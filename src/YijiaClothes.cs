@@ -27,7 +27,7 @@ public class YijiaClothes : TouchItem
     /// </summary>
     private void MouseDown()
     {
-        if (GetComponent<SetClothes>().clothesName != null)
+        if (!string.IsNullOrEmpty(GetComponent<SetClothes>().clothesName))
         {
             dragClothes_Obj = MonoSingleton<GameObjectPool>.Instance.CreateObject("DragClothes",MonoSingleton<MyGlobal>.Instance.dragedClothes_Obj,transform.position,Quaternion.identity);
             // The garment name is the text before the first '_' of the CBody sprite name.
@@ -48,7 +48,7 @@ public class YijiaClothes : TouchItem
     private void MouseUp()
     {
         // dragClothes_Obj stays null until the first press on a dressed hanger.
-        dragClothes_Obj.GetComponent<DragedClothes>()._MouseUp();
+        if (dragClothes_Obj) dragClothes_Obj.GetComponent<DragedClothes>()._MouseUp();
     }
 
 

@@ -39,7 +39,7 @@ public class ClinicTests
     }
 
     /// <summary>The reward: the hands clap, the food goes to the mouth, a balloon is popped, the rest fly off.</summary>
-    static void Reward(Play play) => play.Do("wait 5.5", "drag Food to Mouth", "wait 4", "tap Balloon(Clone)", "wait 16");
+    static void Reward(Play play) => play.Do("wait 5.5", "drag Food to " + Clinic.sickRen + "(Clone)/Mouth", "wait 4", "tap Balloon(Clone)", "wait 16");
 
     [Fact]
     public void AWholeRound_FromTheMapToTheFrontDeskAgain_PaysTheIllnessAndCountsUpTheGain()
