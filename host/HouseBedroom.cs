@@ -3,16 +3,16 @@ using UnityEngine;
 using static HousePart;
 
 /// <summary>
-/// Floor3's bedroom, wardrobe and bathroom, x 2 to 13 (the room's right-hand view): a bed where mao
-/// sleeps when the room is first shown, a chair, two clothes racks (one dressed), a bath with its
-/// shower, a basket that hands out balls; on the wall a cupboard, a hat on its shelf, two hangers
-/// (one with a dress), a swing, a bell and a sticker.
+/// Floor3's bedroom, wardrobe and bathroom, x 2 to 13 (the room's right-hand view): a toilet, a bed
+/// where mao sleeps when the room is first shown, a chair, two clothes racks (one dressed), a bath
+/// with its shower; on the wall a cupboard, a hat on its shelf, two hangers (one with a dress), a
+/// basket that hands out balls, a swing, a bell and a sticker.
 /// </summary>
 public static class HouseBedroom
 {
     public static void Build(Transform room)
     {
-        var bed = Vessel<Bed_Vessel>("Bed", room, 4.5f, -3.4f, 3, 1, _MyTitleEnum.justCharacter, (0, 0.6f));
+        var bed = Vessel<Bed_Vessel>("Bed", room, 4.8f, -3.4f, 3, 1, _MyTitleEnum.justCharacter, (0, 0.6f));
         bed.transform.GetChild(0).localEulerAngles = new Vector3(0, 0, 90);
         bed.gameObject.Box(3, 1);
         bed.gameObject.AddComponent<MyCollButton>();
@@ -25,14 +25,23 @@ public static class HouseBedroom
         (point.characterName, point.parentVessel, point.face, point.bodyVessel_Coll) = ("mao", bed, CharacterFace.shuijiao, false);
         point.body_Rotate = Quaternion.Euler(0, 0, 90);
         bed.itemCount = 1;
-        Vessel<Chair>("Chair", room, 6.9f, -3.4f, 1, 1.2f, _MyTitleEnum.chair, (0, 0.6f));
+        Vessel<Chair>("Chair", room, 7.1f, -3.4f, 1, 1.2f, _MyTitleEnum.chair, (0, 0.6f));
+
+        // The toilet's lid opens and closes (a tap) while nobody sits on the seat.
+        var toilet = Thing("Toilet", room, 2.5f, -2.9f, 1.2f, 2.2f);
+        B.Go("Opened", toilet.transform, 0, 1.2f).Sprite("toilet_lid_open", 1.2f, 0.4f);
+        B.Go("Closed", toilet.transform, 0, 0).Sprite("toilet_lid", 1.2f, 0.3f);
+        toilet.AddComponent<OpenCloseShelf>();
+        var seat = Vessel<Vessel>("Seat", toilet.transform, 0, -0.2f, 1.2f, 0.8f, _MyTitleEnum.chair, (0, 0.5f));
+        (seat.maxCount, seat.onlyInclude) = (1, true);
+        seat.gameObject.AddComponent<ToiletChair>();
 
         Rack("Rack", room, 9.6f, "coat");
         Rack("Rack2", room, 10.9f, "");
         var tub = Thing("BathTub", room, 12.3f, -3.4f, 1.6f, 1).AddComponent<BathTub>();
         tub.pentou = Thing("Shower", tub.transform, 0.2f, 2.2f, 0.5f, 0.5f).AddComponent<MyCollButton>();
         B.Go("Waterdrops", tub.transform, 0.2f, 1.2f, active: false).Sprite("shower_water", 0.6f, 1.5f);
-        var basket = Thing("BallBasket", room, 2.3f, -3.5f, 0.8f, 0.8f).AddComponent<DragToCreateSth>();
+        var basket = Thing("BallBasket", room, 10.6f, 0.6f, 0.8f, 0.8f).AddComponent<DragToCreateSth>();
         basket.toCreate_Obj = Engine.BuildPrefab(() =>
         {
             var ball = Goods<Toys>("Ball", null, 0, 0, 0.5f, 0.5f);

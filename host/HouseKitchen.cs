@@ -5,35 +5,27 @@ using UnityEngine;
 using static HousePart;
 
 /// <summary>
-/// Floor2's kitchen, x 2 to 13 (the room's right-hand view): a table with foods, two cups and a
-/// plate; a trash can; a toilet and its paper; a drawer; on the wall a shelf with a kettle, a jug and a feeding
-/// bottle, a tap over a basin, a toy box and a water machine.
+/// Floor2's kitchen, x 1 to 13 (the room's right-hand view), on the wall above the toys that stand
+/// on its floor: a counter with foods, two cups and a plate; a shelf with a kettle, a jug and a
+/// feeding bottle; a tap over a basin, a toy box, a water machine, a cabinet with a drawer; in the
+/// corner, a trash can under a paper roll.
 /// </summary>
 public static class HouseKitchen
 {
     public static void Build(Transform room)
     {
-        var table = Vessel<Vessel>("Table", room, 4.75f, -2.6f, 5.5f, 1.4f, _MyTitleEnum.rock, (-2.65f, 0.7f), (2.65f, 0.7f)).transform;
+        var table = Vessel<Vessel>("Counter", room, 5.35f, -1.95f, 5.5f, 0.7f, _MyTitleEnum.rock, (-2.65f, 0.35f), (2.65f, 0.35f)).transform;
         var foods = new[] { FoodEnum.butter, FoodEnum.chocolate, FoodEnum.milk, FoodEnum.egg };
-        for (int i = 0; i < foods.Length; i++) Food<Food>(foods[i], table, -2.35f + 0.65f * i, 0.7f);
-        Food<Food_F>(FoodEnum.tomato, table, 0.25f, 0.7f);
-        Cup<Cup>("Cup", table, 0.9f, 0.7f, false);
-        Cup<Cup_F>("Cup2", table, 1.55f, 0.7f, true);
-        var plate = Vessel<Vessel_PRS>("Plate", table, 2.25f, 0.85f, 0.8f, 0.5f, _MyTitleEnum.food, (0, 0.2f));
+        for (int i = 0; i < foods.Length; i++) Food<Food>(foods[i], table, -2.35f + 0.65f * i, 0.35f);
+        Food<Food_F>(FoodEnum.tomato, table, 0.25f, 0.35f);
+        Cup<Cup>("Cup", table, 0.9f, 0.35f, false);
+        Cup<Cup_F>("Cup2", table, 1.55f, 0.35f, true);
+        var plate = Vessel<Vessel_PRS>("Plate", table, 2.25f, 0.5f, 0.8f, 0.5f, _MyTitleEnum.food, (0, 0.2f));
 
-        var trash = Vessel<Trash>("Trash", room, 8.4f, -3.3f, 1, 1.4f, _MyTitleEnum.trash, (0, 0.3f));
+        var trash = Vessel<Trash>("Trash", room, 1.6f, -3.3f, 1, 1.4f, _MyTitleEnum.trash, (0, 0.3f));
         B.Go("Gaizi", trash.transform).Sprite("trash_lid", 1.1f, 0.2f);
 
-        // The toilet's lid opens and closes (a tap) while nobody sits on the seat.
-        var toilet = Thing("Toilet", room, 11.2f, -3.2f, 1.2f, 1.6f);
-        B.Go("Opened", toilet.transform, 0, 0.9f).Sprite("toilet_lid_open", 1.2f, 0.4f);
-        B.Go("Closed", toilet.transform, 0, 0.3f).Sprite("toilet_lid", 1.2f, 0.3f);
-        toilet.AddComponent<OpenCloseShelf>();
-        var seat = Vessel<Vessel>("Seat", toilet.transform, 0, 0.1f, 1.2f, 0.8f, _MyTitleEnum.chair, (0, 0.5f));
-        (seat.maxCount, seat.onlyInclude) = (1, true);
-        seat.gameObject.AddComponent<ToiletChair>();
-
-        var paper = B.Go("ToiletPaper", room, 11.9f, -1.4f).AddComponent<ToiletPaper>();
+        var paper = B.Go("ToiletPaper", room, 1.6f, -1.4f).AddComponent<ToiletPaper>();
         paper.gameObject.Sprite("paper_roll", 0.5f, 0.5f);
         paper.endLocalPos = new Vector3(0, -0.5f, -0.1f);
         // Sheets start inactive, so each comes out on its holder (ToiletPaperItem looks for it as it wakes).
@@ -44,10 +36,10 @@ public static class HouseKitchen
             sheet.gameObject.SetActive(false);
             return sheet.gameObject;
         });
-        var drawer = Thing("Cabinet", room, 12.45f, -3.2f, 1.1f, 1.4f).AddComponent<OpenCloseDrawer>();
+        var drawer = Thing("Cabinet", room, 11, -1.6f, 1.1f, 1).AddComponent<OpenCloseDrawer>();
         Engine.Send(drawer, "Reset");
-        B.Go("Drawer", drawer.transform, 0, 0.3f, -0.05f).Sprite("drawer", 1, 0.4f);
-        (drawer.closeStateLocalPos, drawer.openStateLocalPos) = (new Vector3(0, 0.3f, -0.05f), new Vector3(0, 0.1f, -0.3f));
+        B.Go("Drawer", drawer.transform, 0, 0.2f, -0.05f).Sprite("drawer", 1, 0.4f);
+        (drawer.closeStateLocalPos, drawer.openStateLocalPos) = (new Vector3(0, 0.2f, -0.05f), new Vector3(0, 0, -0.3f));
 
         var shelf = Vessel<Vessel>("Shelf", room, 5.5f, 1, 5, 0.4f, _MyTitleEnum.shelf, (-2.4f, 0.2f), (2.4f, 0.2f)).transform;
         Kettle(shelf);
@@ -98,7 +90,7 @@ public static class HouseKitchen
     static void Bottle(Transform shelf)
     {
         var bottle = Goods<Toys>("Bottle", shelf, 1.1f, 0.6f, 0.4f, 0.8f);
-        B.Go("HitColl", bottle.transform, -0.3f, 0.4f).Box(0.3f, 0.3f);
+        B.Go("HitColl", bottle.transform, -0.3f, 0.4f).Box(0.3f, 0.3f, 20);
         var tip = bottle.gameObject.AddComponent<Topple_Goods>();
         (tip.rotate_Tf, tip.detectionTimer) = (B.Go("Teat", bottle.transform, 0, 0.4f).transform, 0.5f);
         tip.hitEnum.Add(_MyTitleEnum.character_Mouth);

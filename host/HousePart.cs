@@ -38,11 +38,12 @@ public static class HousePart
         B.Go("ThroughDoorPoint", floor2.transform, -4, -1).AddComponent<CharacterThroughDoorPoint>().lastSceneName.Add(SceneNameType.Floor3);
     }
 
-    /// <summary>A panel character as the house needs it: a mouth (what it refuses), the clothes slots, hands that hold one thing, one hat.</summary>
+    /// <summary>A panel character as the house needs it: a mouth (what it refuses), the clothes slots, hands that hold one thing, one hat, a body that a bed covers.</summary>
     static void Dress(Transform chara, params FoodEnum[] cantEat)
     {
         foreach (var hand in chara.GetComponentsInChildren<CharacterHand>()) Engine.Send(hand, "Reset");
         chara.Find("Head").GetComponent<MyTitle>().maxCount = 1;
+        chara.Find("Body").gameObject.AddComponent<MyTitle>().Mytitle = _MyTitleEnum.characters_body;
         var mouth = B.Go("Mouth", chara, 0, 0.35f);
         mouth.Box(0.4f, 0.25f);
         mouth.AddComponent<MyTitle>().Mytitle = _MyTitleEnum.character_Mouth;
