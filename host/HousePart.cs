@@ -29,10 +29,10 @@ public static class HousePart
         HouseKitchen.Build(floor2.transform);
         HouseBedroom.Build(floor3.transform);
 
-        // A door in Floor3 a character is dragged through, down to Floor2, where it comes out by the door up.
-        var door = B.Go("DragDoor_Floor2", floor3.transform, -4, 0, 1);
-        door.Sprite("DragDoor_Floor2", 2, 4);
-        door.Box2D(2, 4);
+        // A door at Floor3's right end a character is dragged through, down to Floor2, where it comes out by the door up.
+        var door = B.Go("DragDoor_Floor2", floor3.transform, 14, 1, 1);
+        door.Sprite("DragDoor_Floor2", 1.6f, 3);
+        door.Box2D(1.6f, 3);
         door.AddComponent<DoorType>().nextSceneNameType = SceneNameType.Floor2;
         Engine.Send(door.AddComponent<DragInDoor>(), "Reset");
         B.Go("ThroughDoorPoint", floor2.transform, -4, -1).AddComponent<CharacterThroughDoorPoint>().lastSceneName.Add(SceneNameType.Floor3);

@@ -71,8 +71,7 @@ public class HouseTests
     [Fact]
     public void ACharacterDraggedThroughTheDoorDown_ComesOutByTheDoorUp_AndIsMovedOn()
     {
-        var play = Play.Returning().Do("tap Tile_Floor2", "wait 4", "tap Door_Floor3", "tap Door_Floor3", "wait 4",
-            "tap Open_Btn", "wait 1", "drag tuzi to DragDoor_Floor2", "wait 4");
+        var play = In(SceneNameType.Floor3).Do("tap Open_Btn", "wait 1", "drag tuzi to DragDoor_Floor2", "wait 4");
         Assert.Equal(SceneNameType.Floor2, play.Host.Room);
         Assert.Equal("Floor2", Parent("tuzi"));
         Assert.Equal(Find("ThroughDoorPoint").position, Find("tuzi").position);
