@@ -1,14 +1,14 @@
-using System.Linq;
 using StandIn;
 using UnityEngine;
 
 /// <summary>
 /// The house (issue "House"): characters, clothes, food and drink, things and their containers, in
-/// the right-hand half of each house room (a finger pans there; the rooms' first views hold the
-/// doors and the toys). Floor2 is the kitchen (HouseKitchen.cs), Floor3 the bedroom, the wardrobe and
-/// the bathroom (HouseBedroom.cs). The side panel's characters get what the house's code looks up:
-/// a mouth, a slot per clothes piece (BodyEnum), hands that hold. Dropped things fall to each room's
-/// GroundLine (its top at y -4), in front of the floor and walls (z 9).
+/// the right-hand half of each house room (a finger pans there). Floor2 is the kitchen
+/// (HouseKitchen.cs), Floor3 the bedroom, the wardrobe and the bathroom (HouseBedroom.cs), with a
+/// door back down at its right end. The side panel's characters get what the house's code looks
+/// up: a mouth, a slot per clothes piece (BodyEnum), hands that hold; a second one, mao, has its
+/// place in Floor3's bed. Dropped things fall to each room's GroundLine (its top at y -4), in front
+/// of the floor and walls (z 9).
 /// </summary>
 public static class HousePart
 {

@@ -101,10 +101,10 @@ public class HouseTests
         Assert.Equal("Chair", Parent("FloorClothes(Clone)"));
         Assert.Equal("moren", Face("tuzi"));
 
-        // Its own clothes hung on the empty rack.
-        play.Do("drag FloorClothes(Clone) to Rack2", "wait 1");
-        Assert.Equal("tuzi", Clothes("Rack2").clothesName);
-        Assert.Equal("tuzi_body", Sprite("Rack2/CBody"));
+        // Its own clothes hung on the hanger the dress came from.
+        play.Do("drag FloorClothes(Clone) to Hanger", "wait 1");
+        Assert.Equal("tuzi", Clothes("Hanger").clothesName);
+        Assert.Equal("tuzi_jia", Sprite("Hanger"));
         Assert.Null(Find("FloorClothes(Clone)"));
         Assert.Empty(Engine.Exceptions);
     }
@@ -234,6 +234,24 @@ public class HouseTests
         Assert.Equal("Floor2", Parent("butter"));
         At("butter", 9.7f, -4);
         Assert.Equal(0, Find("Plate").GetComponent<Vessel_PRS>().itemCount);
+
+        // On a piece of furniture the player placed, a thing lands at its foot, on the room's floor.
+        play.Do("tap Furniture_Btn", "wait 1", "tap Title_Furnitures", "wait 1", "drag electrical_1_1 to 1300 250", "wait 1",
+            "tap Furniture_Btn", "wait 2", "drag egg to 1315 500", "wait 2");
+        Assert.Equal("Ground", Parent("egg"));
+        At("egg", 9.29f, -3.79f);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void WhileFurnitureIsEdited_AFoodOrCupDraggedToTheDeleteToolIsDeleted()
+    {
+        var play = In(SceneNameType.Floor2).Do("tap Furniture_Btn", "wait 1", "down tomato", "wait 0.5");
+        Assert.Equal(-2.17f, Find("FurnitureDel").position.x, 2);
+        play.Do("move FurnitureDel", "up", "wait 1", "down Cup2", "wait 0.5", "move FurnitureDel", "up", "wait 1");
+        Assert.Null(Find("tomato"));
+        Assert.Null(Find("Cup2"));
+        Assert.NotNull(Find("milk"));
         Assert.Empty(Engine.Exceptions);
     }
 
