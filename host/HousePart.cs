@@ -39,7 +39,7 @@ public static class HousePart
     }
 
     /// <summary>A panel character as the house needs it: a mouth (what it refuses), the clothes slots, hands that hold one thing, one hat, a body that a bed covers.</summary>
-    static void Dress(Transform chara, params FoodEnum[] cantEat)
+    internal static void Dress(Transform chara, params FoodEnum[] cantEat)
     {
         foreach (var hand in chara.GetComponentsInChildren<CharacterHand>()) Engine.Send(hand, "Reset");
         chara.Find("Head").GetComponent<MyTitle>().maxCount = 1;
