@@ -41,14 +41,20 @@ public static class HousePart
     /// <summary>A panel character as the house needs it: a mouth (what it refuses), the clothes slots, hands that hold one thing, one hat, a body that a bed covers.</summary>
     internal static void Dress(Transform chara, params FoodEnum[] cantEat)
     {
-        foreach (var hand in chara.GetComponentsInChildren<CharacterHand>()) Engine.Send(hand, "Reset");
-        chara.Find("Head").GetComponent<MyTitle>().maxCount = 1;
-        chara.Find("Body").gameObject.AddComponent<MyTitle>().Mytitle = _MyTitleEnum.characters_body;
+        Clothe(chara);
         var mouth = B.Go("Mouth", chara, 0, 0.35f);
         mouth.Box(0.4f, 0.25f);
         mouth.AddComponent<MyTitle>().Mytitle = _MyTitleEnum.character_Mouth;
         mouth.AddComponent<CantEatTitle>().CantEat.AddRange(cantEat);
         mouth.AddComponent<Mouth>();
+    }
+
+    /// <summary>A panel character's clothes slots, hands that hold one thing, one hat, a body that a bed covers.</summary>
+    internal static void Clothe(Transform chara)
+    {
+        foreach (var hand in chara.GetComponentsInChildren<CharacterHand>()) Engine.Send(hand, "Reset");
+        chara.Find("Head").GetComponent<MyTitle>().maxCount = 1;
+        chara.Find("Body").gameObject.AddComponent<MyTitle>().Mytitle = _MyTitleEnum.characters_body;
         foreach (var (slot, part) in new[] { ("CLArm", "LArm"), ("CRArm", "RArm"), ("CLLeg", "LLeg"), ("CRLeg", "RLeg"), ("Cape", "Body") })
             B.Go(slot, chara.Find(part)).AddComponent<SpriteRenderer>();
     }

@@ -172,6 +172,7 @@ public static class ToysPart
     {
         var go = RoomsPart.Character(range, name);
         ((RectTransform)go.transform).anchoredPosition = new Vector2(x, 0);
+        HousePart.Clothe(go.transform);
         var mouth = B.Go("Mouth", go.transform, 0, 0.4f);
         mouth.Box(0.6f, 0.4f, 20);
         mouth.AddComponent<MyTitle>().Mytitle = _MyTitleEnum.character_Mouth;
