@@ -21,6 +21,7 @@ public class GameHost
   drag NAME to NAME|X Y press, move over frames, release
   wait SECONDS          run the game for that long (simulated time)
   key escape|home       the back key, or the home key (the app goes to the background and back)
+  turn                  turn the phone over (landscape left <-> right)
   gui LABEL             press that editor button (GUILayout) on the next OnGUI
   show [NAME]           the active objects (under NAME) with position, sprite and text
   data                  the saved game data
@@ -46,6 +47,9 @@ public class GameHost
         Device.DataFolder = options.DataFolder;
         Device.Language = options.Language;
         Web.Server = options.MoreGamesServer;
+        (Device.ScreenWidth, Device.ScreenHeight) = (options.ScreenWidth, options.ScreenHeight);
+        Device.SafeArea = options.Notch > 0 ? new Rect(options.Notch, 0, options.ScreenWidth - options.Notch, options.ScreenHeight) : (Rect?)null;
+        Device.Orientation = ScreenOrientation.LandscapeLeft;
         Device.QuitRequested = false;
         Device.OpenedUrls.Clear();
         Device.PlayedClips.Clear();
@@ -121,6 +125,7 @@ public class GameHost
                     }
                 case "wait": Engine.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "key": Key(arg); break;
+                case "turn": Turn(); break;
                 case "gui": Engine.PendingGuiButton = arg; Engine.Frame(); break;
                 case "show": Show(arg); break;
                 case "data": print(PlayerPrefs.GetString("data", "(nothing saved)")); break;
@@ -190,6 +195,12 @@ public class GameHost
                 break;
             default: throw new ArgumentException("key escape|home");
         }
+    }
+
+    void Turn()
+    {
+        Device.Orientation = Device.Orientation == ScreenOrientation.LandscapeLeft ? ScreenOrientation.LandscapeRight : ScreenOrientation.LandscapeLeft;
+        Engine.Frame();
     }
 
     /// <summary>"X Y" in screen pixels, or the screen point of an active object found by name or path.</summary>

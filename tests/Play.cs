@@ -12,8 +12,8 @@ public sealed class Play
     public readonly GameHost Host;
     public readonly string DataFolder;
 
-    /// <summary>server: a more-games server on this machine that the game's web requests go to (none: they fail as offline).</summary>
-    public Play(string language = "en", string dataFolder = null, string server = null)
+    /// <summary>server: a more-games server on this machine that the game's web requests go to (none: they fail as offline); phone: its screen.</summary>
+    public Play(string language = "en", string dataFolder = null, string server = null, Action<HostOptions> phone = null)
     {
         DataFolder = dataFolder ?? NewFolder();
         var options = new HostOptions
@@ -22,6 +22,7 @@ public sealed class Play
             Language = language == "zh" ? SystemLanguage.ChineseSimplified : SystemLanguage.English,
             MoreGamesServer = server,
         };
+        phone?.Invoke(options);
         Host = new GameHost(options, Log.Add);
         Host.Start();
     }
@@ -36,7 +37,7 @@ public sealed class Play
     public Play ToMap() => Do("tap Agree", "wait 8", "tap StartBtn", "wait 10");
 
     /// <summary>A player past the tutorial (and the rating prompt): the first run's data, as the game writes it, then set, then the game started.</summary>
-    public static Play Returning(Action<MyDataInfo> set = null, string server = null, string language = "en")
+    public static Play Returning(Action<MyDataInfo> set = null, string server = null, string language = "en", Action<HostOptions> phone = null)
     {
         string folder = NewFolder();
         StandIn.Engine.Reset();
@@ -46,7 +47,7 @@ public sealed class Play
         data.GetInRoom = 3;
         set?.Invoke(data);
         MonoSingleton<SaveReadInfo>.Instance.CreateJson();
-        return new Play(language, folder, server).ToMap();
+        return new Play(language, folder, server, phone).ToMap();
     }
 
     static string NewFolder() => Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

@@ -180,25 +180,16 @@ public class RoomsTests
     [Fact]
     public void OnAWideNotchedPhone_TheMapWidensToTheScreen_AndTheCameraKeepsClearOfTheNotch()
     {
-        (Device.ScreenWidth, Device.SafeArea) = (2160, new Rect(108, 0, 2052, 1080));
-        try
-        {
-            var play = Play.Returning();
-            Assert.Equal(-10, Find("OutClinic/Left").position.x, 2);
-            Assert.Equal(10, Find("OutClinic/Right").position.x, 2);
-            Assert.Equal(0.1f, MonoSingleton<MoveCam>.Instance.smothDis, 2);
-            Assert.Equal((0.05f, 1f), (Camera.main.rect.x, Camera.main.rect.width));
+        var play = Play.Returning(phone: o => (o.ScreenWidth, o.Notch) = (2160, 108));
+        Assert.Equal(-10, Find("OutClinic/Left").position.x, 2);
+        Assert.Equal(10, Find("OutClinic/Right").position.x, 2);
+        Assert.Equal(0.1f, MonoSingleton<MoveCam>.Instance.smothDis, 2);
+        Assert.Equal((0.05f, 1f), (Camera.main.rect.x, Camera.main.rect.width));
 
-            Device.Orientation = ScreenOrientation.LandscapeRight;
-            play.Do("wait 0.1");
-            Assert.Equal((0f, 0.95f), (Camera.main.rect.x, Camera.main.rect.width));
-            play.Do("tap HouseSign", "wait 4");
-            Assert.Equal(SceneNameType.Floor2, play.Host.Room);
-            Assert.Empty(Engine.Exceptions);
-        }
-        finally
-        {
-            (Device.ScreenWidth, Device.SafeArea, Device.Orientation) = (1920, null, ScreenOrientation.LandscapeLeft);
-        }
+        play.Do("turn", "wait 0.1");
+        Assert.Equal((0f, 0.95f), (Camera.main.rect.x, Camera.main.rect.width));
+        play.Do("tap HouseSign", "wait 4");
+        Assert.Equal(SceneNameType.Floor2, play.Host.Room);
+        Assert.Empty(Engine.Exceptions);
     }
 }
