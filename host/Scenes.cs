@@ -6,7 +6,7 @@ public static class Scenes
     public static void Register(HostOptions options)
     {
         Engine.RegisterScene("Start", StartScene.Build);
-        Engine.RegisterScene("Loading", LoadingScene.Build);
+        Engine.RegisterScene("Loading", LoadingScreen.Build);
         Engine.RegisterScene("Main", MainScene.Build);
         Prefabs.Register();
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>The "Loading" scene: a loading picture while AsyncLoading adds the Main scene.</summary>
-public static class LoadingScene
+public static class LoadingScreen
 {
     public static void Build()
     {
