@@ -52,7 +52,6 @@ public class GameHost
         Device.Orientation = ScreenOrientation.LandscapeLeft;
         Device.QuitRequested = false;
         Device.OpenedUrls.Clear();
-        Device.PlayedClips.Clear();
         System.IO.Directory.CreateDirectory(options.DataFolder);
         UnityEngine.Random.InitState(1);
         ResetGameStatics();

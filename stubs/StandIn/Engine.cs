@@ -67,7 +67,6 @@ namespace StandIn
             sceneBuilders[name] = build;
         }
         public static string SceneNameAt(int buildIndex) => sceneOrder[buildIndex];
-        public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
 
         /// <summary>Loads a scene now (host's first scene); the game's own loads go through LoadSceneQueued.</summary>
         public static SceneData LoadScene(string name, bool additive)
@@ -451,7 +450,6 @@ namespace StandIn
             }
             foreach (var op in new List<Action>(sceneOps)) { sceneOps.Remove(op); Call(op); }
             behaviours.RemoveAll(b => b.destroyed);
-            InputState.EndFrame();
         }
 
         public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }

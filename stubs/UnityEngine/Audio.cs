@@ -28,7 +28,6 @@ namespace UnityEngine
             if (clip == null) return;
             startedAt = Time.time;
             Engine.Output("[audio] " + clip.name + (loop ? " (loop)" : ""));
-            Device.PlayedClips.Add(clip.name);
         }
         public void Stop() => startedAt = -1;
         public void Pause() => startedAt = -1;

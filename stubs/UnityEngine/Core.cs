@@ -191,7 +191,6 @@ namespace StandIn
         public static readonly System.Collections.Generic.List<string> OpenedUrls = new System.Collections.Generic.List<string>();
         public static bool QuitRequested;
         public static bool InBackground;
-        public static readonly System.Collections.Generic.List<string> PlayedClips = new System.Collections.Generic.List<string>();
         /// <summary>The folder of the game's Resources (src/Resources, copied beside the build).</summary>
         public static string ResourcesFolder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources");
     }

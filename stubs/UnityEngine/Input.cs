@@ -68,6 +68,5 @@ namespace StandIn
             foreach (var k in pendingKeys) keys.Add(k);
             pendingKeys.Clear();
         }
-        internal static void EndFrame() { }
     }
 }
