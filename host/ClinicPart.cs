@@ -204,6 +204,7 @@ public static class ClinicPart
             light.moveEndLocalPosX = -2 + 4 * i;
             light.duration = 2;
             B.Go("Light", light.transform).Sprite("blueLight", 0.5f, 6);
+            check.blueLightList.Add(light);
         }
         check.bodyScan_Tf = B.Go("BodyScan", root.transform, -2, 7.93f, 0.5f).transform;
         check.bodyScan_Tf.gameObject.Sprite("bodyScan", 4, 0.3f);

@@ -183,6 +183,7 @@ public class ClinicTests
         Assert.True(play.Printed("[armature] CT: dj1"));
         Assert.True(play.Printed("[audio] CT"));
         Assert.False(Shown("next_Btn"));
+        Assert.True(GameHost.Find("BlueLight0").transform.localPosition.x > -4);
         play.Do("wait 6");
         Assert.True(Shown("SickMark/redEyes"));
         Assert.True(play.Printed("[armature] CT: dj3"));
