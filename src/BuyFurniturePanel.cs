@@ -42,8 +42,9 @@ public class BuyFurniturePanel : MonoSingleton<BuyFurniturePanel>
 
     public void ShowConfimPanel(CallBack onConfirm)
     {
-        // Listeners pile up; showing the panel twice before confirm or cancel runs both callbacks
-        // on one confirm.
+        // A show before confirm or cancel replaces the pending action, so one confirm runs only
+        // the last one.
+        this.onConfirm.RemoveAllListeners();
         this.onConfirm.AddListener(() =>
         {
             onConfirm?.Invoke();

@@ -124,20 +124,22 @@ public class FurnitureTests
     {
         var play = Editing(coins: 40).Do("tap bed_1_2", "wait 1");
         Assert.NotNull(Find("BuyFurniturePanel/Panel"));
-        play.Do("tap BuyFurniturePanel/Panel/confim", "wait 2");
-        Assert.Equal(10, play.Saved.coin);
-        Assert.DoesNotContain(furnitureType.bed_1_2, play.Saved.lock_ByCoin_Dic.Keys);
-        Assert.Equal(LockType_Furniture.unlock, Item("bed_1_2").lockType);
-        Assert.Equal("10", MonoSingleton<Banshi_Furniture>.Instance.allCoin_Text.text);
+        // A second piece tapped while the panel is open takes the first one's place.
+        play.Do("tap electrical_1_3", "wait 1", "tap BuyFurniturePanel/Panel/confim", "wait 2");
+        Assert.Equal(20, play.Saved.coin);
+        Assert.DoesNotContain(furnitureType.electrical_1_3, play.Saved.lock_ByCoin_Dic.Keys);
+        Assert.Equal(LockType_Furniture.unlock, Item("electrical_1_3").lockType);
+        Assert.Equal(30, play.Saved.lock_ByCoin_Dic[furnitureType.bed_1_2]);
+        Assert.Equal("20", MonoSingleton<Banshi_Furniture>.Instance.allCoin_Text.text);
 
-        play.Do("tap electrical_1_3", "wait 1");
+        play.Do("tap bed_1_2", "wait 1");
         Assert.NotNull(Find("CoinNotEnoughPanel/Panel"));
         Assert.Null(Find("BuyFurniturePanel/Panel"));
-        play.Do("tap CoinNotEnoughPanel/Panel/confim", "wait 1", "drag electrical_1_3 to 700 300", "wait 1");
+        play.Do("tap CoinNotEnoughPanel/Panel/confim", "wait 1", "drag bed_1_2 to 700 300", "wait 1");
         Assert.Null(Find("CoinNotEnoughPanel/Panel"));
-        Assert.Equal(10, Data.coin);
-        Assert.Equal(20, play.Saved.lock_ByCoin_Dic[furnitureType.electrical_1_3]);
-        Assert.Null(Find("electrical_1_3(Clone)"));
+        Assert.Equal(20, Data.coin);
+        Assert.Equal(30, play.Saved.lock_ByCoin_Dic[furnitureType.bed_1_2]);
+        Assert.Null(Find("bed_1_2(Clone)"));
         Assert.Empty(Engine.Exceptions);
     }
 
