@@ -6,7 +6,7 @@ using UnityEngine;
 public class GetHighPraise : MonoBehaviour
 {
     /// <summary>
-    /// The values are cast from the dialog button index; any other index opens nothing.
+    /// The values are cast from the dialog's answer for its second button (iOS: its index, Android: BUTTON_NEGATIVE); any other answer opens nothing.
     /// </summary>
     public enum Paltform
     {

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 提示框：标题、内容，之后每个字符串一个按钮；点按钮后关闭，并用按钮的序号调用 CallBack
+/// 提示框：标题、内容，之后每个字符串一个按钮；点按钮后关闭，并用按钮的回答调用 CallBack：
+/// 如手机自己的对话框，安卓上是 DialogInterface 的按钮码（第一个 -1，第二个 -2，第三个 -3），其他平台是序号
 /// </summary>
 public class MyAlert : MonoSingleton<MyAlert>
 {
@@ -28,7 +29,7 @@ public class MyAlert : MonoSingleton<MyAlert>
         int count = strs.Length - 2;
         for (int i = 0; i < count; i++)
         {
-            int index = i;
+            int index = Application.platform == RuntimePlatform.Android ? -1 - i : i;
             float x = (i - (count - 1) / 2f) * 420;
             Button btn = CreateUI<Image>(strs[i + 2], new Vector2(x, -150), new Vector2(380, 120)).gameObject.AddComponent<Button>();
             btn.onClick.AddListener(() =>

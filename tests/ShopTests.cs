@@ -78,7 +78,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void RatingDialog_RateOpensTheStoreLink_LaterOpensNothing()
+    public void RatingDialog_RateOpensTheAndroidStoreLink_LaterOpensNothing()
     {
         var play = new Play().Do("tap Agree", "wait 8", "tap HaoPingBtn");
         Assert.Equal("Rate this game", TextOf("AlertDialog/Title"));
@@ -87,7 +87,7 @@ public class ShopTests
 
         Assert.Equal(new[]
         {
-            "itms-apps://itunes.apple.com/us/app/id?mt=8&action=write-review",
+            "market://details?id=com.game.clinic (com.huawei.appmarket)",
             "market://details?id=com.game.clinic (com.huawei.appmarket)",
             "market://details?id=com.game.clinic&showAllReviews=true",
         }, Device.OpenedUrls);
@@ -167,15 +167,18 @@ public class ShopTests
     }
 
     [Fact]
-    public void NewVersionHint_WhenTheStoreHasANewerOne_UpdateOpensTheStore()
+    public void NewVersionHint_WhenTheStoreHasANewerOne_IsShown_AndUpdateOpensNoiOSLinkOnAndroid()
     {
         var first = new Play();
         MonoSingleton<SaveReadInfo>.Instance.DataInfo.storeVersion_ios = "2.0";
         MonoSingleton<SaveReadInfo>.Instance.CreateJson();
 
-        var play = new Play(dataFolder: first.DataFolder).Do("tap Agree", "wait 8", "tap Update");
+        var play = new Play(dataFolder: first.DataFolder).Do("tap Agree", "wait 8");
+        Assert.Equal("New Version Available", TextOf("AlertDialog/Title"));
+        play.Do("tap Update");
 
-        Assert.True(play.Printed("[url] itms-apps://itunes.apple.com/us/app/id"));
+        Assert.False(Shown("AlertDialog"));
+        Assert.Empty(Device.OpenedUrls);
         Assert.Empty(Engine.Exceptions);
     }
 
