@@ -521,6 +521,12 @@ public class Character : Goods
         rArm_Hand.transform.localRotation = point.RArm_Rotate;
         LLeg_Tf.localRotation = point.LLeg_Rotate;
         RLeg_Tf.localRotation = point.RLeg_Rotate;
+        // The vessel takes the character again as when it was first put in: PutBackBan had it
+        // undo that (a bed wakes its sleeper, a chair stands its sitter up).
+        if (parentVessel)
+        {
+            parentVessel.onChildAdded.Invoke(this);
+        }
         Destroy(point.gameObject);
     }
     public void PutInBanShi()

@@ -64,6 +64,9 @@ public class HouseTests
         Assert.Equal("Chair", Parent("tuzi"));
         Assert.Equal(340, Z("tuzi/LLeg"), 1);
         Assert.Equal("Bed", Parent("mao"));
+        Assert.Equal("shuijiao", Face("mao"));
+        Assert.True(Find("Bed/Z_Particle").gameObject.activeSelf);
+        Assert.False(Find("mao/Body").GetComponent<Collider>().enabled);
         Assert.Equal(1, Find("Chair").GetComponent<Chair>().itemCount);
         Assert.Empty(Engine.Exceptions);
     }
@@ -312,6 +315,13 @@ public class HouseTests
         Assert.Equal("ScrollRange", Parent("mao"));
         Assert.False(zzz.activeSelf);
         Assert.True(Find("tuzi/Body").GetComponent<Collider>().enabled);
+        Assert.True(lid.canClick);
+
+        // Back in Floor3 each is in its place as it was, and taking it out undoes it again.
+        play.Do("tap Door_Floor3", "tap Door_Floor3", "wait 4", "down 1800 540", "move 100 540", "up", "wait 1");
+        Assert.Equal("shuijiao", Face("tuzi"));
+        Assert.False(lid.canClick);
+        play.Do("drag mao to 1200 420", "wait 1");
         Assert.True(lid.canClick);
         Assert.Empty(Engine.Exceptions);
     }
