@@ -226,7 +226,7 @@ public class GameHost
         return byPath;
     }
 
-    /// <summary>Where the object is on the screen: a UI rectangle's centre, a collider's centre, or its position.</summary>
+    /// <summary>Where the object is on the screen: a UI rectangle's centre, a collider's centre (one that is on), or its position.</summary>
     public static Vector2 ScreenPoint(GameObject go)
     {
         if (go.transform is RectTransform rt && go.GetComponentInParent<Canvas>() != null)
@@ -234,8 +234,8 @@ public class GameHost
         Vector3 world = go.transform.position;
         var c3 = go.GetComponent<Collider>();
         var c2 = go.GetComponent<Collider2D>();
-        if (c3 != null) world = c3.bounds.center;
-        else if (c2 != null) world = c2.bounds.center;
+        if (c3 != null && c3.enabled) world = c3.bounds.center;
+        else if (c2 != null && c2.enabled) world = c2.bounds.center;
         var cam = CameraFor(go);
         return cam == null ? (Vector2)world : (Vector2)cam.WorldToScreenPoint(world);
     }

@@ -127,6 +127,11 @@ public class HouseTests
         Assert.Equal("coat_hold", Sprite("FloorClothes(Clone)"));
         At("FloorClothes(Clone)", 8.22f, -4);
 
+        // mao asleep in the bed has its body collider off: the outfit is not worn, it falls.
+        play.Do("drag FloorClothes(Clone) to Rack", "wait 1", "drag Rack to mao/Body", "wait 2");
+        Assert.Equal("mao", Clothes("mao").clothesName);
+        Assert.Equal("coat_hold", Sprite("FloorClothes(Clone)"));
+
         play.Do("drag FloorClothes(Clone) to Rack", "wait 1");
         TuziOut(play, 1200).Do("drag Rack to tuzi/Body", "wait 2");
         Assert.Equal("coat", Clothes("tuzi").clothesName);

@@ -11,7 +11,9 @@ namespace UnityEngine
         [SerializeField] internal bool enabledFlag = true;
         public bool isTrigger;
         public bool enabled { get => enabledFlag; set => enabledFlag = value; }
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        // As in Unity: an empty box while the collider is off or its object inactive.
+        public Bounds bounds => Live ? Geometry.WorldBounds(transform, LocalBounds) : new Bounds();
+        protected virtual Bounds LocalBounds => new Bounds();
         internal override void Attach(GameObject go) { base.Attach(go); PhysicsWorld.colliders3D.Add(this); }
         internal bool Live => !destroyed && enabledFlag && gameObject.activeInHierarchy;
     }
@@ -20,7 +22,7 @@ namespace UnityEngine
     {
         public Vector3 center;
         public Vector3 size = Vector3.one;
-        public override Bounds bounds => Geometry.WorldBounds(transform, new Bounds(center, size));
+        protected override Bounds LocalBounds => new Bounds(center, size);
     }
 
     public class Collider2D : Behaviour
