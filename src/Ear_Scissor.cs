@@ -53,6 +53,7 @@ public class Ear_Scissor : DragStuff
 	{
 		
 		SetCanDrag(true);
+		hitTargetScissor = false;
 		transform.SetParent(startPar);
 		transform.localRotation = Quaternion.identity;
 		transform.localPosition = startLocalPos;
