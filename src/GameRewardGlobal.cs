@@ -172,6 +172,8 @@ public class GameRewardGlobal : MonoSingleton<GameRewardGlobal>, IClinicGame
             exItemScript.moveTween = exItem.transform.DOMoveY(wh_W.y + 4, Random.Range(3f, 5f)).OnComplete(() =>
             {
                 FinishedBalloon(exItem);
+                // Cleared as a pop clears it, so the balloon handed out again reports only its new round.
+                exItemScript.onPoolDestory.RemoveAllListeners();
             });
             // The list only holds balloons still in play.
             createdBalloons.Add(exItem);
