@@ -56,8 +56,8 @@ public class HintHand : MonoBehaviour
     /// </summary>
     public void ClickHint()
     {
-        // Each call starts a new loop, but clickCoro keeps only the newest one. Calling this twice
-        // without StopClickHint leaves the older loop running.
+        // Only one loop runs at a time: a loop still running is stopped before the new one starts.
+        if (clickCoro != null) { CoroutineUtils.StopCorounine_z(clickCoro); }
         clickCoro = CoroutineUtils.StartCoroutine_z(ClickIEnumer());
     }
 
@@ -91,6 +91,12 @@ public class HintHand : MonoBehaviour
 
             yield return new WaitForSeconds(0.8f);
         }
+    }
+
+    // The loop runs on the shared coroutine object, so it is stopped with this hand.
+    void OnDestroy()
+    {
+        if (clickCoro != null) { CoroutineUtils.StopCorounine_z(clickCoro); }
     }
 
     void Reset()
