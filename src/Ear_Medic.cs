@@ -46,10 +46,11 @@ public class Ear_Medic:DragStuff
 		transform.SetParent(startPar);
 		transform.localRotation = Quaternion.identity;
 		transform.localPosition = startLocalPos;
-        // If the redness is already fully faded when the tool is put back, the step ends and the
-        // hand hint is not shown again.
+        // If the redness is already fully faded when the tool is put back, the step ends once: the
+        // tool can't be taken again and the hand hint is not shown again.
         if(MonoSingleton<EarGlobal>.Instance.red_SR.color.a<=0)
         {
+            SetCanDrag(false);
             MonoSingleton<EarGlobal>.Instance.FinishedMedic();
             return;
         }
