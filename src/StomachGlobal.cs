@@ -45,10 +45,8 @@ public class StomachGlobal: MonoSingleton<StomachGlobal>,IClinicGame
             for (int i = 0; i < charaEyes.Count; i++)
             {
                 charaEyes[i].ResetPos();
-                // Inside the loop, so the hand is set up once per eye, and never if the list is
-                // empty.
-                stomach_Hand.InitHand();
             }
+            stomach_Hand.InitHand();
         }
         else
         {
