@@ -64,8 +64,12 @@ public class TellingTime : MonoSingleton<TellingTime>
 			timeS.Add("time");
 			timeS.AddRange(GetSayNumber(iszh, hour));
 			timeS.Add("dian");
-			timeS.AddRange(GetSayNumber(iszh, minute));
-			timeS.Add("fen");
+			// A whole hour ends at "dian": 9:00 gives "time", "9", "dian".
+			if (minute > 0)
+			{
+				timeS.AddRange(GetSayNumber(iszh, minute));
+				timeS.Add("fen");
+			}
 		}
 		else
 		{
@@ -100,8 +104,7 @@ public class TellingTime : MonoSingleton<TellingTime>
 			{
 				if (number == 0)
 				{
-					// Zero uses the "24" clip, so midnight says 24 and minute 0 uses that clip
-					// too.
+					// Zero uses the "24" clip, so midnight says 24 (minute 0 is not spoken).
 					results.Add("24");
 				}
 				else
@@ -109,15 +112,16 @@ public class TellingTime : MonoSingleton<TellingTime>
 					results.Add(number + "");
 				}
 			}
-			else if (number > 10 && number <= 20)
+			else if (number > 10 && number < 20)
 			{
-				// 11–20 say ten then the rest: 15 gives "10", "5"; 20 gives "10", "10".
+				// 11–19 say ten then the rest: 15 gives "10", "5".
 				results.Add(10 + "");
 				results.Add(number - 10 + "");
 			}
 			else
 			{
-				// From 21, tens digit, ten, then a nonzero ones digit: 35 gives "3", "10", "5".
+				// From 20, tens digit, ten, then a nonzero ones digit: 20 gives "2", "10"; 35 gives
+				// "3", "10", "5".
 				results.Add(number / 10 + "");
 				results.Add("10");
 				if (number % 10 > 0)

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DragonBones;
 using StandIn;
 using UnityEngine;
@@ -126,17 +128,31 @@ public class ToysTests
     [Fact]
     public void InChinese_TheWallClockSpeaksChinese_AndTheHintsAndTheSignAreChinese()
     {
-        var play = InFloor3("zh").Do("tap WallClock", "wait 1");
+        var play = InFloor3("zh");
+        var now = System.DateTime.Now;
+        play.Do("tap WallClock", "wait 1");
 
         var spoken = play.Log.Where(l => l.StartsWith("[audio] sd_")).ToList();
         Assert.Equal("[audio] sd_time", spoken[0]);
         Assert.Contains("[audio] sd_dian", spoken);
-        Assert.Equal("[audio] sd_fen", spoken[^1]);
+        Assert.Equal(now.Minute == 0 ? "[audio] sd_dian" : "[audio] sd_fen", spoken[^1]);
         Assert.False(play.Printed("[audio] en_sd_"));
         Assert.NotNull(Find("Hint/Hint_zh"));
         Assert.Null(Find("Hint/Hint_en"));
         Assert.Equal(1, Find("Sign").GetComponent<UnityArmatureComponent>().armature.GetSlot("text").displayIndex);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void InChinese_AWholeHourEndsAtDian_AndTwentyIsSpokenTwoTen()
+    {
+        InFloor3("zh");
+        var speak = typeof(TellingTime).GetMethod("SpeakTime", BindingFlags.Instance | BindingFlags.NonPublic);
+        List<string> Say(int hour, int minute) => (List<string>)speak.Invoke(Find("WallClock").GetComponent<TellingTime>(), new object[] { hour, minute, true });
+
+        Assert.Equal(new[] { "time", "9", "dian" }, Say(9, 0));
+        Assert.Equal(new[] { "time", "2", "10", "dian", "2", "10", "fen" }, Say(20, 20));
+        Assert.Equal(new[] { "time", "10", "9", "dian", "2", "10", "1", "fen" }, Say(19, 21));
     }
 
     [Fact]
