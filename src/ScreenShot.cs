@@ -7,7 +7,8 @@ public class ScreenShot : MonoBehaviour
 	public Texture2D CaptureCamera(Camera camera, Rect rect)
 	{
 		//创建一个不带深度缓冲区的RenderTexture。  
-		RenderTexture rt = new RenderTexture((int)rect.width, (int)rect.height, 0);
+		// The camera's whole view, so that rect is read where it lies in it.
+		RenderTexture rt = new RenderTexture(camera.pixelWidth, camera.pixelHeight, 0);
 
 		//将target变量设置为新的RenderTexture。
 		camera.targetTexture = rt;

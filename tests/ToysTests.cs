@@ -90,6 +90,19 @@ public class ToysTests
     }
 
     [Fact]
+    public void AnAreaOfTheLensView_IsCapturedFromWhereItLies()
+    {
+        AtFloor2Toys();
+        var lens = Find("Lens").GetComponent<Camera>();
+        var shot = Find("PhotoCamera").GetComponent<ScreenShot>().CaptureCamera(lens, new Rect(96, 54, 96, 54));
+
+        Assert.Equal((96, 54), (shot.width, shot.height));
+        Assert.Equal(lens.backgroundColor, shot.GetPixel(0, 0));
+        Assert.Equal(lens.backgroundColor, shot.GetPixel(95, 53));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void TheTreatmentsClock_SlidesInTicksAndTurnsItsHandForTheCount_ThenHides()
     {
         var play = Play.Returning(d => d.justUnlockSickType = RenSickType.redEyes);
