@@ -78,7 +78,7 @@ public class AudioManager : MonoSingleton<AudioManager>
               musicAudioSource.clip.LoadAudioData();
               musicAudioSource.loop = loop;
               //音乐播放前，设置音乐的音量大小
-              musicAudioSource.volume = musicVolume;
+              musicAudioSource.volume = 0;
               musicAudioSource.Play();
               DOTween.To(() => musicAudioSource.volume, value => musicAudioSource.volume = value, musicVolume, 0.5f);
           });
