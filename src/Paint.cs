@@ -146,9 +146,9 @@ public class Paint : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerU
 				{
 					if (Mathf.Pow(i - posTemp.x, 2) + Mathf.Pow(j - posTemp.y, 2) <= Mathf.Pow(brushSize, 2))
 					{
-						if ((i >= 0 || i >= -mWidth / 2) && (i <= 0 || i <= mWidth / 2))
+						if ((i >= 0 || i >= -mWidth / 2) && (i <= 0 || i + mWidth / 2 < mWidth))
 						{
-							if ((j >= 0 || j >= -mHeight / 2) && (j <= 0 || j <= mHeight / 2))
+							if ((j >= 0 || j >= -mHeight / 2) && (j <= 0 || j + mHeight / 2 < mHeight))
 								MyTex.SetPixel(i + mWidth / 2, j + mHeight / 2, choosedColor);
 						}
 					}
