@@ -62,10 +62,13 @@ public class PicSaveRead : MonoSingleton<PicSaveRead>
                 yield return www;
                 if (www != null && string.IsNullOrEmpty(www.error))
                 {
-                    // On a load error the callback is never invoked, so callers waiting on it get
-                    // no result.
                     texture = www.texture;
                     texture.name = path;
+                    readFinished?.Invoke(texture);
+                }
+                else
+                {
+                    // A load error returns the passed-in texture unchanged, as a missing file does.
                     readFinished?.Invoke(texture);
                 }
                 www?.Dispose();
