@@ -111,7 +111,7 @@ public class Paint : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerU
 		// The sound is stopped even when drawing is off.
 		if (sourceItem != null)
 		{
-			AudioManager.Instance.StopSound(sourceItem);
+			sourceItem = AudioManager.Instance.StopSound(sourceItem);
 		}
 
 		if (!canDraw) { return; }
@@ -163,7 +163,7 @@ public class Paint : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerU
 	{
 		if (sourceItem != null)
 		{
-			AudioManager.Instance.StopSound(sourceItem);
+			sourceItem = AudioManager.Instance.StopSound(sourceItem);
 		}
 	}
 }

@@ -62,6 +62,19 @@ public class ToysTests
     }
 
     [Fact]
+    public void ABrushStrokeAfterTheEraser_LeavesTheShowersRunningWaterSounding()
+    {
+        // The eraser's sound ends with its stroke; the shower's then takes its pooled source.
+        var play = InFloor3().Do("tap Eraser", "down Board", "up", "wait 1.1", "down 1800 540", "move 100 540", "up", "wait 1", "tap Shower");
+        var shower = Audio.SourceItems.Single(s => s.audioname == "huasa");
+        play.Do("down 100 540", "move 1800 540", "up", "wait 1", "tap Brush_Red", "down Board", "up", "wait 1.1");
+
+        Assert.True(shower.audioSource.isPlaying);
+        Assert.Equal("huasa", shower.audioname);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void TheRoomWritesAScreenshot_ThePhotoCameraFlashesAndShowsItsCapture_AndThePrinterPrintsOneSheetAtATime()
     {
         var play = AtFloor2Toys();
