@@ -7,7 +7,7 @@ public class CameTaget : MonoBehaviour
 		
 	}
 	void Update () {
-        Vector3 T_pos = new Vector3(Target.position.x ,transform.position.y,0);
+        Vector3 T_pos = new Vector3(Target.position.x ,Target.position.y,0);
         transform.position = T_pos + offset;
         // At either limit, y is reset to 0 and z to -10, discarding the offset.
         if (transform.position.x <= -0.3f)

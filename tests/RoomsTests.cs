@@ -151,6 +151,18 @@ public class RoomsTests
     }
 
     [Fact]
+    public void TheBigMapCamera_FollowsTheDraggedMap_AtItsOffsetHeight()
+    {
+        var play = InFloor2().Do("tap BigMap_Btn", "wait 0.5");
+        var cam = Find("BigMapCamera");
+        cam.GetComponent<CameTaget>().offset = new Vector3(0, 1, -10);
+        play.Do("drag Mall to 500 540", "wait 1");
+        Assert.True(cam.position.x > 5);
+        Assert.Equal(1, cam.position.y, 2);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void DayAndNight_SwitchTheWindowsAndTheLight_AndHoldInTheNextRoom()
     {
         var play = InFloor2().Do("tap Sun", "wait 2.5");
