@@ -245,8 +245,7 @@ public class DontDestory : MonoSingleton<DontDestory>
     }
 
     /// <summary>
-    /// Same bookkeeping as LoadSceneFakeAsync but never shows an ad. A back move to anything other
-    /// than Start leaves nextSceneName and the stack unchanged.
+    /// Same bookkeeping as LoadSceneFakeAsync but never shows an ad.
     /// </summary>
     public void LoadSceneFakeAsync1(SceneNameType nextSceneName, bool inOrOut)
     {
@@ -263,6 +262,12 @@ public class DontDestory : MonoSingleton<DontDestory>
             {
                 print(sceneNameLayer.Peek());
                 this.nextSceneName = sceneNameLayer.Pop();
+            }
+            else
+            {
+                if (sceneNameLayer.Count > 0)
+                    sceneNameLayer.Pop();
+                this.nextSceneName = nextSceneName;
             }
         }
         if (sceneCamPos.ContainsKey(MyGlobal.Instance.ActiveScene_Enum))

@@ -44,6 +44,17 @@ public class RoomsTests
     }
 
     [Fact]
+    public void ABackMoveWithoutAnAd_ToANamedRoom_ShowsThatRoom()
+    {
+        var play = InFloor2();
+        MonoSingleton<DontDestory>.Instance.LoadSceneFakeAsync1(SceneNameType.OutClinic, false);
+        play.Do("wait 4");
+        Assert.Equal(SceneNameType.OutClinic, play.Host.Room);
+        Assert.Empty(MonoSingleton<DontDestory>.Instance.sceneNameLayer);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void DragonBonesDoors_OpenOnTheFirstTap_AndAreClosedAgainWhenTheirRoomIsShownAgain()
     {
         var play = InFloor2().Do("tap DoorDB_Floor3", "wait 0.5");
