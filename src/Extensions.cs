@@ -30,9 +30,7 @@ public static class Extensions
     /// <returns></returns>
     public static bool isNullOrEmpty<T>(this IEnumerable<T> source)
     {
-        // Returns false for null, so a null collection does not count as empty here, unlike
-        // isEmpty.
-        return !source.isNullOrDefault() && source.Count() == 0;
+        return source.isNullOrDefault() || source.Count() == 0;
     }
 
     /// <summary>

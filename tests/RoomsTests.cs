@@ -201,6 +201,14 @@ public class RoomsTests
     }
 
     [Fact]
+    public void IsNullOrEmpty_HoldsForANullOrEmptyCollection_NotForOneWithItems()
+    {
+        Assert.True(((int[])null).isNullOrEmpty());
+        Assert.True(new int[0].isNullOrEmpty());
+        Assert.False(new[] { 1 }.isNullOrEmpty());
+    }
+
+    [Fact]
     public void OnAWideNotchedPhone_TheMapWidensToTheScreen_AndTheCameraKeepsClearOfTheNotch()
     {
         var play = Play.Returning(phone: o => (o.ScreenWidth, o.Notch) = (2160, 108));
