@@ -71,8 +71,15 @@ public class MoveCam : MonoSingleton<MoveCam>
         {
             return Camera.main.transform.position.y;
         }
-        // Outside the path's range both ends are point 0, so back.x - front.x is 0 and the
-        // division yields NaN or infinity.
+        // Outside the path's range the camera keeps the height of the nearer end.
+        if (camPosX_W <= camPathPoints[0].position.x)
+        {
+            return camPathPoints[0].position.y;
+        }
+        if (camPosX_W > camPathPoints[camPathPoints.Count - 1].position.x)
+        {
+            return camPathPoints[camPathPoints.Count - 1].position.y;
+        }
         Vector3 front = camPathPoints[0].position, back = camPathPoints[0].position;
         for (int i = 0; i < camPathPoints.Count - 1; i++)
         {

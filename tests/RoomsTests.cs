@@ -105,6 +105,14 @@ public class RoomsTests
     }
 
     [Fact]
+    public void TheCameraPath_GivesTheHeightOfItsNearerEnd_AtAndPastItsEnds()
+    {
+        InFloor2();
+        foreach (float x in new[] { -20f, -14.89f, 20f })
+            Assert.Equal(0, MonoSingleton<MoveCam>.Instance.GetYPosInLine(x));
+    }
+
+    [Fact]
     public void HoldingADraggedCharacterAtTheScreenEdge_ScrollsTheRoom()
     {
         var play = InFloor2().Do("tap Open_Btn", "wait 1", "down tuzi", "move 960 700", "move 1880 700");
