@@ -353,11 +353,12 @@ public class SpriteButton : MonoBehaviour
     {
         if (Util.CommonUtil.SpriteBtn(Sr))
         {
+            MaxLayer = -10000;
             for (int i = 0; i < AllSpriteBtn.Count; i++)
             {
-                // MaxLayer keeps the highest sortingOrder seen. A click fires only on the topmost
-                // button under the pointer.
-                if (AllSpriteBtn[i].sortingOrder > MaxLayer)
+                // MaxLayer keeps the highest sortingOrder among the buttons under the pointer,
+                // passing over those destroyed since. A click fires only on the topmost of them.
+                if (AllSpriteBtn[i] != null && AllSpriteBtn[i].sortingOrder > MaxLayer && Util.CommonUtil.SpriteBtn(AllSpriteBtn[i]))
                 {
                     MaxLayer = AllSpriteBtn[i].sortingOrder;
                 }

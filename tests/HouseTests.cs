@@ -360,6 +360,21 @@ public class HouseTests
     }
 
     [Fact]
+    public void TheBell_RingsThoughOtherSpriteButtonsAreHigherElsewhere_OrGone()
+    {
+        var play = Play.Returning().Do("tap Tile_Floor2", "wait 4");
+        var room = MonoSingleton<MyGlobal>.Instance.allSceneObj[SceneNameType.Floor3].transform;
+        foreach (var (name, x) in new[] { ("Gong", 9f), ("Drum", 13f) })
+            B.Go(name, room, x, 2.9f).AddComponent<SpriteButton>().gameObject.Sprite(name, 0.5f, 0.5f, 10);
+        play.Do("tap Door_Floor3", "tap Door_Floor3", "wait 4", "down 1800 540", "move 100 540", "up", "wait 1");
+        UnityEngine.Object.Destroy(Find("Drum").gameObject);
+
+        play.Do("wait 0.1", "tap Bell", "wait 1");
+        Assert.True(play.Printed("[audio] openBanshi"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void ToiletPaperComesOutTenSheetsAtMost_AndOneMoreForEachThrownAway()
     {
         var play = In(SceneNameType.Floor2);

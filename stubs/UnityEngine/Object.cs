@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object, GameObject, Component, Behaviour and MonoBehaviour: the object
 // model the game's scripts run on (hierarchy, components, messages, coroutines); the life cycle
-// itself is driven by StandIn.Engine.
+// itself is driven by StandIn.Engine. Also the MissingReferenceException a destroyed object throws.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,6 +48,11 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) => Engine.FindObjects(type).Find(_ => true);
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class GameObject : Object

@@ -14,7 +14,8 @@ namespace UnityEngine
         [SerializeField] internal int order;
         [SerializeField] internal string layerName = "Default";
         public bool enabled { get => enabledFlag; set => enabledFlag = value; }
-        public int sortingOrder { get => order; set => order = value; }
+        // As in Unity: a destroyed renderer's order can't be read.
+        public int sortingOrder { get => destroyed ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.") : order; set => order = value; }
         public string sortingLayerName { get => layerName; set => layerName = value; }
         public Material material { get { if (mat == null) mat = new Material((Shader)null); return mat; } set => mat = value; }
         public Material sharedMaterial { get => mat; set => mat = value; }
