@@ -90,8 +90,8 @@ public class ModelButton : MonoBehaviour
     public bool isClick;
     public _Space _space;
     /// <summary>
-    /// int.MinValue means no finger is tracked. Finger ids are never negative, so the check on 151
-    /// skips the release test.
+    /// int.MinValue means no finger is tracked. Finger ids are never negative, so the FingerID >= 0
+    /// check in Update skips the release test.
     /// </summary>
     private int FingerID = int.MinValue;
     private Vector3 MouseDownPos;
@@ -148,7 +148,16 @@ public class ModelButton : MonoBehaviour
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-                if (Physics.Raycast(ray, out RaycastHit hit))
+                // A 3D ray never meets a Collider2D, so a 2D button is found by the 2D query.
+                if (_space == _Space._2D)
+                {
+                    RaycastHit2D hit2D = Physics2D.GetRayIntersection(ray);
+                    if (hit2D && hit2D.collider.gameObject == this.gameObject)
+                    {
+                        FingerID = Input.GetTouch(i).fingerId;
+                    }
+                }
+                else if (Physics.Raycast(ray, out RaycastHit hit))
                 {
                     // The finger that began on this object is remembered, and the click fires only
                     // when that same finger ends.

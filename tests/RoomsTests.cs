@@ -209,6 +209,19 @@ public class RoomsTests
     }
 
     [Fact]
+    public void AModelButtonIn2DSpace_IsClickedByATapOnItsCollider2D()
+    {
+        var play = Play.Returning();
+        var button = B.Go("Button2D", null, 3, -2, -5);
+        button.Box2D(1, 1);
+        int clicks = 0;
+        button.AddComponent<ModelButton>().MyOnClick.AddListener(() => clicks++);
+        play.Do("tap Button2D");
+        Assert.Equal(1, clicks);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void IsNullOrEmpty_HoldsForANullOrEmptyCollection_NotForOneWithItems()
     {
         Assert.True(((int[])null).isNullOrEmpty());

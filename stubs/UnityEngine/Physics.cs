@@ -164,6 +164,20 @@ namespace UnityEngine
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
         }
+        /// <summary>The first 2D collider along a 3D ray (as from a camera), met where the ray crosses its plane.</summary>
+        public static RaycastHit2D GetRayIntersection(Ray ray)
+        {
+            var hit = new RaycastHit2D();
+            float best = float.PositiveInfinity;
+            foreach (var c in PhysicsWorld.colliders2D)
+            {
+                if (!c.Live || c.gameObject.layer == 2 || Math.Abs(ray.direction.z) < 1e-8f) continue;
+                float d = (c.transform.position.z - ray.origin.z) / ray.direction.z;
+                var p = ray.GetPoint(d);
+                if (d >= 0 && d < best && c.OverlapPoint(p)) { best = d; hit = new RaycastHit2D { collider = c, distance = d, point = p }; }
+            }
+            return hit;
+        }
         public static Collider2D OverlapPoint(Vector2 point)
         {
             foreach (var c in PhysicsWorld.colliders2D) if (c.Live && c.OverlapPoint(point)) return c;
