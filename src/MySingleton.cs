@@ -288,7 +288,7 @@ public class ShakeCamera : MonoBehaviour
     private static ShakeCamera _instance;
 
     public static GameObject go;
-    float time;
+    float time = 1f;
 
     static Vector3 goStartPos;
 
@@ -329,6 +329,8 @@ public class ShakeCamera : MonoBehaviour
 
                 // 相机恢复为原来的位置
                 transform.position = goStartPos;
+                deltaPos = Vector3.zero;
+                return;
             }
             // 先减去上一次产生随机在范围内的值
             transform.localPosition -= deltaPos * ShakeScale;

@@ -209,6 +209,21 @@ public class RoomsTests
     }
 
     [Fact]
+    public void ShakingTheCamera_LastsASecond_AndLeavesItWhereItWas()
+    {
+        var play = Play.Returning();
+        var start = Cam;
+        ShakeCamera.go = Camera.main.gameObject;
+        var shake = ShakeCamera.GetInstance();
+        shake.isShake = true;
+        play.Do("wait 0.5");
+        Assert.True(shake.isShake);
+        play.Do("wait 1");
+        Assert.False(shake.isShake);
+        Assert.Equal(0, Vector3.Distance(start, Cam), 3);
+    }
+
+    [Fact]
     public void AModelButtonIn2DSpace_IsClickedByATapOnItsCollider2D()
     {
         var play = Play.Returning();
