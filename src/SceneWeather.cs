@@ -11,6 +11,7 @@ public class SceneWeather : MonoBehaviour
 	void OnDisable()
 	{
 		//因为这个脚本有问题，所以需要加一个判断
-		sky_Obj?.SetActive(false);
+		if (sky_Obj)
+			sky_Obj.SetActive(false);
 	}
 }
