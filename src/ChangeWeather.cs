@@ -176,12 +176,12 @@ public class ChangeWeather : MyCollButton
 
 
         // The sun exits left to x -14 over 1.2 s, jumps to x 12, swaps sun and moon, then returns
-        // to its start in 1 s. Its collider stays off during the return so it can't be clicked
+        // to its start in 1 s. Its collider stays off for the whole move so it can't be clicked
         // mid-move.
+        sun_Tf.GetComponent<Collider2D>().enabled = false;
         sun_Tf.DOLocalMove(new Vector3(-14, 1, sun_Tf.localPosition.z), 1.2f).OnComplete(() =>
         {
             sun_Tf.localPosition = new Vector3(12, 1, sun_Tf.localPosition.z);
-            sun_Tf.GetComponent<Collider2D>().enabled = false;
             ChangeSunMoon(isSun);
 
 
