@@ -227,11 +227,12 @@ public class MyHelper : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This appends points[0] to the caller's list on every call. If no edge spans hitPos.y, minX
-	/// stays MaxValue and maxX stays MinValue.
+	/// The outline is closed on a copy, so the caller's list is left as it is. If no edge spans
+	/// hitPos.y, minX stays MaxValue and maxX stays MinValue.
 	/// </summary>
 	public static void FindMinMaxX(Vector2 hitPos, List<Vector2> points, out float minX, out float maxX)
 	{
+		points = new List<Vector2>(points);
 		points.Add(points[0]);
 		minX = float.MaxValue;
 		maxX = float.MinValue;
