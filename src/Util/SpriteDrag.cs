@@ -21,7 +21,7 @@ namespace Util
             if (Input.GetMouseButtonDown(0))
             {
                 print(mPos);
-                if(SR.bounds.Contains( mPos))
+                if(SR.bounds.Contains(new Vector3(mPos.x, mPos.y, transform.position.z)))
                 {
                     isDrag = true;
                 }
