@@ -72,7 +72,10 @@ public class ParMove : MonoBehaviour
     }
     public void Play(RectTransform transform)
     {
-        // The transform argument is not used; the target field stays as it is.
+        // The transform argument is not used; the target field stays as it is. A replay starts the
+        // delay afresh.
+        StopAllCoroutines();
+        ParCanMove = false;
         StartCoroutine(DelayToInvoke.DelayToInvokeDo(() => { ParCanMove = true; }, delayTime));
         Play();
     }
