@@ -52,7 +52,7 @@ namespace Util
         /// </summary>
         public static void MoveToPiont(Transform Tf, Vector3 Pos, float Speed)
         {
-            Tf.position = Vector3.MoveTowards(Tf.position, Pos, Speed);
+            Tf.position = Vector3.MoveTowards(Tf.position, Pos, Speed * Time.deltaTime);
         }
     }
 }
