@@ -86,9 +86,13 @@ public class MoreApp : MonoBehaviour
             rectTransform = Obj.GetComponent<RectTransform>();
             img_icon = Obj.transform.Find("target").GetComponent<Image>();
             btn_icon = img_icon.GetComponent<Button>();
+            // A pooled object keeps the listener of the item it showed before.
+            btn_icon.onClick.RemoveAllListeners();
             img_moreapp = img_icon.transform.Find("moreapp").GetComponent<Image>();
             img_icon.gameObject.SetActive(false);
             img_moreapp.gameObject.SetActive(false);
+            // The icon is hidden, so an item bound again loads it anew.
+            ifIconLoaded = false;
             vlg_content = rectTransform.parent.GetComponent<VerticalLayoutGroup>();
         }
         public void LoadData()
@@ -132,7 +136,7 @@ public class MoreApp : MonoBehaviour
                         // alternating direction by index parity.
                         img_icon.rectTransform.localEulerAngles = SCALE_RANGE * (ifChristmas ? 0 : (index % 2 == 0 ? 1 : -1));
                         img_icon.gameObject.SetActive(true);
-                        // Only reached once per item, because ifIconLoaded then ends the loop, so
+                        // Only reached once per binding, because ifIconLoaded then ends the loop, so
                         // the listener is not added twice by this coroutine.
                         btn_icon.onClick.AddListener(BtnClickHandle);
                         ifIconLoaded = true;

@@ -15,6 +15,8 @@ public class ShopTests
 {
     static bool Shown(string path) => GameHost.Find(path) != null;
     static string TextOf(string path) => GameHost.Find(path).GetComponent<Text>().text;
+    /// <summary>An object of the scene, shown or not yet (the title is hidden until the logo has played).</summary>
+    static GameObject Built(string path) => Engine.AllLiveObjects().First(g => ("/" + Engine.PathOf(g)).EndsWith("/" + path));
 
     /// <summary>A player past the first run and the tutorial, so the ad gates are not skipped.</summary>
     static string ReturningPlayer()
@@ -125,6 +127,29 @@ public class ShopTests
         Assert.Null(GameHost.Find("r/App_0"));
         Assert.Null(GameHost.Find("phone/App0").GetComponent<Image>().sprite);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void MoreGames_AnAppBoundAgainToAPooledItem_ShowsItsIcon_AndATapOpensOnlyItsLink()
+    {
+        using (var server = new MoreGamesServer(3))
+        {
+            var play = new Play(server: server.Url);
+            var list = Built("MoreApp/r").GetComponent<BaseAdapt.BaseAdapter>();
+            var fill = list.callback;
+            var bound = new List<(GameObject view, object app)>();
+            list.callback = (view, app, pos) => { bound.Add((view, app)); fill(view, app, pos); };
+            play.Do("tap Agree", "wait 8");
+
+            // Scrolled: the list hands the first item's object to the second app, loaded before.
+            fill(bound[0].view, bound[1].app, 1);
+            play.Do("wait 0.5");
+            Assert.True(Shown("r/App_0/target"));
+            play.Do("tap r/App_0/target");
+
+            Assert.Equal(new[] { "market://details?id=com.example.app2" }, Device.OpenedUrls);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 
     [Fact]
