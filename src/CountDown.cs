@@ -44,14 +44,15 @@ public class CountDown : MonoBehaviour
         leftMinutes = leftTime.Minutes;
         leftSeconds = leftTime.Seconds;
         leftTotalSeconds = leftTime.TotalSeconds;
-        // A zero or negative span fires finished here and again on the coroutine's first pass.
+        // A zero or negative span fires finished here and starts no countdown, whose first pass
+        // would fire it again.
         if (leftTotalSeconds <= 0)
         {
             onCountDownFinished.Invoke();
         }
         // Stops any running countdown so a new span never runs two timers.
         StopCoroutine("StartCountDown");
-        StartCoroutine("StartCountDown");
+        if (leftTotalSeconds > 0) StartCoroutine("StartCountDown");
     }
 
     /// <summary>

@@ -192,6 +192,24 @@ public class ShopTests
     }
 
     [Fact]
+    public void LockPanel_ReopenedFromTheBuyPanelAfterTheChanceTime_RefillsAndClosesOnce()
+    {
+        var play = new Play().ToMap();
+        MonoSingleton<SaveReadInfo>.Instance.DataInfo.leftChance = 0;
+        MonoSingleton<SaveReadInfo>.Instance.DataInfo.nextChanceTime = DateTime.Now.AddHours(1);
+        Game.Instance.lock_Panel.SetActive(true);
+        play.Do("tap Lock_Panel/lock_Btn", "wait 0.5");
+
+        MonoSingleton<SaveReadInfo>.Instance.DataInfo.nextChanceTime = DateTime.Now.AddSeconds(-1);
+        play.Do("tap Buy_Panel/Close_Btn", "wait 1.5");
+
+        Assert.False(Shown("Lock_Panel"));
+        Assert.Equal(MyConst.playChance, MonoSingleton<SaveReadInfo>.Instance.DataInfo.leftChance);
+        Assert.False(play.Printed("couldn't be started"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void NewVersionHint_WhenTheStoreHasANewerOne_IsShown_AndUpdateOpensNoiOSLinkOnAndroid()
     {
         var first = new Play();
