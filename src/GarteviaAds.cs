@@ -87,16 +87,36 @@ public class GarteviaAds : AndroidJavaProxy
 	// 延迟调用Action
 	private void HandleDelayAction(string action)
 	{
-		switch (action)
+		// An action with an argument comes as "name|argument".
+		string[] parts = action.Split(new[] { '|' }, 2);
+		switch (parts[0])
 		{
+			case "PrivacyClosed":
+				OnPrivacyClosedCallback?.Invoke();
+				break;
 			case "SplashComplete":
 				OnSplashCompleteInternal();
+				break;
+			case "InterstitialShow":
+				onInterstitialShowCallback?.Invoke();
+				break;
+			case "Error":
+				onErrorCallback?.Invoke(parts[1]);
 				break;
 			case "InterstitialClosed":
 				onInterstitialClosedCallback?.Invoke();
 				break;
+			case "RewardedShow":
+				onVideoShowCallback?.Invoke();
+				break;
 			case "VideoClosed":
 				onVideoClosedCallback?.Invoke();
+				break;
+			case "Rewarded":
+				onRewardCallback?.Invoke();
+				break;
+			case "AdLoaded":
+				adLoadedCallback?.Invoke(parts[1]);
 				break;
 		}
 	}
@@ -104,7 +124,7 @@ public class GarteviaAds : AndroidJavaProxy
 
 	void OnPrivacyClosed()
 	{
-		OnPrivacyClosedCallback?.Invoke();
+		adsObject.actions.Enqueue("PrivacyClosed");
 	}
 
 	void OnSplashComplete()
@@ -137,12 +157,12 @@ public class GarteviaAds : AndroidJavaProxy
 
 	void OnInterstitialShow()
 	{
-		onInterstitialShowCallback?.Invoke();
+		adsObject.actions.Enqueue("InterstitialShow");
 	}
 
 	void OnError(string errorMessage)
 	{
-		onErrorCallback?.Invoke(errorMessage);
+		adsObject.actions.Enqueue("Error|" + errorMessage);
 	}
 
 	void OnInterstitialClosed()
@@ -152,7 +172,7 @@ public class GarteviaAds : AndroidJavaProxy
 
 	void OnRewardedShow()
 	{
-		onVideoShowCallback?.Invoke();
+		adsObject.actions.Enqueue("RewardedShow");
 	}
 
 	void OnRewardedClosed()
@@ -162,12 +182,12 @@ public class GarteviaAds : AndroidJavaProxy
 
 	void OnRewarded()
 	{
-		onRewardCallback?.Invoke();
+		adsObject.actions.Enqueue("Rewarded");
 	}
 
 	void OnAdLoaded(string adType)
 	{
-		adLoadedCallback?.Invoke(adType);
+		adsObject.actions.Enqueue("AdLoaded|" + adType);
 	}
 	#endregion
 	// 显示隐私政策

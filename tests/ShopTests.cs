@@ -153,6 +153,31 @@ public class ShopTests
     }
 
     [Fact]
+    public void AdCallbacks_FromThePluginsThread_RunOnTheMainThread()
+    {
+        var play = new Play().Do("tap Agree", "wait 1");
+        var ads = GarteviaAds.Instance;
+        int main = Environment.CurrentManagedThreadId;
+        var ran = new List<string>();
+        ads.onInterstitialShowCallback += () => ran.Add("shown " + (Environment.CurrentManagedThreadId == main));
+        ads.onRewardCallback += () => ran.Add("rewarded " + (Environment.CurrentManagedThreadId == main));
+        ads.onErrorCallback += e => ran.Add(e + " " + (Environment.CurrentManagedThreadId == main));
+        ads.adLoadedCallback += t => ran.Add(t + " " + (Environment.CurrentManagedThreadId == main));
+
+        Task.Run(() =>
+        {
+            ads.Invoke("OnInterstitialShow", new object[0]);
+            ads.Invoke("OnRewarded", new object[0]);
+            ads.Invoke("OnError", new object[] { "no fill" });
+            ads.Invoke("OnAdLoaded", new object[] { "video" });
+        }).Wait();
+        play.Do("wait 0.1");
+
+        Assert.Equal(new[] { "shown True", "rewarded True", "no fill True", "video True" }, ran);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void UnlockPanel_OnTheNextRoom_ShowsTheChancesLeft_ItsBuyComesBackToIt()
     {
         var play = new Play().ToMap();
