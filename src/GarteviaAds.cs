@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
 #if UNITY_5_3_OR_NEWER
@@ -256,13 +257,14 @@ public class GarteviaAds : AndroidJavaProxy
 
 	class GarteviaAdObject : MonoBehaviour
 	{
-		public Queue<string> actions = new Queue<string>();
+		// Filled on the plugin's Java thread, drained here on the main thread.
+		public ConcurrentQueue<string> actions = new ConcurrentQueue<string>();
 		// 主线程更新frame
 		void Update()
 		{
-			while (actions.Count > 0)
+			while (actions.TryDequeue(out string action))
 			{
-				GarteviaAds.Instance?.HandleDelayAction(actions.Dequeue());
+				GarteviaAds.Instance?.HandleDelayAction(action);
 			}
 		}
 
