@@ -233,8 +233,8 @@ public class MoreApp : MonoBehaviour
     IEnumerator LoadMoreApp()
     {
         string url;
-        // Loops until a sprite is obtained, with no delay or limit between failed attempts; Start
-        // waits on this before any icons load.
+        // Loops until a sprite is obtained or a request fails; Start waits on this before any
+        // icons load, and after a failure they load without the badge.
         do
         {
             url = serverData.baseUrl + serverData.more;
@@ -247,8 +247,12 @@ public class MoreApp : MonoBehaviour
             {
                 AppItem.MoreAppSprite = Sprite.Create(texhl.texture, new Rect(0, 0, texhl.texture.width, texhl.texture.height), Vector2.zero);
             }
+            else
+            {
+                m_ifShowMoreAppIcon = false;
+            }
             res?.Dispose();
-        } while (AppItem.MoreAppSprite == null);
+        } while (AppItem.MoreAppSprite == null && m_ifShowMoreAppIcon);
     }
     ServerData serverData;
     IEnumerator GetServerConfig()

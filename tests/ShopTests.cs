@@ -153,6 +153,22 @@ public class ShopTests
     }
 
     [Fact]
+    public void MoreGames_TheBadgeImageFailing_IsAskedOnce_AndTheIconsStillLoad()
+    {
+        using (var server = new MoreGamesServer(3, more: "missing.png"))
+        {
+            var play = new Play(server: server.Url);
+            Built("MoreApp").GetComponent<MoreApp>().IfShowMoreAppIcon = true;
+            play.Do("tap Agree", "wait 8");
+
+            Assert.Equal(2, server.Requested.Count(p => p == "/missing.png")); // once by each of the two lists
+            Assert.True(Shown("r/App_2/target"));
+            Assert.False(Shown("r/App_2/target/moreapp"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
+    [Fact]
     public void AdCallbacks_FromThePluginsThread_RunOnTheMainThread()
     {
         var play = new Play().Do("tap Agree", "wait 1");
@@ -257,7 +273,8 @@ public class ShopTests
         public readonly string Url;
         public readonly List<string> Requested = new List<string>();
 
-        public MoreGamesServer(int apps)
+        /// <summary>more: the badge image's name; one named "missing..." is answered 404.</summary>
+        public MoreGamesServer(int apps, string more = "more.png")
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -269,7 +286,7 @@ public class ShopTests
             var json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new
             {
                 baseUrl = Url,
-                more = "more.png",
+                more,
                 apps = Enumerable.Range(1, apps).Select(i => new { icon = "icon" + i + ".png", link = "market://details?id=com.example.app" + i }),
             }));
             Task.Run(() =>
@@ -281,7 +298,8 @@ public class ShopTests
                         var c = listener.GetContext();
                         string path = c.Request.Url.AbsolutePath;
                         lock (Requested) Requested.Add(path);
-                        c.Response.OutputStream.Write(path.EndsWith(".png") ? icon : json);
+                        if (path.Contains("missing")) c.Response.StatusCode = 404;
+                        else c.Response.OutputStream.Write(path.EndsWith(".png") ? icon : json);
                         c.Response.Close();
                     }
                     catch (Exception) { }
