@@ -362,7 +362,7 @@ public class MoreApp : MonoBehaviour
                 rts_chiristas.sizeDelta = new Vector2(rts_chiristas.sizeDelta.x, CurAdaptedScreenSize.y - m_christborderRange.x - m_christborderRange.y);
                 // This value feeds the item visibility test in LoadIcon; it is only set in this
                 // layout, and stays 0 otherwise.
-                viewportSize = rts_chiristas.sizeDelta.y + rts_viewport.anchoredPosition.y + rts_viewport.sizeDelta.x;
+                viewportSize = rts_chiristas.sizeDelta.y + rts_viewport.anchoredPosition.y + rts_viewport.sizeDelta.y;
                 break;
         }
         ChristmasList = new List<AppItem>();
