@@ -375,9 +375,9 @@ public class MoreApp : MonoBehaviour
     void LoadSingleListData(BaseAdapter ba, List<AppItem> list, EAppIconLayout layout)
     {
         if (ba == subba && !m_ifShowSubList) { return; }
-        // The secondary list starts after the items taken by the main list, but is capped at the
-        // last app index, so it may repeat the last app.
-        int startIndex = ba == mainba ? 0 : Mathf.Min(mainList.Count, this.serverData.apps.Length - 1);
+        // The secondary list starts after the items taken by the main list, and is empty when
+        // the main list took them all.
+        int startIndex = ba == mainba ? 0 : Mathf.Min(mainList.Count, this.serverData.apps.Length);
         int count = 0;
         var rts = ba.GetComponent<RectTransform>();
         switch (layout)
