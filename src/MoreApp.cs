@@ -75,6 +75,7 @@ public class MoreApp : MonoBehaviour
         Button btn_icon;
         VerticalLayoutGroup vlg_content;
         Coroutine IconCoroutine;
+        UnityWebRequest IconRequest;
 
         /// <summary>
         /// Expects the item prefab to have a "target" child holding a Button, and a "moreapp" child
@@ -103,6 +104,7 @@ public class MoreApp : MonoBehaviour
             if (IconCoroutine != null)
             {
                 routineFactory?.StopCoroutine(IconCoroutine);
+                IconRequest?.Dispose();
             }
             IconCoroutine = routineFactory?.StartCoroutine(LoadIcon());
         }
@@ -124,7 +126,7 @@ public class MoreApp : MonoBehaviour
                         img_moreapp.SetNativeSize();
                     }
                     img_moreapp.gameObject.SetActive(ifShowMoreappIcon);
-                    UnityWebRequest res = UnityWebRequest.Get(serverData.baseUrl + itemData.icon);
+                    UnityWebRequest res = IconRequest = UnityWebRequest.Get(serverData.baseUrl + itemData.icon);
                     DownloadHandlerTexture texhl = new DownloadHandlerTexture(true);
                     res.downloadHandler = texhl;
                     yield return res.SendWebRequest();
@@ -162,6 +164,7 @@ public class MoreApp : MonoBehaviour
             if (IconCoroutine != null)
             {
                 routineFactory?.StopCoroutine(IconCoroutine);
+                IconRequest?.Dispose();
             }
             IconCoroutine = null;
         }
