@@ -116,6 +116,8 @@ public class MyMoreApp5 : MonoBehaviour
 
         var www = UnityWebRequest.Get(url);
         yield return www.SendWebRequest();
+        // Offline or an error page: no apps are shown.
+        if (www.isHttpError || www.isNetworkError) yield break;
 
         Json = www.downloadHandler.text;
         print(Json);
