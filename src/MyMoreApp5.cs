@@ -136,6 +136,7 @@ public class MyMoreApp5 : MonoBehaviour
         DownloadHandlerTexture texDl = new DownloadHandlerTexture(true);
         www.downloadHandler = texDl;
         yield return www.SendWebRequest();
+        if (www.isHttpError || www.isNetworkError) yield break;
         Sprite m = Sprite.Create(texDl.texture, new Rect(0, 0, texDl.texture.width, texDl.texture.height), Vector2.zero);
 
         if (IsPad)
@@ -165,6 +166,7 @@ public class MyMoreApp5 : MonoBehaviour
         DownloadHandlerTexture texDl = new DownloadHandlerTexture(true);
         www.downloadHandler = texDl;
         yield return www.SendWebRequest();
+        if (www.isHttpError || www.isNetworkError) yield break;
 
         if (IsPad)
         {
