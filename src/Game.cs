@@ -50,6 +50,8 @@ public class Game : MonoSingleton<Game>
         {
             darkMask02.SetActive(true);
             obj.SetActive(true);
+            // A hide still scaling down is dropped, so it can't hide the panel shown again.
+            obj.transform.DOKill();
             // Scale is reset to zero before the tween so each opening starts from nothing.
             obj.transform.localScale = Vector3.zero;
             obj.transform.DOScale(1f, 0.3f); 

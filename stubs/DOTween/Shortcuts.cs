@@ -1,7 +1,7 @@
 // Stand-in for DOTween's shortcuts (DG.Tweening): the DO* extension methods on Transform and
-// Material (ShortcutExtensions), SpriteRenderer (DOTweenModuleSprite) and UI Image and
-// RectTransform (DOTweenModuleUI). Each tweens its target's real value; start values are read
-// when the tween starts (after its delay).
+// Material, and DOKill on a component (ShortcutExtensions), SpriteRenderer (DOTweenModuleSprite)
+// and UI Image and RectTransform (DOTweenModuleUI). Each tweens its target's real value; start
+// values are read when the tween starts (after its delay).
 using System;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
@@ -86,6 +86,10 @@ namespace DG.Tweening
 
         public static TweenerCore<float, float, FloatOptions> DOFloat(this Material target, float endValue, string property, float duration)
             => Tweens.Float(target, () => target.GetFloat(property), v => target.SetFloat(property, v), endValue, duration, false);
+
+        /// <summary>Kills the tweens whose target is this component (complete: each jumps to its end and calls OnComplete first); returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+            => TweenManager.ForEach(target, t => { t.DoKill(complete); return true; });
     }
 
     public static class DOTweenModuleSprite
