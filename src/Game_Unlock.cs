@@ -20,6 +20,8 @@ public class Game_Unlock : MonoSingleton<Game_Unlock>
     //此类在Game中动态生成 Start方法在OnEnable中被调用
     private void Start()
     {
+        // Unity still calls Start after OnEnable has run it; the listeners are added once.
+        if (isInit) return;
 
         buy_btn = FindHelper.FindChild<Button>(transform, "buy_Btn");
         back_Btn = FindHelper.FindChild<Button>(transform, "next_Btn");
