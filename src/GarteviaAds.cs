@@ -208,6 +208,8 @@ public class GarteviaAds : AndroidJavaProxy
 	// 插屏广告是否准备好
 	public bool IsIntersititalReady()
 	{
+        if (!inited)
+            return false;
 		return ads.Call<bool>("isInterstitialReady");
 	}
 	// 激励视频广告是否准备好

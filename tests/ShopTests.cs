@@ -80,6 +80,15 @@ public class ShopTests
     }
 
     [Fact]
+    public void InterstitialGate_WhileTheConsentDialogWaits_FindsNoAdAndThrowsNothing()
+    {
+        var play = new Play(dataFolder: ReturningPlayer()).Do("wait 12");
+
+        Assert.True(play.Printed("[log] 11111111111"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void RatingDialog_RateOpensTheAndroidStoreLink_LaterOpensNothing()
     {
         var play = new Play().Do("tap Agree", "wait 8", "tap HaoPingBtn");
