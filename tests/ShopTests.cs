@@ -189,13 +189,15 @@ public class ShopTests
         ads.onErrorCallback += e => ran.Add(e + " " + (Environment.CurrentManagedThreadId == main));
         ads.adLoadedCallback += t => ran.Add(t + " " + (Environment.CurrentManagedThreadId == main));
 
-        Task.Run(() =>
+        var plugin = new System.Threading.Thread(() =>
         {
             ads.Invoke("OnInterstitialShow", new object[0]);
             ads.Invoke("OnRewarded", new object[0]);
             ads.Invoke("OnError", new object[] { "no fill" });
             ads.Invoke("OnAdLoaded", new object[] { "video" });
-        }).Wait();
+        });
+        plugin.Start();
+        plugin.Join();
         play.Do("wait 0.1");
 
         Assert.Equal(new[] { "shown True", "rewarded True", "no fill True", "video True" }, ran);
