@@ -170,6 +170,11 @@ public class BanshiItem_Furniture : MonoBehaviour
             return;
         }
         MonoSingleton<MoveCam>.Instance.SetCanUse(true);
+        // OnMouseDown made no instance to collect for an item that cannot be dragged.
+        if (!canDrag)
+        {
+            return;
+        }
         if (isDragOut)
         {
             isDragOut = false;

@@ -108,6 +108,15 @@ public class FurnitureTests
     }
 
     [Fact]
+    public void AnItemThatCannotBeDragged_IsTappedAndReleased()
+    {
+        var play = Editing();
+        Item("electrical_1_2").canDrag = false;
+        play.Do("tap electrical_1_2", "wait 1");
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void APlacedPieceDroppedOnTheDeleteTool_IsDeleted()
     {
         // The delete tool slides in at the left edge of the screen, halfway up.
