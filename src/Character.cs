@@ -126,7 +126,6 @@ public class Character : Goods
         if (FingerID >= 0)
         {
             FingerID = -1;
-            canMove = false;
             MouseUp();
         }
     }

@@ -87,6 +87,22 @@ public class HouseTests
     }
 
     [Fact]
+    public void ACharacterHeldWhileTheRoomIsLeft_IsLetGoInTheRoom_AndIsThereWhenItIsShownAgain()
+    {
+        var play = TuziOut(In(SceneNameType.Floor3), 1200).Do("down tuzi", "move 1000 420");
+        // Another finger taps the door down twice.
+        var door = Find("BackDoor").GetComponent<MyCollButton>();
+        door.OnMouseClick.Invoke();
+        door.OnMouseClick.Invoke();
+        Assert.Equal("Floor3", Parent("tuzi"));
+
+        play.Do("up", "wait 4", "tap Door_Floor3", "tap Door_Floor3", "wait 4");
+        Assert.Equal("Floor3", Parent("tuzi"));
+        At("tuzi", 6.37f, -4);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void ClothesOffAHanger_AreWornByTheCharacterTheyAreDroppedOn_WhoseOwnFallToTheFloor_AndAnEmptyHangerGivesNothing()
     {
         var play = In(SceneNameType.Floor3).Do("tap Hanger2", "wait 1");
