@@ -145,6 +145,15 @@ public class CreateTexture : MonoBehaviour
     }
     public void DestroyBorder()
     {
+        // The texture is shared by every piece of this type, in other rooms and the pool too; it
+        // stays while another one's border still shows it.
+        foreach (Furniture item in FindObjectsOfType<Furniture>(true))
+        {
+            if (item != furniture && item.border && item.border.sprite.texture == tmp)
+            {
+                return;
+            }
+        }
         Destroy(tmp);
     }
 

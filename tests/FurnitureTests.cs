@@ -10,6 +10,7 @@ public class FurnitureTests
     static GameObject Find(string name) => GameHost.Find(name);
     static string Parent(string name) => Find(name).transform.parent.name;
     static BanshiItem_Furniture Item(string name) => Find(name).GetComponent<BanshiItem_Furniture>();
+    static bool BorderShown(string piece) => Find(piece).GetComponent<Furniture>().border.sprite.texture;
     static float PanelX => MonoSingleton<Banshi_Furniture>.Instance.furnitureBanshiPanel_RectTf.anchoredPosition.x;
 
     /// <summary>A player past the tutorial, with these coins and this furniture saved, in Floor2 (by the map's house sign).</summary>
@@ -113,6 +114,23 @@ public class FurnitureTests
         var play = Editing();
         Item("electrical_1_2").canDrag = false;
         play.Do("tap electrical_1_2", "wait 1");
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void APiecesBorderKeepsItsImage_WhenAnotherOfItsTypeIsDeleted_OrLeftInAnotherRoomForTheMap()
+    {
+        // The tap leaves an unseen copy waiting in the pool; it is the next one dragged out.
+        var play = Editing().Do("drag electrical_1_1 to 700 300", "wait 1", "tap electrical_1_1", "wait 1",
+            "drag electrical_1_1(Clone) to 78 540", "wait 1", "drag electrical_1_1 to 700 300", "wait 1");
+        Assert.True(BorderShown("electrical_1_1(Clone)"));
+
+        // A new one in Floor2 and one in Floor3 like it; Floor2 is left for the map, then Floor3 shown.
+        play.Do("drag electrical_1_1 to 700 300", "wait 1", "tap Furniture_Btn", "wait 2", "tap Door_Floor3", "tap Door_Floor3", "wait 4",
+            "tap Furniture_Btn", "wait 1", "tap Title_Furnitures", "wait 1", "drag electrical_1_1 to 700 300", "wait 1", "tap Furniture_Btn", "wait 2",
+            "tap BackDoor", "tap BackDoor", "wait 4", "tap Back_Btn", "wait 4", "tap HouseSign", "wait 4", "tap Door_Floor3", "tap Door_Floor3", "wait 4");
+        Assert.Equal(SceneNameType.Floor3, play.Host.Room);
+        Assert.True(BorderShown("electrical_1_1(Clone)"));
         Assert.Empty(Engine.Exceptions);
     }
 

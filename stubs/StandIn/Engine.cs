@@ -197,12 +197,12 @@ namespace StandIn
                 foreach (var g in Walk(c.gameObject)) yield return g;
         }
 
-        internal static List<Object> FindObjects(Type type)
+        internal static List<Object> FindObjects(Type type, bool includeInactive = false)
         {
             var result = new List<Object>();
             foreach (var go in AllLiveObjects())
             {
-                if (!go.activeInHierarchy) continue;
+                if (!includeInactive && !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) result.Add(go);
                 foreach (var c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) result.Add(c);
             }
