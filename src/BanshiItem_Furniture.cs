@@ -114,7 +114,7 @@ public class BanshiItem_Furniture : MonoBehaviour
         {
             toy_TC.MouseUp();
         }
-        // Counts the placed item; ToyTCCollect takes one off when the item is never dragged out.
+        // Counts the placed item; an item never dragged out was never counted.
         MonoSingleton<FurnitureGlobal>.Instance.furnitureSceneGlobal.AddStuffCount(1);
     }
 
@@ -122,7 +122,6 @@ public class BanshiItem_Furniture : MonoBehaviour
     {
         MonoSingleton<GameObjectPool>.Instance.MyDestory(toy_TC.gameObject);
         toy_TC = null;
-        MonoSingleton<FurnitureGlobal>.Instance.furnitureSceneGlobal.AddStuffCount(-1);
     }
 
     public virtual void OnMouseDrag()

@@ -109,11 +109,23 @@ public class FurnitureTests
     }
 
     [Fact]
-    public void AnItemThatCannotBeDragged_IsTappedAndReleased()
+    public void AnItemTappedWithoutBeingDraggedOut_LeavesTheRoomsCount_AlsoOneThatCannotBeDragged()
     {
-        var play = Editing();
+        // One piece short of a full room: the taps take none out, so the next piece placed fills it.
+        var carpets = Enumerable.Range(0, FurnitureGlobal.maxFurnitureCountEachScene - 1).Select(i => new furnitureData
+        {
+            furnitureType = furnitureType.carpet_1_1,
+            siteType = FurnitureSiteType.InGround,
+            pos_W = new Vector3(-10, -3, 0),
+            parentPath = "InGround",
+            endBounds = new BoundsData { center = new Vector3(-10, -3, 0), size = new Vector3(3, 0.6f, 0) },
+        }).ToList();
+        var play = InFloor2(floor2: carpets).Do("tap Furniture_Btn", "wait 1", "tap Title_Furnitures", "wait 1");
         Item("electrical_1_2").canDrag = false;
-        play.Do("tap electrical_1_2", "wait 1");
+        play.Do("tap electrical_1_2", "wait 1", "tap electrical_1_1", "wait 1");
+        Assert.Null(Find("RoomFull"));
+        play.Do("drag electrical_1_1 to 700 300", "wait 1");
+        Assert.NotNull(Find("RoomFull"));
         Assert.Empty(Engine.Exceptions);
     }
 
