@@ -332,6 +332,8 @@ public class HitSth : MonoSingleton<HitSth> {
             initCall();
             stuff.GetComponent<Goods>().OnInTrash?.Invoke();
             if (isRebuild) {
+                // Back to full size first: the rebuild grows the object from zero to its scale.
+                stuff.transform.localScale = Vector3.one;
                 RebuildAnim(stuff.GetComponent<Collider>());
             }
             else {
