@@ -236,7 +236,7 @@ public class BanshiItem_Furniture : MonoBehaviour
                 FindHelper.FindChild<Text>(lock_Obj.transform, "NeedCoin").text = MonoSingleton<SaveReadInfo>.Instance.DataInfo.lock_ByCoin_Dic[furnitureType].ToString();
                 break;
             case LockType_Furniture.byPay:
-                lock_Obj = new GameObject("lock");
+                lock_Obj = new GameObject("lock", typeof(RectTransform));
                 break;
         }
         lock_Obj.transform.SetParent(base.transform);
@@ -244,8 +244,8 @@ public class BanshiItem_Furniture : MonoBehaviour
         lock_Obj.transform.localScale = Vector3.one;
         if (alighAtBottom)
         {
-            // Expects lock_Obj to have a RectTransform; the plain GameObject from the byPay case
-            // only gets one when the Image is added below, after this step.
+            // Both lock objects have a RectTransform: the coin lock's prefab, and the pay lock made
+            // with one.
             RectTransform component = lock_Obj.GetComponent<RectTransform>();
             component.anchorMin = new Vector2(0.5f, 0f);
             component.anchorMax = new Vector2(0.5f, 0f);
