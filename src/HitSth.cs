@@ -498,9 +498,9 @@ public class HitSth : MonoSingleton<HitSth> {
             coll_Goods.moveX_Tween = coll.transform.DOLocalMoveX(endLocalPos.x, 0.2f);
         }
         else {//普通类型固定
-            // Duration is half the world offset. Being 3 units above the ground gives 1.5 s.
-            float timeY = (coll.transform.position.y - groundY) / 2f;
-            float timeX = (coll.transform.position.x - groundX) / 2f;
+            // Duration is half the world distance: 3 units above or below the ground gives 1.5 s.
+            float timeY = Mathf.Abs(coll.transform.position.y - groundY) / 2f;
+            float timeX = Mathf.Abs(coll.transform.position.x - groundX) / 2f;
             coll_Goods.moveY_Tween = coll.transform.DOLocalMoveY(endLocalPosY, timeY).SetEase(myVessel.putInEase);
             coll_Goods.moveX_Tween = coll.transform.DOLocalMoveX(endLocalPos.x, timeX).SetEase(myVessel.putInEase);
         }
