@@ -28,7 +28,7 @@ public class CharacterHand : Vessel
             
             // When the enclosing vessel is full, its 2D colliders are recorded on the released
             // item so it is not dropped straight back into it.
-            var vessel = transform.GetComponentInParent<Vessel>();
+            var vessel = transform.parent.GetComponentInParent<Vessel>();
             if (vessel && vessel.maxCount>0 && vessel.itemCount>= vessel.maxCount)
             {
                 outGoods.wasInVessels.AddRange(vessel.GetComponents<Collider2D>());
