@@ -6,16 +6,12 @@ public class OpenCloseBox : OpenCloseShelf
     {
         base.Start();
         // The isOpened field is read rather than the isOpen argument. Random.Range(1, 4) chooses
-        // openBox1 to openBox3.
+        // openBox1 to openBox3; the close sound is ChangeState's own.
         onOpenCloseShelf += (isOpen) =>
         {
             if (isOpened)
             {
                 MonoSingleton<AudioManager>.Instance.PlaySound((SoundType)System.Enum.Parse(typeof(SoundType), "openBox" + Random.Range(1, 4)), true, false);
-            }
-            else
-            {
-                MonoSingleton<AudioManager>.Instance.PlaySound(closeShlf_Sound, true, false);
             }
         };
     }
