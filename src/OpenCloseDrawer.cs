@@ -12,6 +12,7 @@ public class OpenCloseDrawer : MonoBehaviour
 	Transform drawerObj;
 	GameObject opened_Obj;
 	GameObject closed_Obj;
+	Tweener slide_Tween;
 
 	/// <summary>
 	/// Runs when the component is added in the editor and needs a BoxCollider, giving it a depth of
@@ -43,6 +44,8 @@ public class OpenCloseDrawer : MonoBehaviour
 	public void ChangeOpenClose(bool isOpened, bool isInit)
 	{
 		this.isOpened = isOpened;
+		// A slide still running the other way is stopped, so its end does not swap the sprites.
+		slide_Tween.Kill();
 
 		if (isOpened)
 		{
@@ -54,7 +57,7 @@ public class OpenCloseDrawer : MonoBehaviour
 			// open sprite stays visible while moving.
 			closed_Obj?.SetActive(false);
 			opened_Obj?.SetActive(true);
-			drawerObj.DOLocalMove(openStateLocalPos, 0.2f);
+			slide_Tween = drawerObj.DOLocalMove(openStateLocalPos, 0.2f);
 		}
 		else
 		{
@@ -62,7 +65,7 @@ public class OpenCloseDrawer : MonoBehaviour
 			{
 				AudioManager.Instance.PlaySound(SoundType.closeChouTi);
 			}
-			drawerObj.DOLocalMove(closeStateLocalPos, 0.2f).OnComplete(() =>
+			slide_Tween = drawerObj.DOLocalMove(closeStateLocalPos, 0.2f).OnComplete(() =>
 			{
 				closed_Obj?.SetActive(true);
 				opened_Obj?.SetActive(false);
