@@ -423,7 +423,7 @@ public class HitSth : MonoSingleton<HitSth> {
                         // A character's half width comes from its RectTransform. Other items use
                         // bounds divided by MyConst.dragScale.
                         float extentX = coll.GetComponent<RectTransform>().sizeDelta.x / 2;
-                        if (Mathf.Abs(maxX - minX) < extentX) {
+                        if (Mathf.Abs(maxX - minX) < extentX*2) {
                             groundX = projePos.x;
                         }
                         else {
