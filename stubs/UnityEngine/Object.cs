@@ -47,7 +47,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) => Engine.FindObjects(type).Find(_ => true);
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindObjects(typeof(T), includeInactive).ConvertAll(o => (T)o).ToArray();
     }
 

@@ -168,10 +168,11 @@ namespace UnityEngine
         public static RaycastHit2D GetRayIntersection(Ray ray)
         {
             var hit = new RaycastHit2D();
+            if (Math.Abs(ray.direction.z) < 1e-8f) return hit;
             float best = float.PositiveInfinity;
             foreach (var c in PhysicsWorld.colliders2D)
             {
-                if (!c.Live || c.gameObject.layer == 2 || Math.Abs(ray.direction.z) < 1e-8f) continue;
+                if (!c.Live || c.gameObject.layer == 2) continue;
                 float d = (c.transform.position.z - ray.origin.z) / ray.direction.z;
                 var p = ray.GetPoint(d);
                 if (d >= 0 && d < best && c.OverlapPoint(p)) { best = d; hit = new RaycastHit2D { collider = c, distance = d, point = p }; }
