@@ -136,7 +136,8 @@ public class MyMoreApp5 : MonoBehaviour
         DownloadHandlerTexture texDl = new DownloadHandlerTexture(true);
         www.downloadHandler = texDl;
         yield return www.SendWebRequest();
-        if (www.isHttpError || www.isNetworkError) yield break;
+        // A failed request, or a body that is no image (LoadImage refuses it), is skipped.
+        if (www.isHttpError || www.isNetworkError || !texDl.texture.LoadImage(texDl.data)) yield break;
         Sprite m = Sprite.Create(texDl.texture, new Rect(0, 0, texDl.texture.width, texDl.texture.height), Vector2.zero);
 
         if (IsPad)
@@ -166,7 +167,7 @@ public class MyMoreApp5 : MonoBehaviour
         DownloadHandlerTexture texDl = new DownloadHandlerTexture(true);
         www.downloadHandler = texDl;
         yield return www.SendWebRequest();
-        if (www.isHttpError || www.isNetworkError) yield break;
+        if (www.isHttpError || www.isNetworkError || !texDl.texture.LoadImage(texDl.data)) yield break;
 
         if (IsPad)
         {

@@ -7,9 +7,8 @@ namespace UnityEngine.Networking
 {
     public class DownloadHandler
     {
-        internal byte[] data;
+        public byte[] data { get; internal set; }
         public string text => data == null ? null : System.Text.Encoding.UTF8.GetString(data);
-        public byte[] dataBytes => data;
     }
 
     public class DownloadHandlerTexture : DownloadHandler
