@@ -1,0 +1,5 @@
+public class scenename
+{
+    public static string SceneName;
+    public static bool needClone;
+}
