@@ -36,7 +36,7 @@ public class BanshiItem_Furniture : MonoBehaviour
     {
         get
         {
-            if ((Object)furniture_Obj == (Object)null)
+            if (furniture_Obj == null)
             {
                 // The resource path is the enum name's text before the first underscore as a
                 // folder, then the full enum name, e.g. the folder "Bed" and the path
@@ -58,7 +58,7 @@ public class BanshiItem_Furniture : MonoBehaviour
 
     public virtual void OnMouseDown()
     {
-        base.transform.DOScale(0.9f, 0.1f);
+        transform.DOScale(0.9f, 0.1f);
         startTouchPos = Input.mousePosition;
         // lockType != 0 tests for anything other than the enum's first value, which the other
         // checks treat as unlocked.
@@ -99,7 +99,7 @@ public class BanshiItem_Furniture : MonoBehaviour
 
     protected virtual void ToyTCDrag(Vector3 mousePosW)
     {
-        if ((bool)toy_TC)
+        if (toy_TC)
         {
             toy_TC.touchPos = Input.mousePosition;
             toy_TC.touchPos_W = new Vector3(mousePosW.x, mousePosW.y, toy_TC.transform.position.z);
@@ -110,7 +110,7 @@ public class BanshiItem_Furniture : MonoBehaviour
 
     protected virtual void ToyTCMouseUp()
     {
-        if ((bool)toy_TC)
+        if (toy_TC)
         {
             toy_TC.MouseUp();
         }
@@ -152,14 +152,14 @@ public class BanshiItem_Furniture : MonoBehaviour
         }
         else
         {
-            Vector3 mousePosW2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            ToyTCDrag(mousePosW2);
+            Vector3 mousePosW = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            ToyTCDrag(mousePosW);
         }
     }
 
     public virtual void OnMouseUp()
     {
-        base.transform.DOScale(1f, 0.2f);
+        transform.DOScale(1f, 0.2f);
         if (lockType != 0)
         {
             return;
@@ -296,7 +296,7 @@ public class BanshiItem_Furniture : MonoBehaviour
         BoxCollider2D boxCollider2D = GetComponent<BoxCollider2D>();
         if (!boxCollider2D)
         {
-            boxCollider2D = base.gameObject.AddComponent<BoxCollider2D>();
+            boxCollider2D = gameObject.AddComponent<BoxCollider2D>();
         }
         // Sizes the collider to the UI rect so the mouse events match the visible item.
         boxCollider2D.size = GetComponent<RectTransform>().sizeDelta;
