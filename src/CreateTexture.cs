@@ -32,31 +32,31 @@ public class CreateTexture : MonoBehaviour
         // cached template.
         if (!MonoSingleton<FurnitureGlobal>.Instance.furnitureBorder.ContainsKey(furniture.furnitureType))
         {
-            int wHeight = 0;
-            int hHeight = 0;
+            int pixelWidth = 0;
+            int pixelHeight = 0;
             Rect newrect = default;
 
             // This is the union of all sprite bounds in world space, with the first sprite as the
             // seed.
             for (int i = 0; i < sprs.Length; i++)
             {
-                SpriteRenderer sp = sprs[i];
-                Sprite sp2 = sp.sprite;
-                Rect rta = new Rect(sp.transform.position.x - sp2.bounds.extents.x, sp.transform.position.y - sp2.bounds.extents.y, sp2.bounds.extents.x * 2f, sp2.bounds.extents.y * 2f);
+                SpriteRenderer sr = sprs[i];
+                Sprite sprite = sr.sprite;
+                Rect sprRect = new Rect(sr.transform.position.x - sprite.bounds.extents.x, sr.transform.position.y - sprite.bounds.extents.y, sprite.bounds.extents.x * 2f, sprite.bounds.extents.y * 2f);
                 if (i == 0)
                 {
-                    newrect = rta;
+                    newrect = sprRect;
                     continue;
                 }
-                newrect = Rect.MinMaxRect(Mathf.Min(newrect.xMin, rta.xMin), Mathf.Min(newrect.yMin, rta.yMin), Mathf.Max(newrect.xMax, rta.xMax), Mathf.Max(newrect.yMax, rta.yMax));
+                newrect = Rect.MinMaxRect(Mathf.Min(newrect.xMin, sprRect.xMin), Mathf.Min(newrect.yMin, sprRect.yMin), Mathf.Max(newrect.xMax, sprRect.xMax), Mathf.Max(newrect.yMax, sprRect.yMax));
             }
             // The scale is 100 pixels per unit, matching the Sprite.Create call below. For
             // example, 1.5 × 0.8 units becomes 150 × 80 pixels, plus 40, giving a 190 × 120
             // texture with a 20-pixel margin for the outline.
-            wHeight = (int)(newrect.width * 100);
-            hHeight = (int)(newrect.height * 100);
-            tmp = new Texture2D(wHeight + 40, hHeight + 40, TextureFormat.RGBAHalf, false);
-            Color32 c = new Color32((byte)0, (byte)0, (byte)0, (byte)0);
+            pixelWidth = (int)(newrect.width * 100);
+            pixelHeight = (int)(newrect.height * 100);
+            tmp = new Texture2D(pixelWidth + 40, pixelHeight + 40, TextureFormat.RGBAHalf, false);
+            Color32 c = new Color32(0, 0, 0, 0);
             // Clearing a temporary target and reading it back makes tmp start fully transparent.
             RenderTexture active = RenderTexture.GetTemporary(tmp.width, tmp.height);
 
@@ -73,24 +73,24 @@ public class CreateTexture : MonoBehaviour
             CombineTexture.SetTexture("_MainTex", active);
             CombineTexture.SetFloat("_Mw", tmp.width);
             CombineTexture.SetFloat("_Mh", tmp.height);
-            for (int i2 = 0; i2 < sprs.Length; i2++)
+            for (int i = 0; i < sprs.Length; i++)
             {
-                SpriteRenderer sp3 = sprs[i2];
-                Sprite sp4 = sp3.sprite;
-                Rect rta2 = new Rect(sp3.transform.position.x - sp4.bounds.extents.x, sp3.transform.position.y - sp4.bounds.extents.y, sp4.bounds.extents.x * 2f, sp4.bounds.extents.y * 2f);
+                SpriteRenderer sr = sprs[i];
+                Sprite sprite = sr.sprite;
+                Rect sprRect = new Rect(sr.transform.position.x - sprite.bounds.extents.x, sr.transform.position.y - sprite.bounds.extents.y, sprite.bounds.extents.x * 2f, sprite.bounds.extents.y * 2f);
                 // The pixel offset is measured from the union's lower-left corner, plus the
                 // margin. A sprite 0.3 units right of the union's left edge lands at x = 50.
-                int t2x = (int)((rta2.xMin - newrect.xMin) * 100f) + 20;
-                int t2y = (int)((rta2.yMin - newrect.yMin) * 100f) + 20;
-                CombineTexture.SetTexture("_SecTex", sp4.texture);
-                CombineTexture.SetFloat("_Tx", t2x);
-                CombineTexture.SetFloat("_Ty", t2y);
-                CombineTexture.SetFloat("_Sx", sp4.textureRect.x);
-                CombineTexture.SetFloat("_Sy", sp4.textureRect.y);
-                CombineTexture.SetFloat("_Sw", sp4.textureRect.width);
-                CombineTexture.SetFloat("_Sh", sp4.textureRect.height);
-                CombineTexture.SetFloat("_STw", sp4.texture.width);
-                CombineTexture.SetFloat("_STh", sp4.texture.height);
+                int texX = (int)((sprRect.xMin - newrect.xMin) * 100f) + 20;
+                int texY = (int)((sprRect.yMin - newrect.yMin) * 100f) + 20;
+                CombineTexture.SetTexture("_SecTex", sprite.texture);
+                CombineTexture.SetFloat("_Tx", texX);
+                CombineTexture.SetFloat("_Ty", texY);
+                CombineTexture.SetFloat("_Sx", sprite.textureRect.x);
+                CombineTexture.SetFloat("_Sy", sprite.textureRect.y);
+                CombineTexture.SetFloat("_Sw", sprite.textureRect.width);
+                CombineTexture.SetFloat("_Sh", sprite.textureRect.height);
+                CombineTexture.SetFloat("_STw", sprite.texture.width);
+                CombineTexture.SetFloat("_STh", sprite.texture.height);
                 Graphics.Blit(null, active, CombineTexture);
             }
 
