@@ -71,8 +71,8 @@ public class DragedClothes : Goods
                     print(ReInVessel);
                     ReInVessel.GetComponent<UndressedClothes>().SetClothes(item.clothesName);
                     print(item.transform.position);
-                    float etY = ReInVessel.transform.position.x > 0 ? ReInVessel.transform.position.x - 1 : ReInVessel.transform.position.x + 1;
-                    MonoSingleton<HitSth>.Instance.LastTfReInVessel(ReInVessel.transform,new Vector2(etY,item.transform.position.y));
+                    float dropX = ReInVessel.transform.position.x > 0 ? ReInVessel.transform.position.x - 1 : ReInVessel.transform.position.x + 1;
+                    MonoSingleton<HitSth>.Instance.LastTfReInVessel(ReInVessel.transform,new Vector2(dropX,item.transform.position.y));
                 }
                 item.ChangeClothes(clothesName);
                 if (item.GetComponent<Character>() != null)

@@ -69,7 +69,7 @@ public class UndressedClothes : Goods
                 {
                     GameObject ReInVessel = MonoSingleton<GameObjectPool>.Instance.CreateObject("floorClothes",MonoSingleton<MyGlobal>.Instance.floorClothes, item.transform.position, Quaternion.identity, MonoSingleton<MyGlobal>.Instance.ActiveScene_Tf);
                     ReInVessel.GetComponent<UndressedClothes>().SetClothes(item.clothesName);
-                    float etY = ReInVessel.transform.position.x > 0 ? ReInVessel.transform.position.x - 1 : ReInVessel.transform.position.x + 1;
+                    float dropX = ReInVessel.transform.position.x > 0 ? ReInVessel.transform.position.x - 1 : ReInVessel.transform.position.x + 1;
                     var vessel = item.GetComponentInParent<Vessel>();
                     // When the target's vessel is full, the displaced garment remembers that
                     // collider so it does not land back inside it.
@@ -77,7 +77,7 @@ public class UndressedClothes : Goods
                     {
                         ReInVessel.GetComponent<Goods>().wasInVessels.Add(vessel.GetComponent<Collider2D>());
                     }
-                    MonoSingleton<HitSth>.Instance.LastTfReInVessel(ReInVessel.transform, new Vector2(etY, item.transform.position.y));
+                    MonoSingleton<HitSth>.Instance.LastTfReInVessel(ReInVessel.transform, new Vector2(dropX, item.transform.position.y));
                 }
                 item.ChangeClothes(clothesName);
                 if (item.GetComponent<Character>() != null)
