@@ -156,9 +156,9 @@ public class Goods : TouchItem, ISortingOrder {
         var greedentVessels = new List<Vessel>();
         // The ray is cast straight down from the clamped point, and every hit is sorted into one
         // of two lists: touching (distance under 0.01) or below.
-        RaycastHit2D[] vessels = Physics2D.RaycastAll(rayOrigin, Vector2.down);
+        RaycastHit2D[] hits = Physics2D.RaycastAll(rayOrigin, Vector2.down);
         float groundLineDis = -1;
-        foreach (var item in vessels) {
+        foreach (var item in hits) {
             Vessel vessel = item.collider.GetComponent<Vessel>();
             if (item.collider.gameObject.name == "GroundLine") {
                 groundLineDis = item.distance;
