@@ -789,7 +789,7 @@ public class Character : Goods
             List<Vessel> tempFrontVessels = new List<Vessel>();
             for (int i = 0; i < hitGroundVessels.Count; i++)
             {
-                if (hitGroundVessels[i].Mytitle == 0)
+                if (hitGroundVessels[i].Mytitle == _MyTitleEnum.ground)
                 {
                     tempFrontVessels.Add(hitGroundVessels[i]);
                 }
