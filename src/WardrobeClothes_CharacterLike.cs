@@ -78,7 +78,7 @@ public class WardrobeClothes_CharacterLike : TouchItem
             {
                 clothesSR.sprite = MonoSingleton<MyGlobal>.Instance.allClothes_Spr[clothesName][clothesPiese.sprName];
             }
-            clothesSR.transform.localPosition = (Vector3)(clothesPiese.clothesPos);
+            clothesSR.transform.localPosition = clothesPiese.clothesPos;
         }
     }
     #endregion
