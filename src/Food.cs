@@ -85,24 +85,24 @@ public class Food : Goods {
         transform.DOScale(1, 0.1f);
         ThisSortingOrder = 0;
 
-        hitSth._HitMouth_OnDrag(this_Coll, out Transform food_Tf);
+        hitSth._HitMouth_OnDrag(this_Coll, out Transform mouth_Tf);
 
         //只有手
-        if (hand_Tf != null && food_Tf == null) {
+        if (hand_Tf != null && mouth_Tf == null) {
             hitSth._HitHand(hand_Tf, gameObject,0.7f);
             return;
         }
         //只有嘴巴
-        else if (hand_Tf == null && food_Tf != null) {
+        else if (hand_Tf == null && mouth_Tf != null) {
             hitSth._HitMouth(this_Coll, EateFoodCall, RebuildAndInVessel,canRebuild_Trash_Eat);
             return;
         }
         //两者都有
-        else if (hand_Tf != null && food_Tf != null) {
-            float m = Vector2.Distance(this_Coll.bounds.center, hand_Tf.GetComponent<Collider>().bounds.center),
-                n = Vector2.Distance(this_Coll.bounds.center, food_Tf.GetComponent<Collider>().bounds.center);
+        else if (hand_Tf != null && mouth_Tf != null) {
+            float handDis = Vector2.Distance(this_Coll.bounds.center, hand_Tf.GetComponent<Collider>().bounds.center),
+                mouthDis = Vector2.Distance(this_Coll.bounds.center, mouth_Tf.GetComponent<Collider>().bounds.center);
             //离谁近就回应谁
-            if (m >= n) {
+            if (handDis >= mouthDis) {
                 hitSth._HitMouth(this_Coll, EateFoodCall, RebuildAndInVessel,canRebuild_Trash_Eat);
                 return;
             }
