@@ -407,7 +407,7 @@ public class Furniture : TouchItem, ISortingOrder
     /// <returns></returns>
     public virtual furnitureData GetFurnitureData()
     {
-        furnitureData result = new furnitureData
+        return new furnitureData
         {
             furnitureType = furnitureType,
 
@@ -425,8 +425,6 @@ public class Furniture : TouchItem, ISortingOrder
                 size = endBounds.size
             },
         };
-
-        return result;
     }
 
     /// <summary>
