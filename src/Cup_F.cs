@@ -27,9 +27,9 @@ public class Cup_F : Cup
     {
         rayOrigin= MonoSingleton<MyGlobal>.Instance.Fit_InScreen(Coll, rayOrigin);
         //命中牢笼集合（击中在上方的优先压人）
-        List<Vessel> hitVessels1 = new List<Vessel>();
+        List<Vessel> hitVessels = new List<Vessel>();
         //命中地面集合
-        List<Vessel> hitVessels2 = new List<Vessel>();
+        List<Vessel> hitGroundVessels = new List<Vessel>();
         RaycastHit2D[] hits = Physics2D.RaycastAll(rayOrigin, Vector2.down);
 
         float groundDistance = -1;//击中地面的距离
@@ -91,11 +91,11 @@ public class Cup_F : Cup
                             //如果到容器高度为0，且优先级大于等于2，则优先
                             if (hit.distance < 0.01f && mVessel.Mytitle >= _MyTitleEnum.sedan)
                             {
-                                hitVessels1.Add(mVessel);
+                                hitVessels.Add(mVessel);
                             }
                             else
                             {
-                                hitVessels2.Add(mVessel);
+                                hitGroundVessels.Add(mVessel);
                             }
                         }
                     }
@@ -104,43 +104,43 @@ public class Cup_F : Cup
         }
 
         // The ground-level list is used only when no touching high-priority vessel was found.
-        if (hitVessels1.Count <= 0 && hitVessels2.Count > 0)
+        if (hitVessels.Count <= 0 && hitGroundVessels.Count > 0)
         {
-            List<Vessel> temp1 = new List<Vessel>();
-            List<Vessel> temp2 = new List<Vessel>();
-            List<Vessel> temp3 = new List<Vessel>();
+            List<Vessel> tempMiddleVessels = new List<Vessel>();
+            List<Vessel> tempBackVessels = new List<Vessel>();
+            List<Vessel> tempFrontVessels = new List<Vessel>();
             //分离搬运工和牢笼(为了顺序时优先搬运工，然后才是牢笼)
-            for (int i = 0; i < hitVessels2.Count; i++)
+            for (int i = 0; i < hitGroundVessels.Count; i++)
             {
-                if (hitVessels2[i].Mytitle == _MyTitleEnum.trueGround)
+                if (hitGroundVessels[i].Mytitle == _MyTitleEnum.trueGround)
                 {
-                    temp3.Add(hitVessels2[i]);
+                    tempFrontVessels.Add(hitGroundVessels[i]);
                 }
-                else if (hitVessels2[i].Mytitle < _MyTitleEnum.sedan) temp1.Add(hitVessels2[i]);
+                else if (hitGroundVessels[i].Mytitle < _MyTitleEnum.sedan) tempMiddleVessels.Add(hitGroundVessels[i]);
                 else
                 {
-                    temp2.Add(hitVessels2[i]);
+                    tempBackVessels.Add(hitGroundVessels[i]);
                 }
             }
             // Final order: sedan-or-higher vessels reversed, then lower ones reversed, then true
             // ground last as the fallback.
-            temp1.Reverse();
-            temp1.AddRange(temp3);//把地板添加到后面
-            temp3.Clear();
+            tempMiddleVessels.Reverse();
+            tempMiddleVessels.AddRange(tempFrontVessels);//把地板添加到后面
+            tempFrontVessels.Clear();
 
-            temp2.Reverse();
+            tempBackVessels.Reverse();
 
-            hitVessels2.Clear();
-            hitVessels2.AddRange(temp2);
-            hitVessels2.AddRange(temp1);
+            hitGroundVessels.Clear();
+            hitGroundVessels.AddRange(tempBackVessels);
+            hitGroundVessels.AddRange(tempMiddleVessels);
 
-            for (int i = 0; i < hitVessels2.Count; i++)
+            for (int i = 0; i < hitGroundVessels.Count; i++)
             {
                 // The first vessel that is not onlyInclude, or whose maxCount is zero, takes the
                 // cup; onlyInclude vessels with another maxCount are passed over.
-                if (!hitVessels2[i].onlyInclude || hitVessels2[i].maxCount == 0)
+                if (!hitGroundVessels[i].onlyInclude || hitGroundVessels[i].maxCount == 0)
                 {
-                    hitVessels2[i].GetComponent<Vessel>().InVessel(transform, rayOrigin);
+                    hitGroundVessels[i].GetComponent<Vessel>().InVessel(transform, rayOrigin);
                     return;
                 }
             }
@@ -152,12 +152,12 @@ public class Cup_F : Cup
         orderHitTitles.Reverse();
         for (int i = orderHitTitles.Count - 1; i >= 0; i--)
         {
-            for (int n = 0; n < hitVessels1.Count; n++)
+            for (int n = 0; n < hitVessels.Count; n++)
             {
                 // A vessel whose maxCount is zero is skipped in this pass.
-                if (hitVessels1[n].Mytitle == orderHitTitles[i] && hitVessels1[n].maxCount != 0)
+                if (hitVessels[n].Mytitle == orderHitTitles[i] && hitVessels[n].maxCount != 0)
                 {
-                    hitVessels1[n].GetComponent<Vessel>().InVessel(transform, rayOrigin);
+                    hitVessels[n].GetComponent<Vessel>().InVessel(transform, rayOrigin);
                     return;
                 }
             }
