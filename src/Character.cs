@@ -274,7 +274,7 @@ public class Character : Goods
         if (canMove || transform.parent.name == "ScrollRange")
         {
             ThisSortingOrder = MyConst.DragAddSorting;
-            transform.DOScale(1.2f, 0.1f);
+            transform.DOScale(MyConst.dragScale, 0.1f);
             ChangeFace(CharacterFace.xiao);
             transform.DORotate(Vector3.zero, 0.2f);
         }
