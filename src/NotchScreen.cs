@@ -17,7 +17,7 @@ public class NotchScreen : MonoSingleton<NotchScreen>
 			{
 				float x = Screen.safeArea.x;
 				this._landScapeLeftRect = default(Rect);
-				this._landScapeLeftRect.position = new Vector2(x / (float)Screen.width, 0f);
+				this._landScapeLeftRect.position = new Vector2(x / Screen.width, 0f);
 				this._landScapeLeftRect.size = new Vector2(1f, 1f);
 			}
 			return this._landScapeLeftRect;
@@ -34,7 +34,7 @@ public class NotchScreen : MonoSingleton<NotchScreen>
 				this._landScapeRightRect = default(Rect);
 				this._landScapeRightRect.position = new Vector2(0f, 0f);
 				// Keeps the origin and shrinks the width by the same inset fraction.
-				this._landScapeRightRect.size = new Vector2(1f - x / (float)Screen.width, 1f);
+				this._landScapeRightRect.size = new Vector2(1f - x / Screen.width, 1f);
 			}
 			return this._landScapeRightRect;
 		}
