@@ -20,7 +20,7 @@ public class MyCollButton : MonoBehaviour
     private void Start()
     {
         // OnMouseDown and OnMouseUp need a collider, so a BoxCollider is added when none exists.
-        if (!(bool)GetComponent<Collider>() && !(bool)GetComponent<Collider2D>())
+        if (!GetComponent<Collider>() && !GetComponent<Collider2D>())
             gameObject.AddComponent<BoxCollider>();
     }
 
