@@ -206,8 +206,8 @@ public class MyHelper : MonoBehaviour
 	/// </summary>
 	public static Vector2 pintoToPolygonMinDist(Vector2 point, List<Vector2> points)
 	{
-		float minDist = 3.40282347E+38f;
-		Vector2 result = new Vector2(3.40282347E+38f, 3.40282347E+38f);
+		float minDist = float.MaxValue;
+		Vector2 result = new Vector2(float.MaxValue, float.MaxValue);
 		int count = points.Count;
 		int i = 0;
 		int j = count - 1;
