@@ -142,7 +142,6 @@ public class MyHelper : MonoBehaviour
 		float lengthSq = dx * dx + dy * dy;
 		float nearestX = a.x;
 		float nearestY = a.y;
-		float distY;
 		if (lengthSq != 0f)
 		{
 			// t is p's projection as a fraction of ab, clamped to the ends. With a=(0,0), b=(4,0)
@@ -165,7 +164,7 @@ public class MyHelper : MonoBehaviour
 			}
 		}
 		float distX = nearestX - p.x;
-		distY = nearestY - p.y;
+		float distY = nearestY - p.y;
 		return Mathf.Sqrt(distX * distX + distY * distY);
 	}
 
