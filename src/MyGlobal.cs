@@ -217,12 +217,12 @@ public class MyGlobal : MonoSingleton<MyGlobal> {
             //主要分成三种
             //服装+特殊，有些只有服装，有些只有特殊
             //特殊，会是一个大装饰品，也有些是几个
-            var t= item.name.Split('_')[0];
-            if (!allClothes_Spr.ContainsKey(t))
+            var prefix= item.name.Split('_')[0];
+            if (!allClothes_Spr.ContainsKey(prefix))
             {
-                allClothes_Spr.Add(t, new Dictionary<string, Sprite>());
+                allClothes_Spr.Add(prefix, new Dictionary<string, Sprite>());
             }
-            allClothes_Spr[t].Add(item.name, item);
+            allClothes_Spr[prefix].Add(item.name, item);
         }
         dragedClothes_Obj = Resources.Load("DragedClothes") as GameObject;
 
@@ -448,9 +448,9 @@ public class MyGlobal : MonoSingleton<MyGlobal> {
         {
             if (item.activeSelf)
             {
-                if (Enum.TryParse<SceneNameType>(item.name, out var t))
+                if (Enum.TryParse<SceneNameType>(item.name, out var sceneType))
                 {
-                    return t;
+                    return sceneType;
                 }
             }
         }
