@@ -68,7 +68,7 @@ public class NotchScreen : MonoSingleton<NotchScreen>
 	{
 		// The new listener gets the current rect at once, then every later rotation.
 		callBack.Invoke(this.nowCamRect);
-		this.onScreenRotate.AddListener(new UnityAction<Rect>(callBack.Invoke));
+		this.onScreenRotate.AddListener(callBack.Invoke);
 	}
 
 	private Rect _landScapeLeftRect;
