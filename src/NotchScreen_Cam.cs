@@ -6,10 +6,10 @@ public class NotchScreen_Cam : MonoBehaviour
 	private void Start()
 	{
 		this.cam = base.GetComponent<Camera>();
-		MonoSingleton<NotchScreen>.Instance.OnScreenRotate(new CallBack<Rect>(delegate(Rect camRect)
+		MonoSingleton<NotchScreen>.Instance.OnScreenRotate(delegate(Rect camRect)
 		{
 			this.cam.rect = camRect;
-		}));
+		});
 	}
 
 	/// <summary>
