@@ -35,7 +35,7 @@ public class BigMap : MonoSingleton<BigMap> {
     public void ShowBigMap()
     {
         //展示插屏广告
-        MonoSingleton<AdPay>.Instance.ShowInterstitial(new CallBack(ContinueShow));
+        MonoSingleton<AdPay>.Instance.ShowInterstitial(ContinueShow);
     }
     void ContinueShow()
     {
