@@ -19,7 +19,7 @@ public class Wound_LaserPen : DragStuff
         base.transform.SetParent(MonoSingleton<WoundGlobal>.Instance.transform);
         MonoSingleton<WoundGlobal>.Instance.hand.HideHand();
         // Stops a loop left over from an earlier drag so two laser sounds never overlap.
-        if ((Object)sourceItem != (Object)null)
+        if (sourceItem != null)
         {
             sourceItem.StopImmediately();
             sourceItem = null;
@@ -32,7 +32,7 @@ public class Wound_LaserPen : DragStuff
     protected override void DropThis()
     {
         base.DropThis();
-        if ((Object)sourceItem != (Object)null)
+        if (sourceItem != null)
         {
             sourceItem.StopImmediately();
             sourceItem = null;

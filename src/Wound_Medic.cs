@@ -49,7 +49,7 @@ public class Wound_Medic : DragStuff
         base.transform.DOScale(1f, 0.2f);
         base.transform.DOLocalRotate(Vector3.zero, 0.2f);
         MonoSingleton<WoundGlobal>.Instance.hand.HideHand();
-        if ((Object)sourceItem != (Object)null)
+        if (sourceItem != null)
         {
             sourceItem.StopImmediately();
             sourceItem = null;
@@ -62,7 +62,7 @@ public class Wound_Medic : DragStuff
     protected override void DropThis()
     {
         base.DropThis();
-        if ((Object)sourceItem != (Object)null)
+        if (sourceItem != null)
         {
             sourceItem.StopImmediately();
             sourceItem = null;

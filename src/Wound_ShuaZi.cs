@@ -16,7 +16,7 @@ public class Wound_ShuaZi : DragStuff
     {
         base.transform.SetParent(MonoSingleton<WoundGlobal>.Instance.transform);
         MonoSingleton<WoundGlobal>.Instance.hand.HideHand();
-        if ((Object)sourceItem != (Object)null)
+        if (sourceItem != null)
         {
             sourceItem.StopImmediately();
             sourceItem = null;
@@ -27,7 +27,7 @@ public class Wound_ShuaZi : DragStuff
     protected override void DropThis()
     {
         base.DropThis();
-        if ((Object)sourceItem != (Object)null)
+        if (sourceItem != null)
         {
             sourceItem.StopImmediately();
             sourceItem = null;
