@@ -61,24 +61,24 @@ public class Wound_LaserPen : DragStuff
             {
                 continue;
             }
-            SpriteRenderer spriteRenderer = MonoSingleton<WoundGlobal>.Instance.hurtHand.hong_SRs[i];
-            float a = spriteRenderer.color.a;
+            SpriteRenderer hongSR = MonoSingleton<WoundGlobal>.Instance.hurtHand.hong_SRs[i];
+            float a = hongSR.color.a;
             // Fades about 0.5 alpha per second while overlapping, so a fully opaque mark takes
             // about 1.4 s to reach the 0.3 threshold.
-            MyUtil.SetColorA(spriteRenderer, a - 0.5f * Time.deltaTime);
+            MyUtil.SetColorA(hongSR, a - 0.5f * Time.deltaTime);
             // Tests the alpha read before this frame's fade, so the mark clears one frame after it
             // drops to 0.3 or below.
             if (!(a <= 0.3f))
             {
                 continue;
             }
-            spriteRenderer.color = Color.clear;
-            MonoSingleton<GameObjectPool>.Instance.CreateObject(MonoSingleton<ClinicGameGlobal>.Instance.StarColor_Effect, spriteRenderer.transform.position);
+            hongSR.color = Color.clear;
+            MonoSingleton<GameObjectPool>.Instance.CreateObject(MonoSingleton<ClinicGameGlobal>.Instance.StarColor_Effect, hongSR.transform.position);
             MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.starEffect);
-            spriteRenderer.gameObject.SetActive(false);
+            hongSR.gameObject.SetActive(false);
             // Deactivated marks keep their place in hong_SRs, but their alpha stays at zero, so
             // later frames only reach this branch again while they still overlap.
-            MonoSingleton<WoundGlobal>.Instance.FinishedAHong(spriteRenderer, this);
+            MonoSingleton<WoundGlobal>.Instance.FinishedAHong(hongSR, this);
         }
     }
 }
