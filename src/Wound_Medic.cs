@@ -92,9 +92,9 @@ public class Wound_Medic : DragStuff
             {
                 continue;
             }
-            SpriteRenderer spriteRenderer = MonoSingleton<WoundGlobal>.Instance.hurtHand.dirty_SRs[i];
-            float a = spriteRenderer.color.a;
-            MyUtil.SetColorA(spriteRenderer, a - 0.5f * Time.deltaTime);
+            SpriteRenderer dirtySR = MonoSingleton<WoundGlobal>.Instance.hurtHand.dirty_SRs[i];
+            float a = dirtySR.color.a;
+            MyUtil.SetColorA(dirtySR, a - 0.5f * Time.deltaTime);
             // The towel darkens at 0.2 per second while the dirt fades at 0.5 per second, so one
             // wipe of about 1.4 s adds roughly 0.28 alpha to the towel.
             MyUtil.SetColorA(qianDirtySR, qianDirtySR.color.a + 0.2f * Time.deltaTime);
@@ -104,11 +104,11 @@ public class Wound_Medic : DragStuff
             {
                 continue;
             }
-            spriteRenderer.color = Color.clear;
-            MonoSingleton<GameObjectPool>.Instance.CreateObject(MonoSingleton<ClinicGameGlobal>.Instance.StarColor_Effect, spriteRenderer.transform.position);
+            dirtySR.color = Color.clear;
+            MonoSingleton<GameObjectPool>.Instance.CreateObject(MonoSingleton<ClinicGameGlobal>.Instance.StarColor_Effect, dirtySR.transform.position);
             MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.starEffect);
-            spriteRenderer.gameObject.SetActive(false);
-            MonoSingleton<WoundGlobal>.Instance.FinishedADirty(spriteRenderer, this);
+            dirtySR.gameObject.SetActive(false);
+            MonoSingleton<WoundGlobal>.Instance.FinishedADirty(dirtySR, this);
         }
     }
 }
