@@ -74,7 +74,7 @@ public class Louse_Tower : DragStuff
                     MonoSingleton<GameObjectPool>.Instance.CreateObject(MonoSingleton<ClinicGameGlobal>.Instance.StarColor_Effect, dirty.transform.position);
                     MonoSingleton<AudioManager>.Instance.PlaySound(SoundType.starEffect);
                     dirty.gameObject.SetActive(false);
-                    MonoSingleton<LouseGlobal>.Instance.CleanADirty(dirty, this as Louse_Tower);
+                    MonoSingleton<LouseGlobal>.Instance.CleanADirty(dirty, this);
                     // Returns after one clear because CleanADirty may change dirtys_SR while it is
                     // being walked.
                     return;
