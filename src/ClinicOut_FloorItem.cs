@@ -92,12 +92,12 @@ public class ClinicOut_FloorItem : MyCollButton
                 MonoSingleton<PicSaveRead>.Instance.ReadPic(texture, MyPath._MyPath + ID + ".mpng", delegate(Texture2D textureTemp)
                 {
                     texture = textureTemp;
-                    if ((bool)texture)
+                    if (texture)
                     {
                         Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                         // floorThumbSR can already be destroyed by the time the asynchronous read
                         // calls back.
-                        if ((bool)floorThumbSR && !(sprite == null))
+                        if (floorThumbSR && sprite != null)
                         {
                             floorThumbSR.sprite = sprite;
                         }
