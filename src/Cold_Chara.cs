@@ -29,11 +29,11 @@ public class Cold_Chara : MonoBehaviour
         han_UAC = FindHelper.FindChild(selectChara, "tou").GetComponentInChildren<UnityArmatureComponent>();
         targtTiWenJi_Coll2D = FindHelper.FindChild<Collider2D>(selectChara, "TiWenJi");
         eTou_Coll2D = FindHelper.FindChild<Collider2D>(selectChara, "eTou");
-        Transform tuanT = FindHelper.FindChild(selectChara, "tou");
+        Transform tou_Tf = FindHelper.FindChild(selectChara, "tou");
         // The head is reparented under the armature's "1tou" bone so the nose collider follows the
         // head animation; bizi is looked up after this move.
-        tuanT.SetParent(FindHelper.FindChild(chara_UAC.transform, "1tou"));
-        bizi_Coll2D = FindHelper.FindChild<Collider2D>(tuanT, "bizi");
+        tou_Tf.SetParent(FindHelper.FindChild(chara_UAC.transform, "1tou"));
+        bizi_Coll2D = FindHelper.FindChild<Collider2D>(tou_Tf, "bizi");
         medic_Coll2D = FindHelper.FindChild<Collider2D>(selectChara, "medic");
         water_Coll2D = FindHelper.FindChild<Collider2D>(selectChara, "water");
 
