@@ -83,7 +83,7 @@ public class MoreApp : MonoBehaviour
         /// </summary>
         public void Init()
         {
-            if (!(bool)Obj) { return; }
+            if (!Obj) { return; }
             rectTransform = Obj.GetComponent<RectTransform>();
             img_icon = Obj.transform.Find("target").GetComponent<Image>();
             btn_icon = img_icon.GetComponent<Button>();
@@ -336,7 +336,7 @@ public class MoreApp : MonoBehaviour
         }
         else
         {
-            mainba = this.m_ifRightFirst ? ((BaseAdapter)this.ba_r) : this.ba_l;
+            mainba = this.m_ifRightFirst ? this.ba_r : this.ba_l;
             subba = mainba == ba_r ? ba_l : ba_r;
             mainList = mainba == ba_l ? l_apps : r_apps;
             subList = subba == ba_l ? l_apps : r_apps;
