@@ -184,11 +184,10 @@ public class MoreApp : MonoBehaviour
 
     void Awake()
     {
-        MoreApp m = this;
         // Both adapters and items run coroutines on this component, so disabling it stops their
         // loads.
-        BaseAdapter.CoroutineFactory = m;
-        AppItem.routineFactory = m;
+        BaseAdapter.CoroutineFactory = this;
+        AppItem.routineFactory = this;
 
         this.ba_l = transform.Find("l").GetComponent<BaseAdapter>();
         this.ba_r = transform.Find("r").GetComponent<BaseAdapter>();
