@@ -18,9 +18,9 @@ public class MyVersionChecker : MonoSingleton<MyVersionChecker>
 		UnityWebRequest request = UnityWebRequest.Get("https://itunes.apple.com/lookup?id=" + MyConst.MyGameId.platformID);
 		yield return request.SendWebRequest();
 		string data = request.downloadHandler.text;
-		string version = "\"version\":\"([^\"]+)\"";
+		string pattern = "\"version\":\"([^\"]+)\"";
 		// Groups[1] is empty when nothing matches, so nothing is saved.
-		string appStoreVersion = new System.Text.RegularExpressions.Regex(version).Match(data).Groups[1].Value;
+		string appStoreVersion = new System.Text.RegularExpressions.Regex(pattern).Match(data).Groups[1].Value;
 		MonoBehaviour.print("store version-----" + appStoreVersion);
 		if (!string.IsNullOrEmpty(appStoreVersion))
 		{
