@@ -7,7 +7,7 @@ public class MyVersionChecker : MonoSingleton<MyVersionChecker>
 {
 	public void CheckVersion()
 	{
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	/// <summary>
@@ -21,13 +21,13 @@ public class MyVersionChecker : MonoSingleton<MyVersionChecker>
 		string pattern = "\"version\":\"([^\"]+)\"";
 		// Groups[1] is empty when nothing matches, so nothing is saved.
 		string appStoreVersion = new System.Text.RegularExpressions.Regex(pattern).Match(data).Groups[1].Value;
-		MonoBehaviour.print("store version-----" + appStoreVersion);
+		print("store version-----" + appStoreVersion);
 		if (!string.IsNullOrEmpty(appStoreVersion))
 		{
 			MonoSingleton<SaveReadInfo>.Instance.DataInfo.storeVersion_ios = appStoreVersion;
-			MonoSingleton<SaveReadInfo>.Instance.CreateJson(null);
+			MonoSingleton<SaveReadInfo>.Instance.CreateJson();
 		}
 		// The object is destroyed whether or not a version was found.
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }
