@@ -28,10 +28,10 @@ public class PicSaveRead : MonoSingleton<PicSaveRead>
 
         // FileMode.Create overwrites an existing file. If the write throws, the stream is not
         // closed and the active texture is not reset.
-        FileStream file2 = File.Open(path, FileMode.Create);
-        file2.Write(pngData, 0, pngData.Length);
-        file2.Flush();
-        file2.Close();
+        FileStream file = File.Open(path, FileMode.Create);
+        file.Write(pngData, 0, pngData.Length);
+        file.Flush();
+        file.Close();
         Destroy(output);
         RenderTexture.active = null;
     }
