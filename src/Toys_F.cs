@@ -27,10 +27,10 @@ public class Toys_F : Toys
         List<Vessel> hitVessels = new List<Vessel>();
         RaycastHit2D[] hits = Physics2D.RaycastAll(rayOrigin, Vector2.down);
         float findGroundlineDis = -1;
-        List<RaycastHit2D> t = new List<RaycastHit2D>();
-        t.AddRange(hits);
+        List<RaycastHit2D> hitList = new List<RaycastHit2D>();
+        hitList.AddRange(hits);
 
-        foreach (RaycastHit2D hit in t)
+        foreach (RaycastHit2D hit in hitList)
         {
             Vessel vessel = hit.collider.GetComponent<Vessel>();
 
@@ -64,9 +64,9 @@ public class Toys_F : Toys
 
             // Skips vessels on the toy itself or on its children so it cannot drop into itself.
             bool isOwnVessel = false;
-            foreach (var s in GetComponentsInChildren<Vessel>())
+            foreach (var childVessel in GetComponentsInChildren<Vessel>())
             {
-                if (s == vessel)
+                if (childVessel == vessel)
                 {
                     isOwnVessel = true;
                     break;
@@ -94,19 +94,19 @@ public class Toys_F : Toys
             List<Vessel> rooms = new List<Vessel>();
             List<Vessel> temps = new List<Vessel>();
             List<Vessel> grounds = new List<Vessel>();
-            foreach (var aaa in hitVessels)
+            foreach (var hitVessel in hitVessels)
             {
-                if (aaa.Mytitle == _MyTitleEnum.onGround)
+                if (hitVessel.Mytitle == _MyTitleEnum.onGround)
                 {
-                    grounds.Add(aaa);
+                    grounds.Add(hitVessel);
                 }
-                else if ((byte)aaa.Mytitle < 2)
+                else if ((byte)hitVessel.Mytitle < 2)
                 {
-                    rooms.Add(aaa);
+                    rooms.Add(hitVessel);
                 }
                 else
                 {
-                    temps.Add(aaa);
+                    temps.Add(hitVessel);
                 }
             }
             // Order to try: other containers nearest first, then room surfaces from farthest hit,
