@@ -19,11 +19,11 @@ public class TouShi : Toys
 
         // Needs two colliders on this object: the first for holding, the second for wearing; with
         // fewer, neither is switched.
-        Collider[] _c = GetComponents<Collider>();
-        if (_c.Length >= 2)
+        Collider[] colliders = GetComponents<Collider>();
+        if (colliders.Length >= 2)
         {
-            coll = _c[0];
-            tou_Coll = _c[1];
+            coll = colliders[0];
+            tou_Coll = colliders[1];
         }
 
         // Worn when it starts under a Character.
