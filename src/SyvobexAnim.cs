@@ -73,10 +73,10 @@ public class SyvobexAnim : MonoSingleton<SyvobexAnim>
         StartCoroutine(DelayToInvoke.DelayToInvokeDo(() =>
         {
             UAC_paopaoqiu.gameObject.SetActive(true);
-            var t = UAC_paopaoqiu.animation.Play("hd_1", -1);
+            var animState = UAC_paopaoqiu.animation.Play("hd_1", -1);
 
             GetComponent<AudioSource>().enabled = true;
-            t.playTimes = 1;
+            animState.playTimes = 1;
         }
         , 0.1f));
     }
