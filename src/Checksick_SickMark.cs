@@ -20,10 +20,10 @@ public class Checksick_SickMark : MonoBehaviour
     public void ShowNextBtn ()
     {
         Transform nextBtnTf = FindHelper.FindChild(transform,"next_Btn");
-        Transform alighting = FindHelper.FindChild(nextBtnTf,"Alighing");
+        Transform alighingTf = FindHelper.FindChild(nextBtnTf,"Alighing");
         // Puts the button so its "Alighing" child touches the screen's right edge, then slides it
         // in from 3 units further right.
-        Vector3 aimPos = new Vector3(nextBtnTf.position.x +ClinicGameGlobal.Instance.HalfScreenWidth_World -alighting.position.x, nextBtnTf.position.y, nextBtnTf.position.z);
+        Vector3 aimPos = new Vector3(nextBtnTf.position.x +ClinicGameGlobal.Instance.HalfScreenWidth_World -alighingTf.position.x, nextBtnTf.position.y, nextBtnTf.position.z);
         nextBtnTf.position = aimPos + Vector3.right *3;
         nextBtnTf.gameObject.SetActive(true);
         nextBtnTf.DOMove(aimPos, 0.8f).SetEase(Ease.OutBack);
