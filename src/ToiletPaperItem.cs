@@ -17,7 +17,7 @@ public class ToiletPaperItem : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        canCreatePaper = (bool)GetComponentInParent<ToiletPaper>();
+        canCreatePaper = GetComponentInParent<ToiletPaper>();
     }
 
     private void Start()
